@@ -1,0 +1,1 @@
+namespace PriviMex.Device { static class Program { static void Main(string[] args) { } } }

@@ -1,0 +1,1 @@
+namespace PriviMex.StubServer { static class Program { static void Main(string[] args) { } } }

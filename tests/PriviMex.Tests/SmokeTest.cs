@@ -1,0 +1,1 @@
+public class SmokeTest { [Xunit.Fact] public void Runs() { } }
