@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 using PriviMex.Model.Entities.Badge;
 using PriviMex.Views;
 using PriviMex.ViewModels;
-using PriviMex.Resources;
 
 namespace PriviMex.Pages
 {

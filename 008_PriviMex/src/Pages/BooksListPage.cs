@@ -2,7 +2,6 @@ using System;
 
 using Xamarin.Forms;
 
-using PriviMex.Resources;
 using PriviMex.ViewModels;
 using PriviMex.Views;
 using PriviMex.Views.Item;

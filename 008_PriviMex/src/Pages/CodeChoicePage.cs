@@ -2,7 +2,6 @@ using System;
 using PriviMex.Model.Entities;
 using PriviMex.Services;
 using PriviMex.Services.MobileMgr;
-using PriviMex.Styles;
 using PriviMex.ViewModels;
 using PriviMex.Views;
 using Xamarin.Forms;
@@ -20,8 +19,8 @@ namespace PriviMex.Pages
             // Codes from the first-login result are handed to the view model, and the list binds
             // to the view model's RegistrationCodes.
             BindingContext = new CodeChoiceViewModel(Navigation, loginResult.Codes);
-            SetBinding(IsBusyProperty, nameof(ViewModel.IsBusy));
-            SetBinding(TitleProperty, nameof(ViewModel.Title));
+            this.SetBinding(IsBusyProperty, nameof(ViewModel.IsBusy));
+            this.SetBinding(TitleProperty, nameof(ViewModel.Title));
 
             var contentStack = new StackLayout
             {

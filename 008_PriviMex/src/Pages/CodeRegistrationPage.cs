@@ -1,10 +1,8 @@
 using FFImageLoading.Forms;
 using PriviMex.Services;
-using PriviMex.Styles;
 using PriviMex.ViewModels;
 using PriviMex.Views;
 using Xamarin.Forms;
-using PriviMex.Components.Models;
 using PriviMex.Views.Behaviors;
 
 namespace PriviMex.Pages
@@ -28,8 +26,8 @@ namespace PriviMex.Pages
             BindingContext = new CodeRegistrationViewModel(Navigation);
             BackgroundColor = Color.FromHex("#FFFFFF");
 
-            SetBinding(TitleProperty, nameof(ViewModel.Title));
-            SetBinding(IsBusyProperty, nameof(ViewModel.IsBusy));
+            this.SetBinding(TitleProperty, nameof(ViewModel.Title));
+            this.SetBinding(IsBusyProperty, nameof(ViewModel.IsBusy));
 
             _flowerImage = new CachedImage
             {

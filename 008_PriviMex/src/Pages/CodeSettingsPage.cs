@@ -43,8 +43,8 @@ namespace PriviMex.Pages
             // further down, or those would see a null ViewModel.
             BindingContext = new CodeSettingsViewModel(Navigation);
             BackgroundColor = Color.WhiteSmoke;
-            SetBinding(TitleProperty, "Title");
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(TitleProperty, "Title");
+            this.SetBinding(IsBusyProperty, "IsBusy");
             ToolbarItems.Add(new BackToolbarItem(Navigation));
 
             Label cellHeadLabel = new Label

@@ -30,8 +30,8 @@ namespace PriviMex.Pages
             // one.
             NavigationPage.SetBackButtonTitle(this, string.Empty);
             BindingContext = new ConnectivityErrorViewModel(Navigation);
-            SetBinding(TitleProperty, "Title");
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(TitleProperty, "Title");
+            this.SetBinding(IsBusyProperty, "IsBusy");
             contentGrid = new Grid
             {
                 VerticalOptions = LayoutOptions.CenterAndExpand,

@@ -4,7 +4,6 @@ using PriviMex.ViewModels;
 using Xamarin.Forms.Xaml;
 using PriviMex.Views;
 using PriviMex.ViewModels.Interface;
-using PriviMex.Resources;
 
 namespace PriviMex.Pages
 {

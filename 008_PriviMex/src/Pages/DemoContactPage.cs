@@ -4,7 +4,6 @@ using PriviMex.ContactDemo.Chat;
 using PriviMex.Model.Entities;
 using PriviMex.Selector;
 using PriviMex.Services;
-using PriviMex.Styles;
 using PriviMex.ViewModels;
 using PriviMex.Views;
 using PriviMex.Views.MessagingComponents;

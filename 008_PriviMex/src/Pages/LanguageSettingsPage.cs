@@ -2,7 +2,6 @@ using PriviMex;
 using PriviMex.Logger;
 using PriviMex.Model.Entities;
 using PriviMex.Pages;
-using PriviMex.Resources.strings;
 using PriviMex.Services;
 using PriviMex.ViewModels;
 using PriviMex.Views;

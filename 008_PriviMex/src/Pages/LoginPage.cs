@@ -1,6 +1,5 @@
 using FFImageLoading.Forms;
 using PriviMex.Droid.Effects;
-using PriviMex.Model.Constant;
 using PriviMex.Services;
 using PriviMex.ViewModels;
 using PriviMex.Views;

@@ -1,4 +1,3 @@
-using PriviMex.Resources.i18n;
 using PriviMex.Services;
 using PriviMex.ViewModels;
 using PriviMex.Views;

@@ -4,7 +4,6 @@ using PriviMex.ViewModels;
 using PriviMex.Views.MessagingComponents;
 using Xamarin.Forms.Xaml;
 using PriviMex.Services;
-using PriviMex.Resources.i18n;
 using PriviMex.Views;
 using PriviMex.WebSocketClient.Entities;
 using System.Linq;

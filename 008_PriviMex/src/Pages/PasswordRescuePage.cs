@@ -1,5 +1,4 @@
 using FFImageLoading.Forms;
-using PriviMex.Resources.i18n;
 using PriviMex.Services;
 using PriviMex.ViewModels;
 using PriviMex.Views;
@@ -36,8 +35,8 @@ namespace PriviMex.Pages
             // The command properties read below come from this view model, so it must be set
             // before the controls are built.
             BindingContext = new PasswordRescueViewModel(Navigation);
-            SetBinding(TitleProperty, "Title");
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(TitleProperty, "Title");
+            this.SetBinding(IsBusyProperty, "IsBusy");
 
             BackgroundColor = Color.FromHex("#FFFFFF");
 

@@ -4,7 +4,6 @@ using SkiaSharp.Views.Forms;
 using SkiaSharp;
 using PriviMex.ViewModels;
 using System.Drawing;
-using PriviMex.CommonLogic;
 using PriviMex.SettingsService;
 
 namespace PriviMex.Pages

@@ -1,4 +1,3 @@
-using PriviMex.Resx;
 using PriviMex.ViewModels;
 using PriviMex.Views;
 using Xamarin.Forms;

@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using PriviMex.Views;
 using PriviMex.Services;
 using PriviMex.SettingsService;
-using PriviMex.Helpers;
 
 namespace PriviMex.Pages
 {

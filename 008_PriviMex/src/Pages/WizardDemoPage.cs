@@ -9,7 +9,6 @@ using PriviMex.Views;
 using PriviMex.Services;
 using PriviMex.Dependencies;
 using FFImageLoading.Forms;
-using PriviMex.Helpers.Wizard;
 
 namespace PriviMex.Pages
 {

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Plugin.Permissions.Abstractions;
 using Xamarin.Forms;
 using PriviMex.Util;
-using PriviMex.Dto;
 using PriviMex.Services;
 using PriviMex.ViewModels;
 using Plugin.Permissions;

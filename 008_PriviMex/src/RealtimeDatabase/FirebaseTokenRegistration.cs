@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using PriviMex.Services;
 using PriviMex.Model;
 using System.Net;
-using PriviMex.Services.Util;
 using Newtonsoft.Json;
 using PriviMex.SettingsService;
 

@@ -50,7 +50,7 @@ namespace PriviMex.Repository
         {
             // Inserts the zeroed badge only when the code has no badge yet, so a second call adds
             // nothing.
-            var badge = (await _db.Database.QueryAsync<TopicsBadge>("SELECT * FROM FACSIMILEBADGE WHERE CODEID = ?", activeCodeId)).FirstOrDefault();
+            var badge = (await _db.Database.QueryAsync<FacSimileBadge>("SELECT * FROM FACSIMILEBADGE WHERE CODEID = ?", activeCodeId)).FirstOrDefault();
             if (badge == null)
                 await _db.Database.ExecuteAsync("INSERT INTO FACSIMILEBADGE(CODEID, SHARED, AVERAGEERROR, ISCONQUEST, PERCENTAGECOMPLETED, TYPE) VALUES(?, ?, ?, ?, ?, ?)",
                 activeCodeId, 0, 0, 0, 0, 0);

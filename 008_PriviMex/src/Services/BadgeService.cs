@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using PriviMex.Core.Messages;
 using PriviMex.Data;
 using PriviMex.Model.Entities;
 using PriviMex.Model.Entities.Badge;

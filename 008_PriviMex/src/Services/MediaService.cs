@@ -1,4 +1,3 @@
-using ELanguages = PriviMex.Model.Entities.ELingua;
 using Xamarin.Forms;
 using PriviMex.Model.Entities.Media;
 using PriviMex.Services.MobileMgr;

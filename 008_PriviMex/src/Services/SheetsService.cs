@@ -6,7 +6,6 @@ using PriviMex.Model.Entities;
 using PriviMex.Model.Entities.Candidate;
 using PriviMex.Model.Entities.MobileMgrService;
 using PriviMex.Model.Entities.Sheet;
-using PriviMex.Model.Services;
 using PriviMex.Repository;
 using PriviMex.Services.MobileMgr;
 using PriviMex.Services.Interface;

@@ -117,6 +117,8 @@ namespace PriviMex.SettingsService
         
         private const string AgendaNotificationEnabledKey = "AgendaNotificationEnabledKey";
         private static readonly bool AgendaNotificationEnabledDefault = false;
+        private const string AulaNotificationEnabledKey = "AulaNotificationEnabledKey";
+        private static readonly bool AulaNotificationEnabledDefault = false;
         
         private const string InfoDemoAcceptedKey = "InfoDemoAcceptedKey";
         private static readonly bool InfoDemoAcceptedDefault = false;
@@ -216,6 +218,12 @@ namespace PriviMex.SettingsService
         {
             get => Xamarin.Essentials.Preferences.Get(AgendaNotificationEnabledKey, AgendaNotificationEnabledDefault);
             set => Xamarin.Essentials.Preferences.Set(AgendaNotificationEnabledKey, value);
+        }
+
+        public static bool AulaNotificationEnabled
+        {
+            get => Xamarin.Essentials.Preferences.Get(AulaNotificationEnabledKey, AulaNotificationEnabledDefault);
+            set => Xamarin.Essentials.Preferences.Set(AulaNotificationEnabledKey, value);
         }
         
         public static bool DemoContactNotificationEnabled

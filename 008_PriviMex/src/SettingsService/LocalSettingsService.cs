@@ -47,10 +47,6 @@ namespace PriviMex.SettingsService
         public const string DemoContactNotificationEnabled = "DemoContactNotificationEnabled";
         public const string CustomQuizNotificationEnabled = "CustomQuizNotificationEnabled";
         public const string AgendaNotificationEnabled = "AgendaNotificationEnabled";
-        /// <summary>
-        /// Has no branch in any getter or setter, so reading it always returns the type default and
-        /// writing it is ignored.
-        /// </summary>
         public const string AulaNotificationEnabled = "AulaNotificationEnabled";
         public const string CustomQuizNotificationCount = "CustomQuizNotificationCount";
         public const string InfoDemoAccepted = "InfoDemoAccepted";
@@ -140,6 +136,11 @@ namespace PriviMex.SettingsService
             if (key.Equals(AgendaNotificationEnabled))
             {
                 return AppSettings.AgendaNotificationEnabled;
+            }
+
+            if (key.Equals(AulaNotificationEnabled))
+            {
+                return AppSettings.AulaNotificationEnabled;
             }
             
             if (key.Equals(InfoDemoAccepted))
@@ -373,6 +374,11 @@ namespace PriviMex.SettingsService
             if (key.Equals(AgendaNotificationEnabled))
             {
                 AppSettings.AgendaNotificationEnabled = value;
+            }
+
+            if (key.Equals(AulaNotificationEnabled))
+            {
+                AppSettings.AulaNotificationEnabled = value;
             }
 
             if (key.Equals(InfoDemoAccepted))

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using PriviMex.Enum;
-using PriviMex.Model.Connection;
 using PriviMex.Model.Entities;
 using PriviMex.Model.Entities.Media;
 using PriviMex.Pages;

@@ -1,7 +1,5 @@
 using System.Threading.Tasks;
-using PriviMex.Model.Entities.Response;
 using PriviMex.Pages;
-using PriviMex.Responses;
 using PriviMex.SettingsService;
 using Xamarin.Forms;
 

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using PriviMex.Pages;
 using Plugin.Permissions.Abstractions;
 using Plugin.Permissions;
-using System.Reactive;
 using PriviMex.Droid.Notifications.DravofenNotification;
 using PriviMex.Dependencies;
 using PriviMex.Util.Alarm;

@@ -3,8 +3,6 @@ using PriviMex.Services;
 using PriviMex.Views.Item;
 using Xamarin.Forms;
 using System;
-using PriviMex.GoogleAnalytics;
-using PriviMex.AppCenter;
 
 namespace PriviMex.Views
 {

@@ -1,6 +1,4 @@
 using Xamarin.Forms;
-using PriviMex.GoogleAnalytics;
-using PriviMex.AppCenter;
 using PriviMex.Model.Entities;
 using System;
 

@@ -36,7 +36,7 @@ namespace PriviMex.Views
             int verticalOffset;
             // In landscape the inset scales with tile width, for example a 1200 wide screen with 6
             // columns gives 1200/6/4 = 50.
-            if (CurrentOrientationValue == EOrientationValue.portrait)
+            if (CurrentOrientationValue == EOrientationValue.Portrait)
                 verticalOffset = 4;
             else
                 verticalOffset = (int)(App.DisplayScreenWidth / NumberOfColoums / 4);

@@ -1,6 +1,5 @@
 using FFImageLoading.Forms;
 using System.ComponentModel;
-using PriviMex.Util.Extensions;
 using PriviMex.Views.Item;
 using Xamarin.Forms;
 

@@ -80,7 +80,7 @@ namespace PriviMex.Droid.AuthDravofenDatabase
 
         public void Disconnect()
         {
-			_auth.SignOut();
+			_auth?.SignOut();
 		}
 
         public void OnCancelled(DatabaseError error)

@@ -40,7 +40,7 @@ namespace PriviMex.Droid.GeoLocationDatabase
             FirebaseOptions options = new FirebaseOptions.Builder()
                 .SetApplicationId("<FIREBASE_APP_ID>")
                 .SetApiKey("<FIREBASE_API_KEY>")
-                .SetDatabaseUrl("<FIREBASE_DATABASE_URL>")
+                .SetDatabaseUrl("https://geolocalizzazione-database.example")
                 .Build();
 
             // Uses a named app so it stays apart from the default Firebase app. Initializing the
@@ -124,7 +124,7 @@ namespace PriviMex.Droid.GeoLocationDatabase
             reference.Child("apps").Child(entry.NotificationSettings.AppId).Child("info").SetValue(hashMap);
         }
 
-        public void SearchContactDemo(Notifications.NotificationSettings ns)
+        public void SearchContactDemo(PriviMex.Notifications.NotificationSettings ns)
         {
             _database.Reference
                 .Child("apps").Child(ns.AppId)
@@ -144,7 +144,7 @@ namespace PriviMex.Droid.GeoLocationDatabase
             OnContactDemoChanged.Invoke(this, new ContactDemoEventArgs(customerContactDemoId));
         }
 
-        public void LoadDrivingSchoolChat(Notifications.NotificationSettings ns, int contactDemoId)
+        public void LoadDrivingSchoolChat(PriviMex.Notifications.NotificationSettings ns, int contactDemoId)
         {
             // "out" holds the school's messages, which are reported with IsMine false; "in" holds
             // the learner's, which are reported with IsMine true.
@@ -198,7 +198,7 @@ namespace PriviMex.Droid.GeoLocationDatabase
             reference.SetValue(hashMap);
         }
 
-        public void RemoveEntry(Notifications.NotificationSettings ns)
+        public void RemoveEntry(PriviMex.Notifications.NotificationSettings ns)
         {
             // Deletes the whole app node, including info and contact.
             _database.Reference

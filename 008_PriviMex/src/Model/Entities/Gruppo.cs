@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using SQLite;
-using PriviMex.IO;
 using PriviMex.Model.Managers;
 using PriviMex.Services;
 using PriviMex.Util;

@@ -14,6 +14,7 @@ namespace PriviMex.Model.Entities
 
 		// json keys
 		[JsonProperty("id")]
+		[Column("IdSida")]
 		public int IdDravofen { get; set; }
 		[JsonProperty("lez")]
 		public int IdLezione { get; set; }

@@ -1,6 +1,4 @@
 using SQLite;
-using PriviMex.IO;
-using PriviMex.ResourceHelpers;
 using PriviMex.Services;
 
 namespace PriviMex.Model.Entities

@@ -1,12 +1,12 @@
 using PriviMex.Data;
 using PriviMex.Exceptions;
 using PriviMex.Model.Entities;
+using PriviMex.Model.Entities.Badge;
 using PriviMex.Model.Entities.Candidate;
 using PriviMex.Repository;
 using PriviMex.Services;
 using PriviMex.SettingsService;
 using PriviMex.Util;
-using PriviMex.Util.Log;
 using PriviMex.Views.Item;
 using System;
 using System.Collections.Generic;
@@ -138,6 +138,7 @@ namespace PriviMex.Model.Managers
             // Runs after the books, so the school-quiz, statistics and video entries always come
             // after the book entries in the menu.
             await LoadStandardItems(candidate);
+            TopicsBadge.Config(TopicSheetsCount);
             Loaded = true;
         }
 

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using FFImageLoading.Forms;
-using Plugin.Media;
 using Rg.Plugins.Popup.Pages;
 using PriviMex.Services;
 using PriviMex.Util;

@@ -1,7 +1,4 @@
 using PriviMex.Dependencies;
-using PriviMex.Models;
-using PriviMex.Services.KV;
-using PriviMex.Services.Network;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

@@ -7,6 +7,8 @@ namespace PriviMex.ViewModels.Interface
     /// </summary>
     public interface ISignUpViewModel
     {
+        string Title { get; }
+        bool IsBusy { get; }
         string Username { get; set; }
         string Password { get; set; }
         string RegistrationCode { get; set; }

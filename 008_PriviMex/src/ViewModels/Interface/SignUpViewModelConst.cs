@@ -1,10 +1,5 @@
 using PriviMex.Dependencies;
-using PriviMex.Models;
-using PriviMex.Services.KV;
-using PriviMex.Services.Network;
-using PriviMex.Services.Parser;
 using PriviMex.Util;
-using PriviMex.Views.Interface;
 using Xamarin.Forms;
 
 

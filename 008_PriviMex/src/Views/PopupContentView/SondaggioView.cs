@@ -1,7 +1,4 @@
-using PriviMex.Models;
-using PriviMex.Models.Managers;
 using PriviMex.Services;
-using PriviMex.Views.NextActivityView;
 using PriviMex.ViewModels;
 using Xamarin.Forms;
 

@@ -4,6 +4,7 @@ using FFImageLoading.Forms;
 using PriviMex.Model.Entities.Sheet;
 using PriviMex.ViewModels;
 using PriviMex.Views.CarouselView;
+using PriviMex.Views.SheetComponents.QuizFrameElements;
 using PriviMex.Views.SheetComponents.SheetElements;
 using Xamarin.Forms;
 namespace PriviMex.Views.SheetComponents
@@ -235,7 +236,7 @@ namespace PriviMex.Views.SheetComponents
                             var _currentItem = _sheetItems[_carouselView.Position];
                             // This yields 0 when no size was recorded for that question text.
                             _commentArea.Text.MaxNativeFontSize = 
-                                _labelNativeFontSize.GetValueOrDefault(_currentItem.QuestionText);
+                                _labelNativeFontSize.TryGetValue(_currentItem.QuestionText, out var fontSize) ? fontSize : 0;
                         }
                     }
                 };

@@ -49,11 +49,11 @@ namespace PriviMex.Model.Entities.Badge
 
         /// <summary>
         /// Integer division drops the remainder. For example, 30 sheets gives an interval of 4, and
-        /// the last 2 sheets fall outside every level. With fewer than 7 sheets the interval is 0.
+        /// the last 2 sheets fall outside every level. With fewer than 7 sheets the interval is 1.
         /// </summary>
         public static void Config(int topicSheetsCount)
         {
-            TopicsBadgeInterval = topicSheetsCount / Levels;
+            TopicsBadgeInterval = System.Math.Max(1, topicSheetsCount / Levels);
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using FFImageLoading.Forms;
 using Microcharts;
-using PriviMex.Extensions;
 using PriviMex.Model.Entities.Sheet;
 using PriviMex.ViewModels;
 using PriviMex.Views.CarouselView;
@@ -51,7 +50,7 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
                     // The orientation is read when each item view is built, not when it is shown,
                     // so items already created keep the layout of the orientation they were built
                     // in.
-                    if (_currentOrientationValue == DisplayOrientation.Portrait)
+                    if (_currentOrientationValue == EOrientationValue.Portrait)
                     {
                         questions.ColumnDefinitions.Add(new ColumnDefinition()
                         {

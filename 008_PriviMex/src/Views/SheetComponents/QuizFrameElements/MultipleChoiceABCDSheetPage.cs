@@ -60,7 +60,7 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
 
                     // Portrait stacks the image and text over the answers, each taking half the
                     // height.
-                    if (_currentOrientationValue == Orientation.Portrait)
+                    if (_currentOrientationValue == EOrientationValue.Portrait)
                     {
                         grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1.0, GridUnitType.Star) });
                         grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(0.50, GridUnitType.Star) });
@@ -89,10 +89,10 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
 
             // Position is two-way with QuestionFocused, so the view model can move the carousel
             // and a swipe updates the view model.
-            _carouselView.SetBinding(CarouselViewControl.PositionProperty, new Binding(nameof(ViewModel.QuestionFocused)));
+            _carouselView.SetBinding(CarouselViewControl.PositionProperty, new Binding("QuestionFocused"));
             // While UITouchEnabled is false the carousel ignores swipes. This is how the view
             // model locks navigation.
-            _carouselView.SetBinding(CarouselViewControl.IsEnabledProperty, new Binding(nameof(ViewModel.UITouchEnabled)));
+            _carouselView.SetBinding(CarouselViewControl.IsEnabledProperty, new Binding("UITouchEnabled"));
 
             // Touch is enabled again once the carousel settles on a position, so a lock set before
             // a move is released when the move ends.
@@ -168,12 +168,12 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
             #region Question 1
             // Bindings use names without a source, so they resolve against the BindingContext of
             // the carousel item that holds this grid.
-            A.Text.SetBinding(Label.TextProperty, new Binding(nameof(ViewModel.Answer1Text)));
+            A.Text.SetBinding(Label.TextProperty, new Binding("Answer1Text"));
 
-            A.Traduction.SetBinding(Label.TextProperty, new Binding(nameof(ViewModel.Answer1Traduction)));
-            A.Traduction.SetBinding(Label.IsVisibleProperty, new Binding(nameof(ViewModel.IsAnswer1TraductionVisible)));
+            A.Traduction.SetBinding(Label.TextProperty, new Binding("Answer1Traduction"));
+            A.Traduction.SetBinding(Label.IsVisibleProperty, new Binding("IsAnswer1TraductionVisible"));
             
-            A.AnswerButton.SetBinding(SSheetButton.TintColorProperty, new Binding(nameof(ViewModel.Answer11Color)));
+            A.AnswerButton.SetBinding(SSheetButton.TintColorProperty, new Binding("Answer11Color"));
 
             // All four buttons share one command. Only the CommandParameter tells them apart, so
             // each Index must stay paired with its letter.
@@ -186,8 +186,8 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
 
             // The image binding and its visibility flag are separate, so an image can be loaded
             // but hidden.
-            A.Image.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding(nameof(ViewModel.Answer1ImageSource)));
-            A.Image.SetBinding(Image.IsVisibleProperty, new Binding(nameof(ViewModel.IsAnswer1ImageVisible)));
+            A.Image.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding("Answer1ImageSource"));
+            A.Image.SetBinding(Image.IsVisibleProperty, new Binding("IsAnswer1ImageVisible"));
             // The answer image tap sends the EIndexRisposta value, unlike the alert tap below,
             // which sends a zero-based Index.
             A.Image.GestureRecognizers.Add(new TapGestureRecognizer
@@ -198,8 +198,8 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
 
             // Visibility is bound through Label.IsVisibleProperty. It resolves to the same
             // VisualElement property as Image.IsVisibleProperty.
-            A.AlertButton.SetBinding(Label.IsVisibleProperty, new Binding(nameof(ViewModel.IsAlert1ButtonVisible)));
-            A.AlertButton.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding(nameof(ViewModel.Alert1SourceImage)));
+            A.AlertButton.SetBinding(Label.IsVisibleProperty, new Binding("IsAlert1ButtonVisible"));
+            A.AlertButton.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding("Alert1SourceImage"));
             // The alert Index is zero-based, 0 to 3 for A to D, while the answer parameters use N1
             // to N4. These two numbering schemes must stay in step.
             var gestureAlertButton1 = new TapGestureRecognizer
@@ -218,12 +218,12 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
             #endregion
 
             #region Question 2
-            B.Text.SetBinding(Label.TextProperty, new Binding(nameof(ViewModel.Answer2Text)));
+            B.Text.SetBinding(Label.TextProperty, new Binding("Answer2Text"));
 
-            B.Traduction.SetBinding(Label.TextProperty, new Binding(nameof(ViewModel.Answer2Traduction)));
-            B.Traduction.SetBinding(Label.IsVisibleProperty, new Binding(nameof(ViewModel.IsAnswer2TraductionVisible)));
+            B.Traduction.SetBinding(Label.TextProperty, new Binding("Answer2Traduction"));
+            B.Traduction.SetBinding(Label.IsVisibleProperty, new Binding("IsAnswer2TraductionVisible"));
             
-            B.AnswerButton.SetBinding(SSheetButton.TintColorProperty, new Binding(nameof(ViewModel.Answer21Color)));
+            B.AnswerButton.SetBinding(SSheetButton.TintColorProperty, new Binding("Answer21Color"));
 
             B.AnswerButton.Command = ViewModel.AnswerCommand;
             B.AnswerButton.CommandParameter = new AnswerWithIndex()
@@ -232,8 +232,8 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
                 Answer = ERisposta.B
             };
 
-            B.Image.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding(nameof(ViewModel.Answer2ImageSource)));
-            B.Image.SetBinding(Image.IsVisibleProperty, new Binding(nameof(ViewModel.IsAnswer2ImageVisible)));
+            B.Image.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding("Answer2ImageSource"));
+            B.Image.SetBinding(Image.IsVisibleProperty, new Binding("IsAnswer2ImageVisible"));
             B.Image.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = ViewModel.PopUpAnswerImageCommand,
@@ -241,8 +241,8 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
             });
 
 
-            B.AlertButton.SetBinding(Label.IsVisibleProperty, new Binding(nameof(ViewModel.IsAlert2ButtonVisible)));
-            B.AlertButton.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding(nameof(ViewModel.Alert2SourceImage)));
+            B.AlertButton.SetBinding(Label.IsVisibleProperty, new Binding("IsAlert2ButtonVisible"));
+            B.AlertButton.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding("Alert2SourceImage"));
             var gestureAlertButton2 = new TapGestureRecognizer
             {
                 NumberOfTapsRequired = 1,
@@ -258,12 +258,12 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
             #endregion
 
             #region Question 3
-            C.Text.SetBinding(Label.TextProperty, new Binding(nameof(ViewModel.Answer3Text)));
+            C.Text.SetBinding(Label.TextProperty, new Binding("Answer3Text"));
 
-            C.Traduction.SetBinding(Label.TextProperty, new Binding(nameof(ViewModel.Answer3Traduction)));
-            C.Traduction.SetBinding(Label.IsVisibleProperty, new Binding(nameof(ViewModel.IsAnswer3TraductionVisible)));
+            C.Traduction.SetBinding(Label.TextProperty, new Binding("Answer3Traduction"));
+            C.Traduction.SetBinding(Label.IsVisibleProperty, new Binding("IsAnswer3TraductionVisible"));
 
-            C.AnswerButton.SetBinding(SSheetButton.TintColorProperty, new Binding(nameof(ViewModel.Answer31Color)));
+            C.AnswerButton.SetBinding(SSheetButton.TintColorProperty, new Binding("Answer31Color"));
 
             C.AnswerButton.Command = ViewModel.AnswerCommand;
             C.AnswerButton.CommandParameter = new AnswerWithIndex()
@@ -272,8 +272,8 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
                 Answer = ERisposta.C
             };
 
-            C.Image.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding(nameof(ViewModel.Answer3ImageSource)));
-            C.Image.SetBinding(Image.IsVisibleProperty, new Binding(nameof(ViewModel.IsAnswer3ImageVisible)));
+            C.Image.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding("Answer3ImageSource"));
+            C.Image.SetBinding(Image.IsVisibleProperty, new Binding("IsAnswer3ImageVisible"));
             C.Image.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = ViewModel.PopUpAnswerImageCommand,
@@ -281,8 +281,8 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
             });
 
 
-            C.AlertButton.SetBinding(Label.IsVisibleProperty, new Binding(nameof(ViewModel.IsAlert3ButtonVisible)));
-            C.AlertButton.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding(nameof(ViewModel.Alert3SourceImage)));
+            C.AlertButton.SetBinding(Label.IsVisibleProperty, new Binding("IsAlert3ButtonVisible"));
+            C.AlertButton.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding("Alert3SourceImage"));
             var gestureAlertButton3 = new TapGestureRecognizer
             {
                 NumberOfTapsRequired = 1,
@@ -298,12 +298,12 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
             #endregion
 
             #region Question 4
-            D.Text.SetBinding(Label.TextProperty, new Binding(nameof(ViewModel.Answer4Text)));
+            D.Text.SetBinding(Label.TextProperty, new Binding("Answer4Text"));
 
-            D.Traduction.SetBinding(Label.TextProperty, new Binding(nameof(ViewModel.Answer4Traduction)));
-            D.Traduction.SetBinding(Label.IsVisibleProperty, new Binding(nameof(ViewModel.IsAnswer4TraductionVisible)));
+            D.Traduction.SetBinding(Label.TextProperty, new Binding("Answer4Traduction"));
+            D.Traduction.SetBinding(Label.IsVisibleProperty, new Binding("IsAnswer4TraductionVisible"));
 
-            D.AnswerButton.SetBinding(SSheetButton.TintColorProperty, new Binding(nameof(ViewModel.Answer41Color)));
+            D.AnswerButton.SetBinding(SSheetButton.TintColorProperty, new Binding("Answer41Color"));
 
             D.AnswerButton.Command = ViewModel.AnswerCommand;
             D.AnswerButton.CommandParameter = new AnswerWithIndex()
@@ -312,8 +312,8 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
                 Answer = ERisposta.D
             };
 
-            D.Image.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding(nameof(ViewModel.Answer4ImageSource)));
-            D.Image.SetBinding(Image.IsVisibleProperty, new Binding(nameof(ViewModel.IsAnswer4ImageVisible)));
+            D.Image.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding("Answer4ImageSource"));
+            D.Image.SetBinding(Image.IsVisibleProperty, new Binding("IsAnswer4ImageVisible"));
             D.Image.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = ViewModel.PopUpAnswerImageCommand,
@@ -321,8 +321,8 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
             });
 
 
-            D.AlertButton.SetBinding(Label.IsVisibleProperty, new Binding(nameof(ViewModel.IsAlert4ButtonVisible)));
-            D.AlertButton.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding(nameof(ViewModel.Alert4SourceImage)));
+            D.AlertButton.SetBinding(Label.IsVisibleProperty, new Binding("IsAlert4ButtonVisible"));
+            D.AlertButton.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Binding("Alert4SourceImage"));
             var gestureAlertButton4 = new TapGestureRecognizer
             {
                 NumberOfTapsRequired = 1,

@@ -1,5 +1,4 @@
 using FFImageLoading.Forms;
-using PriviMex.Model.Enums;
 using Xamarin.Forms;
 
 namespace PriviMex.Views.SheetComponents.QuizFrameElements
@@ -12,6 +11,15 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
         public MagicLabel QuestionNumberLabel;
         public AlertImage QuestionAlertButton;
 
+        /// <summary>
+        /// Which of the two poll answers a text belongs to.
+        /// </summary>
+        public enum AnswerTextIndex
+        {
+            TrueAnswer = 0,
+            FalseAnswer = 1
+        }
+
         protected EOrientationValue _currentOrientationValue;
         private bool _isBilingue;
 
@@ -22,6 +30,7 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
         public QuestionArea(bool isBilingue, bool isTextRightToLeft, EOrientationValue newOrientation, bool onlyPortrait)
         {
             _isBilingue = isBilingue;
+            _currentOrientationValue = newOrientation;
             VerticalOptions = LayoutOptions.FillAndExpand;
             HorizontalOptions = LayoutOptions.FillAndExpand;
 
@@ -124,7 +133,7 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
             {
                 RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
                 // Landscape puts the number and picture on the left 35% and the text grid on the
-                // right 65%; the alert button is not placed in this branch.
+                // right 65%, the alert button beside the text as in portrait.
                 ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.35, GridUnitType.Star) });
                 ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.65, GridUnitType.Star) });
 
@@ -136,7 +145,7 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
                 internallGrid.Children.Add(Image, 1, 0);
 
                 Children.Add(internallGrid, 0, 0);
-                Children.Add(textGrid, 1, 0);
+                Children.Add(textAlertStackLayout, 1, 0);
             }
 
             // Keeps the text rows in step with the translation's visibility, so hiding it hands

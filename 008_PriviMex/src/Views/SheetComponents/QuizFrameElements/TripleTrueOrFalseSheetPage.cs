@@ -1,10 +1,8 @@
 using FFImageLoading.Forms;
 using PriviMex.Model.Entities.Sheet;
-using PriviMex.Model.Enums;
 using PriviMex.ViewModels;
 using PriviMex.Views.CarouselView;
 using Xamarin.Forms;
-using static PriviMex.Localization.LocalizedResources;
 
 namespace PriviMex.Views.SheetComponents.QuizFrameElements
 {

@@ -1,0 +1,65 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Plugin.CurrentActivity;
+using PriviMex.Dependencies;
+using PriviMex.Droid.Dependencies;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace PriviMex.Droid
+{
+    /// <summary>
+    /// The launcher activity: starts Xamarin.Forms, registers the Android implementations of the
+    /// shared interfaces and loads the app.
+    /// </summary>
+    [Activity(Label = "PriviMex", Theme = "@style/MainTheme", MainLauncher = true)]
+    public class MainActivity : FormsAppCompatActivity
+    {
+        // Material design heights in dp, used by the pages that lay out around the bars.
+        private const double StatusBarHeightDp = 24;
+        private const double ActionBarHeightDp = 56;
+        private const double TabBarHeightDp = 56;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+
+            CrossCurrentActivity.Current.Init(this, savedInstanceState);
+            Forms.Init(this, savedInstanceState);
+
+            var metrics = Resources.DisplayMetrics;
+            App.DisplayScreenWidth = metrics.WidthPixels / metrics.Density;
+            App.DisplayScreenHeight = metrics.HeightPixels / metrics.Density;
+            App.StatusBarHeight = StatusBarHeightDp;
+            App.ActionBarHeight = ActionBarHeightDp;
+            App.TabBarHeight = TabBarHeightDp;
+
+            DependencyService.Register<IRemoteConfig, RemoteConfigImplementation>();
+            DependencyService.Register<IAnalyticsEvent, AnalyticsEventImplementation>();
+            DependencyService.Register<IAudio, AudioService>();
+            DependencyService.Register<IBottomSheet, BottomSheetImplementation>();
+            DependencyService.Register<IDeviceInfo, DeviceInfo>();
+            DependencyService.Register<IDravofenImageStorage, DravofenImageStorage>();
+            DependencyService.Register<IInvokeBrowser, SInvokeBrowserImplementation>();
+            DependencyService.Register<IInvokeMarket, InvokeMarketImplementation>();
+            DependencyService.Register<IMailComposer, MailComposerImplementation>();
+            DependencyService.Register<ISettingsService, SettingsService>();
+            DependencyService.Register<IVideoWidgetView, VideoWidgetViewImplementation>();
+
+            LoadApplication(new App());
+        }
+
+        /// <summary>
+        /// Coming back from the location settings (request code 0) asks the search page to look
+        /// for the position again.
+        /// </summary>
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+            base.OnActivityResult(requestCode, resultCode, data);
+
+            if (requestCode == 0)
+                MessagingCenter.Send(this, "GeolocationNeedsUpdate");
+        }
+    }
+}

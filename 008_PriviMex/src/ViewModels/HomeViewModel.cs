@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using PriviMex.Pages;
+using PriviMex.Services;
+using PriviMex.SettingsService;
+using PriviMex.Util;
+using PriviMex.Views;
+using PriviMex.Views.Item;
+using Xamarin.Forms;
+
+namespace PriviMex.ViewModels
+{
+    /// <summary>
+    /// Home springboard: one item per feature of the learner's access (full or demo), the avatar
+    /// and the school's banner. Each item opens its feature's page, which the feature supplies in
+    /// its own file of this class; "Esci" ends the demo.
+    /// </summary>
+    public partial class HomeViewModel : BaseViewModel
+    {
+        public const string OpenAccountSettingsPageMessage = "OpenAccountSettingsPage";
+        public const string AvatarPathPropertyName = "AvatarPath";
+        public const string DrivingSchoolImagePropertyName = "DrivingSchoolImage";
+
+        private const string HomeTitle = "Home";
+        private const string DefaultAvatarImage = "ic_account.png";
+        private const string ExitAlertTitle = "Esci";
+        private const string ExitAlertText = "Vuoi uscire dalla modalità demo?";
+
+        private string _avatarPath = string.Empty;
+        private string _drivingSchoolImage = string.Empty;
+
+        private Command _bookSelectedCommand;
+        private Command _openBadgePageCommand;
+        private Command _openMessagingPageCommand;
+        private Command _openAccountSettingsCommand;
+        private Command _openDrivingSchoolPageCommand;
+        private Command _displayPolicyPopupAndWhatsNewCommand;
+
+        public HomeViewModel(INavigation navigation, ILocalSettingsService settingsService)
+        {
+            Navigation = navigation;
+            SettingsService = settingsService;
+            Title = HomeTitle;
+            DravofenBooks = SHomePageItemSource.GetSource(App.Candidate);
+        }
+
+        public IEnumerable<BookItem> DravofenBooks { get; }
+
+        public bool ChatEnabled => App.Candidate != null && App.Candidate.ChatEnabled();
+
+        public string AvatarPath
+        {
+            get => _avatarPath;
+            set => SetProperty(ref _avatarPath, value, AvatarPathPropertyName);
+        }
+
+        public string DrivingSchoolImage
+        {
+            get => _drivingSchoolImage;
+            set => SetProperty(ref _drivingSchoolImage, value, DrivingSchoolImagePropertyName);
+        }
+
+        public Command BookSelectedCommand
+        {
+            get { return _bookSelectedCommand ?? (_bookSelectedCommand = new Command<BookItem>(async (book) => await ExecuteBookSelectedCommand(book))); }
+        }
+
+        public Command OpenBadgePageCommand
+        {
+            get { return _openBadgePageCommand ?? (_openBadgePageCommand = new Command(() => PushBadgePage())); }
+        }
+
+        public Command OpenMessagingPageCommand
+        {
+            get { return _openMessagingPageCommand ?? (_openMessagingPageCommand = new Command(async () => await ExecuteOpenMessagingPageCommand())); }
+        }
+
+        public Command OpenAccountSettingsCommand
+        {
+            get { return _openAccountSettingsCommand ?? (_openAccountSettingsCommand = new Command(() => MessagingCenter.Send(this, OpenAccountSettingsPageMessage))); }
+        }
+
+        public Command OpenDrivingSchoolPageCommand
+        {
+            get { return _openDrivingSchoolPageCommand ?? (_openDrivingSchoolPageCommand = new Command(() => PushDrivingSchoolPage())); }
+        }
+
+        public Command DisplayPolicyPopupAndWhatsNewCommand
+        {
+            get { return _displayPolicyPopupAndWhatsNewCommand ?? (_displayPolicyPopupAndWhatsNewCommand = new Command(() => DisplayPolicyPopupAndWhatsNew())); }
+        }
+
+        /// <summary>
+        /// The avatar and the school's banner may have changed on another tab.
+        /// </summary>
+        public override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            var avatar = SettingsService.GetString(LocalSettingsService.Avatar);
+            AvatarPath = string.IsNullOrEmpty(avatar) ? (string)MediaService.ResolveOSImagePath(DefaultAvatarImage) : avatar;
+            DrivingSchoolImage = DrivingSchoolService.GetDrivingSchoolImageUrl(SettingsService);
+        }
+
+        protected async Task ExecuteBookSelectedCommand(BookItem book)
+        {
+            if (IsBusy || book == null)
+                return;
+            try
+            {
+                IsBusy = true;
+                switch (book.IdBook)
+                {
+                    case 54:
+                        PushBooksListPage(book);
+                        break;
+                    case 53:
+                        PushMediaListPage(book);
+                        break;
+                    case 55:
+                        PushAulaPage(book);
+                        break;
+                    case 56:
+                        await OpenAgendaPage();
+                        break;
+                    case 60:
+                        await OpenScanPage();
+                        break;
+                    case 52:
+                        PushDrivingSchoolPage();
+                        break;
+                    case 51:
+                        PushStatsPage(book);
+                        break;
+                    case 58:
+                        PushUpgradeAccountPage();
+                        break;
+                    case 99:
+                        await ExitDemo();
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                DisplayErrorAlert(e.Message);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        /// <summary>
+        /// Leaves the demo for the login screen; the demo's downloaded quizzes stay on the device.
+        /// </summary>
+        private async Task ExitDemo()
+        {
+            if (!await Application.Current.MainPage.DisplayAlert(ExitAlertTitle, ExitAlertText, Strings.Yes, Strings.No))
+            {
+                return;
+            }
+
+            await ResetApp(App.Candidate, false);
+            Application.Current.MainPage = new SNavigationPage(new LoginPage());
+        }
+
+        partial void PushBooksListPage(BookItem book);
+
+        partial void PushMediaListPage(BookItem book);
+
+        partial void PushAulaPage(BookItem book);
+
+        partial void PushStatsPage(BookItem book);
+
+        partial void PushUpgradeAccountPage();
+
+        partial void PushDrivingSchoolPage();
+
+        partial void PushBadgePage();
+
+        partial void DisplayPolicyPopupAndWhatsNew();
+    }
+}

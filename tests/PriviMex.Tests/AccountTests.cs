@@ -1,0 +1,304 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using PriviMex.Data;
+using PriviMex.Dependencies;
+using PriviMex.Model.Entities.Candidate;
+using PriviMex.Model.Managers;
+using PriviMex.Notifications;
+using PriviMex.Pages;
+using PriviMex.Repository;
+using PriviMex.Services;
+using PriviMex.Services.MobileMgr;
+using PriviMex.SettingsService;
+using PriviMex.Util;
+using PriviMex.ViewModels;
+using PriviMex.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace PriviMex.Tests
+{
+    /// <summary>
+    /// The stub server in this process and the app's statics on a fresh database; each test drives
+    /// the app's pages on the text screen from its own UI thread.
+    /// </summary>
+    public class AccountFixture : IDisposable
+    {
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "privimex-account-" + Guid.NewGuid().ToString("N"));
+        public readonly StubServer.Server Server;
+
+        public AccountFixture()
+        {
+            Server = StubServer.Program.Start(0, Path.Combine(Dir, "server"));
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
+        }
+
+        /// <summary>A fresh database and service as the app's statics, no learner kept on the device.</summary>
+        public MobileMgrService ResetApp()
+        {
+            var db = new SDatabase(Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".db3"));
+            var service = new MobileMgrService(db, ETipoMobileMgr.Milano);
+            typeof(App).GetProperty(nameof(App.Database)).SetValue(null, db);
+            typeof(App).GetProperty(nameof(App.MobileMgrManager)).SetValue(null, service);
+            typeof(App).GetProperty(nameof(App.RemoteConfig)).SetValue(null, new Config());
+            App.BookInfo = new BookInfo(db);
+            App.Candidate = null;
+            var settings = new LocalSettingsService();
+            settings.SetInt(LocalSettingsService.CandidateId, -1);
+            settings.SetInt(LocalSettingsService.CodeId, -1);
+            return service;
+        }
+
+        /// <summary>A new account on the server; withCodes codes given by the admin call (the app never can).</summary>
+        public Credentials NewAccount(int withCodes = 0)
+        {
+            var user = new Credentials { Username = "a" + Guid.NewGuid().ToString("N").Substring(0, 10), Password = "segreta1", Mail = "account@mail.example" };
+            Assert.True(new MobileMgrService(new SDatabase(Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".db3")), ETipoMobileMgr.Milano)
+                .CreateAccount(user, new NotificationSettings(), "test").Success());
+            for (int i = 0; i < withCodes; i++)
+            {
+                var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + Server.Port + "/admin/account-code");
+                request.Proxy = null;
+                request.Method = "POST";
+                var body = Encoding.UTF8.GetBytes("{\"user\":\"" + user.Username + "\",\"kid\":6,\"name\":\"Patente B " + (i + 1) + "\"}");
+                using (var s = request.GetRequestStream())
+                    s.Write(body, 0, body.Length);
+                request.GetResponse().Dispose();
+            }
+            return user;
+        }
+
+        /// <summary>Runs the body on a UI thread of its own with the text screen attached to an app showing the page.</summary>
+        public static void OnScreen(Func<Page> firstPage, Action body)
+        {
+            Exception failure = null;
+            var ui = new Thread(() =>
+            {
+                UiThread.Claim();
+                try
+                {
+                    Forms.Init(null, null);
+                    var app = new Application();
+                    Application.Current = app;
+                    app.MainPage = firstPage();
+                    TextScreen.Attach(app, null);
+                    TextScreen.Command(null);
+                    body();
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+                finally
+                {
+                    UiThread.Release();
+                }
+            });
+            ui.Start();
+            ui.Join();
+            if (failure != null)
+                throw new Exception(failure.Message, failure);
+        }
+
+        /// <summary>Runs the command, then lets the app work until the screen shows the text (at most 30 s).</summary>
+        public static string Until(string command, string text)
+        {
+            var screen = TextScreen.Command(command);
+            for (int i = 0; i < 150 && !screen.Contains(text); i++)
+            {
+                screen = TextScreen.Command("wait 0.2");
+            }
+            return screen;
+        }
+
+        /// <summary>Number of the first element on the screen whose line contains the text.</summary>
+        public static string N(string screen, string text)
+        {
+            var line = screen.Split('\n').First(l => l.Contains(text));
+            return Regex.Match(line, @"\[(\d+)\]").Groups[1].Value;
+        }
+
+        public void Dispose()
+        {
+            Server.Stop();
+            try { Directory.Delete(Dir, true); } catch (IOException) { }
+        }
+
+        /// <summary>Remote config values a test switches, as the stub server would send them.</summary>
+        public class Config : IRemoteConfig
+        {
+            public bool Maintenance;
+            public bool ForceUpdate;
+            public event EventHandler FetchCompletedEventHandler;
+            public void Init(ILocalSettingsService settingsService) { }
+            public Task FetchData() => Task.CompletedTask;
+            public void ShowServerDownMessage() { }
+            public bool ForceUpdateEnabled() => ForceUpdate;
+            public void ShowForceUpdateMessage() { }
+            public string GetForceUpdateMessage() => "Aggiorna l'app";
+            public bool ServerMaintenanceEnabled() => Maintenance;
+            public void ShowServerMaintenanceMessage() { }
+            public string GetServerMaintenanceMessage() => "Server in manutenzione";
+            public int GetDemoVideoMaxCount() => 3;
+            public int GetGeolocationDistance() => 0;
+            public int GetGeolocationTrackingInterval() => 0;
+            public int GetAgendaMinVersionRequired() => 0;
+            public int GetAulaMinVersionRequired() => 0;
+            public int GetQuizMinVersionRequired() => 0;
+            public int GetVideoMinVersionRequired() => 0;
+            public bool LoginCheckEnabled() => false;
+        }
+    }
+
+    [Collection("App statics")]
+    public class AccountTests : IClassFixture<AccountFixture>
+    {
+        private readonly AccountFixture _f;
+
+        public AccountTests(AccountFixture f)
+        {
+            _f = f;
+        }
+
+        private static string N(string screen, string text) => AccountFixture.N(screen, text);
+
+        /// <summary>Job 1: remote-config maintenance stops the start; without it and with no learner kept, the login comes.</summary>
+        [Fact]
+        public void StartShowsMaintenanceOrTheLogin()
+        {
+            _f.ResetApp();
+            var config = (AccountFixture.Config)App.RemoteConfig;
+            string maintenance = null, login = null;
+            config.Maintenance = true;
+            AccountFixture.OnScreen(() => new StartPage(), () =>
+            {
+                maintenance = AccountFixture.Until(null, "ServerMaintenancePage");
+                config.Maintenance = false;
+                Application.Current.MainPage = new StartPage();
+                login = AccountFixture.Until(null, "LoginPage");
+            });
+
+            Assert.Contains("Server in manutenzione", maintenance);
+            Assert.Contains("(page ServerMaintenancePage)", maintenance);
+            Assert.Contains("(page LoginPage)", login);
+        }
+
+        /// <summary>Job 2: empty fields and a wrong password get the app's alert; an account without codes is asked for one.</summary>
+        [Fact]
+        public void LoginRefusesEmptyFieldsAndWrongPasswordThenAsksForACode()
+        {
+            _f.ResetApp();
+            var user = _f.NewAccount();
+            string empty = null, wrong = null, noCode = null;
+            AccountFixture.OnScreen(() => new SNavigationPage(new LoginPage()), () =>
+            {
+                var screen = TextScreen.Command(null);
+                empty = TextScreen.Command("tap " + N(screen, "[ Accedi ]"));
+                TextScreen.Command("yes");
+                TextScreen.Command("type " + N(screen, "Entry (Username)") + " " + user.Username);
+                TextScreen.Command("type " + N(screen, "Entry (Password)") + " sbagliata");
+                wrong = AccountFixture.Until("tap " + N(screen, "[ Accedi ]"), "ALERT");
+                TextScreen.Command("yes");
+                TextScreen.Command("type " + N(screen, "Entry (Password)") + " " + user.Password);
+                noCode = AccountFixture.Until("tap " + N(screen, "[ Accedi ]"), "CodeRegistrationPage");
+            });
+
+            Assert.Contains("Campi non compilati correttamente", empty);
+            Assert.Contains("Nome utente o password errati", wrong);
+            Assert.Contains("(page CodeRegistrationPage)", noCode);
+            Assert.Equal(user.Username, App.Candidate.GetUsername());
+        }
+
+        /// <summary>Job 2: an account with several codes picks one of them after the login.</summary>
+        [Fact]
+        public void LoginWithSeveralCodesOffersTheChoice()
+        {
+            _f.ResetApp();
+            var user = _f.NewAccount(withCodes: 2);
+            string choice = null;
+            AccountFixture.OnScreen(() => new SNavigationPage(new LoginPage()), () =>
+            {
+                var screen = TextScreen.Command(null);
+                TextScreen.Command("type " + N(screen, "Entry (Username)") + " " + user.Username);
+                TextScreen.Command("type " + N(screen, "Entry (Password)") + " " + user.Password);
+                choice = AccountFixture.Until("tap " + N(screen, "[ Accedi ]"), "Patente B 2");
+            });
+
+            Assert.Contains("(page CodeChoicePage)", choice);
+            Assert.Contains("Patente B 1", choice);
+            Assert.Contains("Patente B 2", choice);
+        }
+
+        /// <summary>Job 3: the password rescue reaches the server (Recupero) and reports its answer.</summary>
+        [Fact]
+        public void PasswordRescueAsksTheServer()
+        {
+            _f.ResetApp();
+            var user = _f.NewAccount();
+            string unknown = null, sent = null;
+            AccountFixture.OnScreen(() => new SNavigationPage(new PasswordRescuePage()), () =>
+            {
+                var screen = TextScreen.Command(null);
+                TextScreen.Command("type " + N(screen, "Entry (Username)") + " " + user.Username);
+                TextScreen.Command("type " + N(screen, "Entry (Email)") + " altro@mail.example");
+                unknown = AccountFixture.Until("tap " + N(screen, "[ Recupera password ]"), "ALERT");
+                TextScreen.Command("yes");
+                TextScreen.Command("type " + N(screen, "Entry (Email)") + " " + user.Mail);
+                sent = AccountFixture.Until("tap " + N(screen, "[ Recupera password ]"), "ALERT");
+            });
+
+            Assert.Contains("Nome utente o email non trovati", unknown);
+            Assert.Contains("Ti abbiamo inviato una email con i dati richiesti!", sent);
+        }
+
+        /// <summary>Job 4: a taken username is answered with the server's suggestion; the account is created; the code is refused.</summary>
+        [Fact]
+        public void SignUpSuggestsAFreeNameCreatesTheAccountAndTheCodeIsRefused()
+        {
+            _f.ResetApp();
+            var taken = _f.NewAccount();
+            string takenScreen = null, refusedScreen = null;
+            var steps = 0;
+            AccountFixture.OnScreen(() => new SNavigationPage(new ContentPage()), () =>
+            {
+                MessagingCenter.Subscribe<SignUpViewModel>(this, SignUpViewModel.SignUpUsernameValidationCompletedMessage, s => steps++);
+                MessagingCenter.Subscribe<SignUpViewModel>(this, SignUpViewModel.SignUpAccountCompletedMessage, s => steps++);
+                var signUp = new SignUpViewModel(Application.Current.MainPage.Navigation) { Username = taken.Username, Password = "segreta1" };
+
+                signUp.CheckLoginCommand.Execute(null);
+                takenScreen = AccountFixture.Until(null, "ALERT");
+                TextScreen.Command("yes");
+
+                signUp.Username = taken.Username + "x";
+                signUp.CheckLoginCommand.Execute(null);
+                for (int i = 0; i < 150 && steps < 1; i++)
+                    TextScreen.Command("wait 0.2");
+                signUp.Email = "nuovo@mail.it";
+                signUp.RepeatEmail = "nuovo@mail.it";
+                signUp.SignUpCommand.Execute(null);
+                for (int i = 0; i < 150 && steps < 2; i++)
+                    TextScreen.Command("wait 0.2");
+
+                signUp.RegistrationCode = "ABCDE-1234-FGHI";
+                signUp.RegisterCodeCommand.Execute(null);
+                refusedScreen = AccountFixture.Until(null, "ALERT");
+                MessagingCenter.Unsubscribe<SignUpViewModel>(this, SignUpViewModel.SignUpUsernameValidationCompletedMessage);
+                MessagingCenter.Unsubscribe<SignUpViewModel>(this, SignUpViewModel.SignUpAccountCompletedMessage);
+            });
+
+            Assert.Contains("Prova con: " + taken.Username + "1", takenScreen);
+            Assert.Equal(2, steps);
+            Assert.True(App.Candidate.GetId() > 0);
+            Assert.Contains("Il codice inserito non è valido", refusedScreen);
+            Assert.Null(App.Candidate.CodiceAttivo);
+        }
+    }
+}
