@@ -33,7 +33,6 @@ namespace Java.Lang
     {
         public abstract long LongValue();
         public abstract double DoubleValue();
-        public int IntValue() { return (int)LongValue(); }
     }
 
     /// <summary>A Java boxed long.</summary>
@@ -111,21 +110,7 @@ namespace Java.Util
             return null;
         }
 
-        public Java.Lang.Object Get(Java.Lang.Object key)
-        {
-            foreach (var e in entries)
-            {
-                if (Equals(e.Key, key))
-                {
-                    return e.Value;
-                }
-            }
-            return null;
-        }
-
-        public int Size() { return entries.Count; }
-
-        /// <summary>The entries in the order they were put.</summary>
+        /// <summary>The entries in the order they were put (read by the Firebase stand-in).</summary>
         public IEnumerable<KeyValuePair<Java.Lang.Object, Java.Lang.Object>> Entries => entries;
     }
 }

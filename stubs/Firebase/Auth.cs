@@ -18,7 +18,7 @@ namespace Firebase.Auth
             IdToken = idToken;
         }
 
-        public string Uid { get; }
+        internal string Uid { get; }
         internal string IdToken { get; }
     }
 
@@ -63,9 +63,7 @@ namespace Firebase.Auth
             }
         }
 
-        public static FirebaseAuth Instance => GetInstance(FirebaseApp.Instance);
-
-        public FirebaseUser CurrentUser { get; private set; }
+        internal FirebaseUser CurrentUser { get; private set; }
 
         internal static string IdTokenOf(FirebaseApp app)
         {

@@ -1,7 +1,7 @@
 // Stand-in for Firebase.Database (Xamarin.Firebase.Database): references, queries, snapshots and listeners over the
 // stub server's JSON tree (REST: GET/PUT/PATCH/DELETE <db host>/<path>.json). Listeners are kept up to date by one
 // long-poll per database (GET /.json?shallow=true&wait=<etag>); on every change each listened node is read again and
-// value/child events are raised from the difference, whoever made the change.
+// value/child events are raised from the difference, whoever made the change. Queries: OrderByChild + EqualTo.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,25 +27,15 @@ namespace Firebase.Database
         void OnChildRemoved(DataSnapshot snapshot);
     }
 
-    /// <summary>An error reported to a listener.</summary>
+    /// <summary>An error reported to a listener (a refused or failed read).</summary>
     public class DatabaseError : Java.Lang.Object
     {
-        public const int Disconnected = -4;
-        public const int PermissionDenied = -3;
-        public const int UnknownError = -999;
-
-        public DatabaseError(int code, string message, string details)
+        internal DatabaseError(string message)
         {
-            Code = code;
             Message = message;
-            Details = details;
         }
 
-        public int Code { get; }
         public string Message { get; }
-        public string Details { get; }
-
-        public DatabaseException ToException() { return new DatabaseException(Message); }
 
         public override string ToString() { return "DatabaseError: " + Message; }
     }
@@ -55,18 +45,11 @@ namespace Firebase.Database
         public DatabaseException(string message) : base(message) { }
     }
 
-    /// <summary>Placeholders the server fills in.</summary>
-    public static class ServerValue
-    {
-        public static readonly IDictionary<string, string> Timestamp = new Dictionary<string, string> { { ".sv", "timestamp" } };
-    }
-
     /// <summary>Iteration over a snapshot's children.</summary>
     public static class IterableExtensions
     {
         public static System.Collections.IEnumerable ToEnumerable(this Java.Lang.IIterable source) { return source.Items; }
 
-        public static IEnumerable<T> ToEnumerable<T>(this Java.Lang.IIterable source) { return source.Items.Cast<T>(); }
     }
 
     /// <summary>An immutable copy of the data at a location.</summary>
@@ -82,17 +65,14 @@ namespace Firebase.Database
             this.queryOrder = queryOrder;
         }
 
-        public DatabaseReference Ref { get; }
+        internal DatabaseReference Ref { get; }
         public string Key => Ref.Key;
         public Java.Lang.Object Value => StubTransport.ToJava(data);
         public bool HasChildren => data is JObject o && o.Count > 0;
-        public long ChildrenCount => data is JObject o ? o.Count : 0;
 
         public bool Exists() { return data != null; }
 
         public Java.Lang.Object GetValue(bool useExportFormat) { return Value; }
-
-        public bool HasChild(string path) { return Child(path).Exists(); }
 
         public DataSnapshot Child(string path)
         {
@@ -161,11 +141,7 @@ namespace Firebase.Database
             }
         }
 
-        public static FirebaseDatabase Instance => GetInstance(FirebaseApp.Instance);
-
         public DatabaseReference Reference => new DatabaseReference(this, string.Empty);
-
-        public DatabaseReference GetReference(string path) { return new DatabaseReference(this, string.Join("/", StubTransport.SplitPath(path))); }
 
         internal string Url(string path, string query)
         {
@@ -317,28 +293,18 @@ namespace Firebase.Database
         }
     }
 
-    /// <summary>What a query selects: ordering, equality or range, limits.</summary>
+    /// <summary>What a query selects: children ordered by a child's value, optionally equal to a value.</summary>
     internal class QuerySpec
     {
-        public string OrderBy;          // null = key order, "$key", "$value" or a child path
-        public JToken EqualTo, StartAt, EndAt;
-        public bool HasEqualTo, HasStartAt, HasEndAt;
-        public int LimitFirst, LimitLast;
+        public string OrderBy;
+        public JToken EqualTo;
 
-        public bool IsDefault => OrderBy == null && !HasEqualTo && !HasStartAt && !HasEndAt && LimitFirst == 0 && LimitLast == 0;
+        public bool IsDefault => OrderBy == null && EqualTo == null;
 
         public QuerySpec Copy() { return (QuerySpec)MemberwiseClone(); }
 
         JToken SortValue(KeyValuePair<string, JToken> child)
         {
-            if (OrderBy == "$key")
-            {
-                return new JValue(child.Key);
-            }
-            if (OrderBy == "$value")
-            {
-                return child.Value;
-            }
             JToken node = child.Value;
             foreach (var part in StubTransport.SplitPath(OrderBy))
             {
@@ -356,29 +322,13 @@ namespace Firebase.Database
             }
             var children = obj.Properties().Select(p => new KeyValuePair<string, JToken>(p.Name, p.Value)).ToList();
             children.Sort((a, b) => StubTransport.CompareKeys(a.Key, b.Key));
-            if (OrderBy != null && OrderBy != "$key")
+            if (OrderBy != null)
             {
                 children = children.OrderBy(c => SortValue(c), Comparer<JToken>.Create(StubTransport.CompareValues)).ToList();
             }
-            if (HasEqualTo)
+            if (EqualTo != null)
             {
-                children = children.Where(c => StubTransport.CompareValues(SortValue(c), EqualTo) == 0 && SameKind(SortValue(c), EqualTo)).ToList();
-            }
-            if (HasStartAt)
-            {
-                children = children.Where(c => StubTransport.CompareValues(SortValue(c), StartAt) >= 0).ToList();
-            }
-            if (HasEndAt)
-            {
-                children = children.Where(c => StubTransport.CompareValues(SortValue(c), EndAt) <= 0).ToList();
-            }
-            if (LimitFirst > 0)
-            {
-                children = children.Take(LimitFirst).ToList();
-            }
-            if (LimitLast > 0)
-            {
-                children = children.Skip(Math.Max(0, children.Count - LimitLast)).ToList();
+                children = children.Where(c => StubTransport.CompareValues(SortValue(c), EqualTo) == 0).ToList();
             }
             if (children.Count == 0)
             {
@@ -390,11 +340,6 @@ namespace Firebase.Database
                 result[c.Key] = c.Value;
             }
             return result;
-        }
-
-        static bool SameKind(JToken a, JToken b)
-        {
-            return a != null && b != null;
         }
     }
 
@@ -433,14 +378,13 @@ namespace Firebase.Database
             {
                 if (Once)
                 {
-                    Cancel(new DatabaseError(DatabaseError.Disconnected, "Read of " + Query.Path + " failed: " + e.GetBaseException().Message, null));
+                    Cancel(new DatabaseError("Read of " + Query.Path + " failed: " + e.GetBaseException().Message));
                 }
                 return;
             }
             if (!response.Ok)
             {
-                Cancel(new DatabaseError(response.Status == 401 || response.Status == 403 ? DatabaseError.PermissionDenied : DatabaseError.UnknownError,
-                    "Listen at " + Query.Path + " failed: " + response.Text, null));
+                Cancel(new DatabaseError("Listen at " + Query.Path + " failed: " + response.Status + " " + response.Text));
                 return;
             }
             var data = Query.Spec.Apply(response.Json());
@@ -549,7 +493,7 @@ namespace Firebase.Database
         internal string Path { get; }
         internal QuerySpec Spec { get; }
 
-        public DatabaseReference Ref => new DatabaseReference(Database, Path);
+        internal DatabaseReference Ref => new DatabaseReference(Database, Path);
 
         Query With(Action<QuerySpec> change)
         {
@@ -559,17 +503,8 @@ namespace Firebase.Database
         }
 
         public Query OrderByChild(string path) { return With(s => s.OrderBy = path); }
-        public Query OrderByKey() { return With(s => s.OrderBy = "$key"); }
-        public Query OrderByValue() { return With(s => s.OrderBy = "$value"); }
-        public Query EqualTo(double value) { return With(s => { s.EqualTo = new JValue(value); s.HasEqualTo = true; }); }
-        public Query EqualTo(string value) { return With(s => { s.EqualTo = new JValue(value); s.HasEqualTo = true; }); }
-        public Query EqualTo(bool value) { return With(s => { s.EqualTo = new JValue(value); s.HasEqualTo = true; }); }
-        public Query StartAt(double value) { return With(s => { s.StartAt = new JValue(value); s.HasStartAt = true; }); }
-        public Query StartAt(string value) { return With(s => { s.StartAt = new JValue(value); s.HasStartAt = true; }); }
-        public Query EndAt(double value) { return With(s => { s.EndAt = new JValue(value); s.HasEndAt = true; }); }
-        public Query EndAt(string value) { return With(s => { s.EndAt = new JValue(value); s.HasEndAt = true; }); }
-        public Query LimitToFirst(int limit) { return With(s => s.LimitFirst = limit); }
-        public Query LimitToLast(int limit) { return With(s => s.LimitLast = limit); }
+
+        public Query EqualTo(double value) { return With(s => s.EqualTo = new JValue(value)); }
 
         public IValueEventListener AddValueEventListener(IValueEventListener listener)
         {
@@ -610,17 +545,6 @@ namespace Firebase.Database
             }
         }
 
-        public DatabaseReference Parent
-        {
-            get
-            {
-                var parts = StubTransport.SplitPath(Path).ToList();
-                return parts.Count == 0 ? null : new DatabaseReference(Database, string.Join("/", parts.Take(parts.Count - 1)));
-            }
-        }
-
-        public DatabaseReference Root => new DatabaseReference(Database, string.Empty);
-
         public DatabaseReference Child(string pathString)
         {
             if (pathString == null)
@@ -656,13 +580,9 @@ namespace Firebase.Database
             return json == null ? RemoveValue() : Database.Write(HttpMethod.Put, Path, json);
         }
 
-        public Task SetValueAsync(Java.Lang.Object value) { return SetValue(value); }
-
         public Task RemoveValue() { return Database.Write(new HttpMethod("DELETE"), Path, null); }
 
-        public Task RemoveValueAsync() { return RemoveValue(); }
-
-        public Task UpdateChildren(IDictionary<string, Java.Lang.Object> update)
+        public Task UpdateChildrenAsync(IDictionary<string, Java.Lang.Object> update)
         {
             var body = new JObject();
             foreach (var e in update)
@@ -671,8 +591,6 @@ namespace Firebase.Database
             }
             return Database.Write(new HttpMethod("PATCH"), Path, body);
         }
-
-        public Task UpdateChildrenAsync(IDictionary<string, Java.Lang.Object> update) { return UpdateChildren(update); }
 
         public override string ToString() { return Database.BaseUrl + "/" + Path; }
     }

@@ -7,10 +7,10 @@ namespace Firebase
     /// <summary>The options a Firebase app is created with.</summary>
     public class FirebaseOptions : Java.Lang.Object
     {
-        public string ApplicationId { get; private set; }
-        public string ApiKey { get; private set; }
-        public string DatabaseUrl { get; private set; }
-        public string ProjectId { get; private set; }
+        internal string ApplicationId { get; set; }
+        internal string ApiKey { get; set; }
+        internal string DatabaseUrl { get; set; }
+        internal string ProjectId { get; set; } = "privimex";
 
         /// <summary>Builds the options.</summary>
         public class Builder : Java.Lang.Object
@@ -20,7 +20,6 @@ namespace Firebase
             public Builder SetApplicationId(string applicationId) { options.ApplicationId = applicationId; return this; }
             public Builder SetApiKey(string apiKey) { options.ApiKey = apiKey; return this; }
             public Builder SetDatabaseUrl(string databaseUrl) { options.DatabaseUrl = databaseUrl; return this; }
-            public Builder SetProjectId(string projectId) { options.ProjectId = projectId; return this; }
             public FirebaseOptions Build() { return options; }
         }
     }
@@ -28,7 +27,7 @@ namespace Firebase
     /// <summary>A Firebase app: a name and its options. Apps live for the process.</summary>
     public class FirebaseApp : Java.Lang.Object
     {
-        public const string DefaultAppName = "[DEFAULT]";
+        const string DefaultAppName = "[DEFAULT]";
 
         static readonly Dictionary<string, FirebaseApp> apps = new Dictionary<string, FirebaseApp>();
 
@@ -38,8 +37,8 @@ namespace Firebase
             Options = options;
         }
 
-        public string Name { get; }
-        public FirebaseOptions Options { get; }
+        internal string Name { get; }
+        internal FirebaseOptions Options { get; }
 
         /// <summary>Registers a named app; a second app under the same name is refused, as Firebase does.</summary>
         public static FirebaseApp InitializeApp(Android.Content.Context context, FirebaseOptions options, string name)
@@ -68,8 +67,8 @@ namespace Firebase
             }
         }
 
-        /// <summary>The default app (the one google-services.json would configure).</summary>
-        public static FirebaseApp Instance
+        /// <summary>The default app (the one google-services.json would configure); Remote Config uses it.</summary>
+        internal static FirebaseApp Instance
         {
             get
             {
@@ -77,7 +76,7 @@ namespace Firebase
                 {
                     if (!apps.TryGetValue(DefaultAppName, out var app))
                     {
-                        app = new FirebaseApp(DefaultAppName, new FirebaseOptions.Builder().SetProjectId("privimex").Build());
+                        app = new FirebaseApp(DefaultAppName, new FirebaseOptions());
                         apps[DefaultAppName] = app;
                     }
                     return app;

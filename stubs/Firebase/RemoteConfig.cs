@@ -31,7 +31,6 @@ namespace Firebase.RemoteConfig
     public interface IFirebaseRemoteConfigInfo
     {
         FirebaseRemoteConfigSettings ConfigSettings { get; }
-        long FetchTimeMillis { get; }
     }
 
     class RemoteConfigInfo : Java.Lang.Object, IFirebaseRemoteConfigInfo
@@ -86,14 +85,6 @@ namespace Firebase.RemoteConfig
             }
         }
 
-        public void SetDefaults(IDictionary<string, Java.Lang.Object> values)
-        {
-            lock (gate)
-            {
-                defaults = values.ToDictionary(e => e.Key, e => e.Value?.ToString() ?? string.Empty);
-            }
-        }
-
         /// <summary>Fetches unless the last fetch is younger than the given seconds.</summary>
         public async Task FetchAsync(long cacheExpirationSeconds)
         {
@@ -103,7 +94,7 @@ namespace Firebase.RemoteConfig
                 return;
             }
             var app = FirebaseApp.Instance;
-            var url = string.Format(CultureInfo.InvariantCulture, FetchUrl, Uri.EscapeDataString(app.Options.ProjectId ?? "privimex"));
+            var url = string.Format(CultureInfo.InvariantCulture, FetchUrl, Uri.EscapeDataString(app.Options.ProjectId));
             StubTransport.Response response;
             try
             {

@@ -64,6 +64,7 @@ namespace Xamarin.Forms.Platform.Android
         public static string Command(string line)
         {
             var answer = line == null ? null : Execute(line);
+            Changed();
             UiThread.RunUntilQuiet(Settle, TimeSpan.FromSeconds(30));
             return (string.IsNullOrEmpty(answer) ? string.Empty : answer + Environment.NewLine) + Render();
         }

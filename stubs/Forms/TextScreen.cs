@@ -169,6 +169,11 @@ namespace Xamarin.Forms.Platform.Android
             var gone = shownPages.Where(p => !now.Contains(p)).Reverse().ToList();
             var come = now.Where(p => !shownPages.Contains(p)).ToList();
             shownPages = now;
+            if (gone.Count + come.Count > 0)
+            {
+                // Appearing handlers may change the pages again: look once more at the next idle moment.
+                Changed();
+            }
             foreach (var page in gone)
             {
                 page.SendDisappearing();

@@ -39,6 +39,12 @@ namespace PriviMex.Tests
         {
             Server = StubServer.Program.Start(0, Path.Combine(Dir, "server"));
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
+
+            // As MainActivity does: the device's notification state for the login's notification settings.
+            var app = typeof(App).Assembly;
+            typeof(DependencyService).GetMethods().First(m => m.Name == "Register" && m.GetGenericArguments().Length == 2)
+                .MakeGenericMethod(app.GetType("PriviMex.Dependencies.IDeviceInfo"), app.GetType("PriviMex.Droid.Dependencies.DeviceInfo"))
+                .Invoke(null, null);
         }
 
         /// <summary>A fresh database and service as the app's statics, no learner kept on the device.</summary>
@@ -114,9 +120,37 @@ namespace PriviMex.Tests
             var screen = TextScreen.Command(command);
             for (int i = 0; i < 150 && !screen.Contains(text); i++)
             {
+                // Some UI work lets the screen see a page the app switched to on its own.
+                UiThread.Post(() => { });
                 screen = TextScreen.Command("wait 0.2");
             }
             return screen;
+        }
+
+        /// <summary>
+        /// Signs in on the login screen as a user would (picking the named code when the account has
+        /// several) and waits until the app has the learner with the code's content downloaded.
+        /// </summary>
+        public static void LogIn(Credentials user, string pickCode = null)
+        {
+            Application.Current.MainPage = new SNavigationPage(new LoginPage());
+            var screen = Until(null, "LoginPage");
+            TextScreen.Command("type " + N(screen, "Entry (Username)") + " " + user.Username);
+            TextScreen.Command("type " + N(screen, "Entry (Password)") + " " + user.Password);
+            if (pickCode != null)
+            {
+                screen = Until("tap " + N(screen, "[ Accedi ]"), pickCode);
+                TextScreen.Command("tap " + N(screen, pickCode));
+            }
+            else
+            {
+                TextScreen.Command("tap " + N(screen, "[ Accedi ]"));
+            }
+            for (int i = 0; i < 300 && !App.BookInfo.Loaded; i++)
+            {
+                TextScreen.Command("wait 0.1");
+            }
+            Assert.True(App.BookInfo.Loaded);
         }
 
         /// <summary>Number of the first element on the screen whose line contains the text.</summary>
@@ -204,7 +238,7 @@ namespace PriviMex.Tests
                 empty = TextScreen.Command("tap " + N(screen, "[ Accedi ]"));
                 TextScreen.Command("yes");
                 TextScreen.Command("type " + N(screen, "Entry (Username)") + " " + user.Username);
-                TextScreen.Command("type " + N(screen, "Entry (Password)") + " sbagliata");
+                TextScreen.Command("type " + N(screen, "Entry (Password)") + " errata1");
                 wrong = AccountFixture.Until("tap " + N(screen, "[ Accedi ]"), "ALERT");
                 TextScreen.Command("yes");
                 TextScreen.Command("type " + N(screen, "Entry (Password)") + " " + user.Password);
@@ -299,6 +333,117 @@ namespace PriviMex.Tests
             Assert.True(App.Candidate.GetId() > 0);
             Assert.Contains("Il codice inserito non è valido", refusedScreen);
             Assert.Null(App.Candidate.CodiceAttivo);
+        }
+
+        /// <summary>Job 5: the home of a full account shows its items and the avatar opens the account tab.</summary>
+        [Fact]
+        public void HomeShowsTheFullAccountItems()
+        {
+            _f.ResetApp();
+            var user = _f.NewAccount(withCodes: 1);
+            string home = null;
+            var accountOpened = false;
+            AccountFixture.OnScreen(() => new ContentPage(), () =>
+            {
+                AccountFixture.LogIn(user);
+                MessagingCenter.Subscribe<HomeViewModel>(this, HomeViewModel.OpenAccountSettingsPageMessage, s => accountOpened = true);
+                var page = new HomePage();
+                Application.Current.MainPage = new SNavigationPage(page);
+                home = AccountFixture.Until(null, "DRAVOFEN QR");
+                ((HomeViewModel)page.BindingContext).OpenAccountSettingsCommand.Execute(null);
+                MessagingCenter.Unsubscribe<HomeViewModel>(this, HomeViewModel.OpenAccountSettingsPageMessage);
+            });
+
+            foreach (var item in new[] { "Quiz", "Videolezioni", "Aula", "Agenda", "DRAVOFEN QR", "Autoscuola" })
+                Assert.Contains(item, home);
+            Assert.DoesNotContain("Registra codice", home);
+            Assert.True(accountOpened);
+        }
+
+        /// <summary>Job 6: the listing's languages are listed; picking English downloads it and makes it the active one.</summary>
+        [Fact]
+        public void PickingALanguageDownloadsItAndSwitches()
+        {
+            _f.ResetApp();
+            var user = _f.NewAccount(withCodes: 1);
+            string languages = null;
+            var switched = false;
+            AccountFixture.OnScreen(() => new ContentPage(), () =>
+            {
+                AccountFixture.LogIn(user);
+                MessagingCenter.Subscribe<LanguageSettingsViewModel>(this, LanguageSettingsViewModel.SwitchLanguageCompletedMessage, s => switched = true);
+                Application.Current.MainPage = new SNavigationPage(new LanguageSettingsPage());
+                languages = AccountFixture.Until(null, "Inglese");
+                TextScreen.Command("tap " + N(languages, "Inglese"));
+                for (int i = 0; i < 300 && !switched; i++)
+                    TextScreen.Command("wait 0.1");
+                MessagingCenter.Unsubscribe<LanguageSettingsViewModel>(this, LanguageSettingsViewModel.SwitchLanguageCompletedMessage);
+            });
+
+            Assert.Contains("Italiano", languages);
+            Assert.True(switched);
+            Assert.Equal(2, App.Candidate.CodiceAttivo.IdLinguaAttiva);
+            Assert.Equal("The sign shows a dangerous bend to the right ahead",
+                new DomandaRepository(App.Database).GetFromLinguaAndListatoAsync(5001, 2, App.Candidate.CodiceAttivo.Listato.Id).Result.Text);
+        }
+
+        /// <summary>Job 7: a new code is refused with the server's message; the account's other code becomes the active one.</summary>
+        [Fact]
+        public void CodesRefuseANewCodeAndSwitchToTheOtherOne()
+        {
+            _f.ResetApp();
+            var user = _f.NewAccount(withCodes: 2);
+            string refused = null, switchAsked = null;
+            var switched = false;
+            AccountFixture.OnScreen(() => new ContentPage(), () =>
+            {
+                AccountFixture.LogIn(user, "Patente B 1");
+                MessagingCenter.Subscribe<CodeSettingsViewModel>(this, CodeSettingsViewModel.SwitchCodeCompletedMessage, s => switched = true);
+                var page = new CodeSettingsPage();
+                Application.Current.MainPage = new SNavigationPage(page);
+                var codes = AccountFixture.Until(null, "Patente B 2");
+                TextScreen.Command("type " + N(codes, "Entry (XXXXX-XXXX-XXXX)") + " ABCDE1234FGHI");
+                // The keyboard's done key of the code entry.
+                ((CodeSettingsViewModel)page.BindingContext).RegisterNewCodeCommand.Execute(null);
+                refused = AccountFixture.Until(null, "ALERT");
+                TextScreen.Command("yes");
+                switchAsked = AccountFixture.Until("tap " + N(codes, "Patente B 2"), "ALERT");
+                TextScreen.Command("yes");
+                for (int i = 0; i < 300 && !switched; i++)
+                    TextScreen.Command("wait 0.1");
+                MessagingCenter.Unsubscribe<CodeSettingsViewModel>(this, CodeSettingsViewModel.SwitchCodeCompletedMessage);
+            });
+
+            Assert.Contains("Il codice inserito non è valido", refused);
+            Assert.Contains("Vuoi fare i quiz del codice Patente B 2?", switchAsked);
+            Assert.True(switched);
+            Assert.Equal("Patente B 2", App.Candidate.CodiceAttivo.NomeCd);
+            Assert.Equal("Patente B 1", Assert.Single(App.Candidate.AltriCodici).NomeCd);
+            Assert.Equal(App.Candidate.CodiceAttivo.IdCodice, new LocalSettingsService().GetInt(LocalSettingsService.CodeId));
+        }
+
+        /// <summary>Job 8: results sync answers with the app's message; disconnecting resets the device and shows the login.</summary>
+        [Fact]
+        public void AccountSyncsAndDisconnects()
+        {
+            _f.ResetApp();
+            var user = _f.NewAccount(withCodes: 1);
+            string synced = null, login = null;
+            AccountFixture.OnScreen(() => new ContentPage(), () =>
+            {
+                AccountFixture.LogIn(user);
+                Application.Current.MainPage = new SNavigationPage(new AccountSettingsPage());
+                var account = AccountFixture.Until(null, "Sincronizza risultati");
+                synced = AccountFixture.Until("tap " + N(account, "Sincronizza risultati"), "ALERT");
+                TextScreen.Command("yes");
+                var asked = AccountFixture.Until("tap " + N(account, "ic_sign_out.png"), "ALERT");
+                login = AccountFixture.Until("yes", "LoginPage");
+            });
+
+            Assert.Contains("I tuoi risultati sono stati sincronizzati con l'autoscuola.", synced);
+            Assert.Contains("(page LoginPage)", login);
+            Assert.Null(App.Candidate);
+            Assert.Equal(-1, new LocalSettingsService().GetInt(LocalSettingsService.CandidateId));
         }
     }
 }

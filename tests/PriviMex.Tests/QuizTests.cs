@@ -79,7 +79,7 @@ namespace PriviMex.Tests
         /// A new account given a code by the server's admin call, logged in, with listing and
         /// sheets downloaded, set as the app's candidate on a navigation page of its own.
         /// </summary>
-        public async Task<INavigation> StartApp(int ripete = 1)
+        public async Task<INavigation> StartApp(int ripete = 1, int school = 0)
         {
             var db = new SDatabase(Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".db3"));
             var service = new MobileMgrService(db, ETipoMobileMgr.Milano);
@@ -88,7 +88,7 @@ namespace PriviMex.Tests
 
             var user = new Credentials { Username = "q" + Guid.NewGuid().ToString("N").Substring(0, 10), Password = "segreta1", Mail = "quiz@mail.example" };
             service.CreateAccount(user, new NotificationSettings(), "test");
-            GiveCode(user.Username, ripete);
+            GiveCode(user.Username, ripete, school);
             var candidate = new FullAccessCandidate(db, service);
             Assert.True((await candidate.FirstLogin(user)).Success());
             await listati.UpdateListato(candidate, false);
@@ -106,12 +106,12 @@ namespace PriviMex.Tests
             return navigationPage.Navigation;
         }
 
-        private void GiveCode(string user, int ripete)
+        private void GiveCode(string user, int ripete, int school)
         {
             var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + Server.Port + "/admin/account-code");
             request.Proxy = null;
             request.Method = "POST";
-            var body = Encoding.UTF8.GetBytes("{\"user\":\"" + user + "\",\"kid\":6,\"ripete\":" + ripete + "}");
+            var body = Encoding.UTF8.GetBytes("{\"user\":\"" + user + "\",\"kid\":6,\"ripete\":" + ripete + (school > 0 ? ",\"school\":" + school : "") + "}");
             using (var s = request.GetRequestStream())
                 s.Write(body, 0, body.Length);
             request.GetResponse().Dispose();
@@ -269,6 +269,22 @@ namespace PriviMex.Tests
             Assert.True(done.Status.Corrected);
             Assert.Equal(1, done.Statistics.Right);
             Assert.Equal(3, done.Statistics.Jumped);
+        }
+
+        /// <summary>
+        /// The sheets a driving school made for the learner come into the school book's group of
+        /// their kind, with a badge.
+        /// </summary>
+        [Fact]
+        public async Task SchoolSheetsAppearInTheirGroup()
+        {
+            await _f.StartApp(school: 1);
+
+            await new SheetsService(App.Database, App.MobileMgrManager).UpdateCustomSheets(App.Candidate, "test");
+
+            var topicGroup = App.BookInfo.GetBook(new BookItem { IdBook = -1 }).Corsi[0].Gruppi[0];
+            Assert.Single(topicGroup.Schede);
+            Assert.True(new GroupItem(topicGroup, true).HasNotification);
         }
 
         [Theory]

@@ -1,8 +1,10 @@
 using System.Linq;
 using System.Threading.Tasks;
 using Microcharts.Forms;
+using PriviMex.Exceptions;
 using PriviMex.Model.Entities.Sheet;
 using PriviMex.Pages;
+using PriviMex.Services;
 using PriviMex.SettingsService;
 using PriviMex.ViewModels;
 using PriviMex.Views.Item;
@@ -75,6 +77,16 @@ namespace PriviMex.Tests
             details.Layout(new Rectangle(0, 0, 360, 640));
             var donut = ((StackLayout)((ScrollView)details.Content).Content).Children.Select(c => ((StackLayout)((ContentView)c).Content).Children.OfType<ChartView>().Single()).First();
             Assert.Equal(new[] { 50f, 50f }, donut.Chart.Entries.Select(e => e.Value));
+        }
+
+        /// <summary>
+        /// The server refuses the statistics of a code that is not the candidate's.
+        /// </summary>
+        [Fact]
+        public async Task StatsOfAnotherCodeAreNotAvailable()
+        {
+            await _f.StartApp();
+            await Assert.ThrowsAsync<StatsException>(() => new StatsService(App.MobileMgrManager).LoadStats(App.Candidate.GetId(), App.Candidate.CodiceAttivo.IdCodice + 1000));
         }
     }
 }

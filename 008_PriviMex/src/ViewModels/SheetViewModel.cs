@@ -387,7 +387,7 @@ namespace PriviMex.ViewModels
             {
                 IsBusy = true;
                 var scheda = _sheet.GetScheda();
-                Manual manual = await SheetsService.GetManual(scheda.IdsLw, scheda.IdsHw, scheda.Id, _sheet.GetKid(), question.GetQuizId(), _sheet.ActiveCode.GetActiveLanguage());
+                Manual manual = await SheetsService.GetManual(scheda.IdsLw, scheda.IdsHw, scheda.Id, _sheet.GetKid(), question.IdDomanda, _sheet.ActiveCode.GetActiveLanguage());
                 await Navigation.PushAsync(new ManualPage(manual));
             }
             catch (Exception e)
