@@ -349,6 +349,9 @@ namespace PriviMex.Tests
                 MessagingCenter.Subscribe<HomeViewModel>(this, HomeViewModel.OpenAccountSettingsPageMessage, s => accountOpened = true);
                 var page = new HomePage();
                 Application.Current.MainPage = new SNavigationPage(page);
+                AccountFixture.Until(null, "(page HomePage)");
+                // The device lays the page out on its portrait screen.
+                page.Layout(new Rectangle(0, 0, 411, 683));
                 home = AccountFixture.Until(null, "DRAVOFEN QR");
                 ((HomeViewModel)page.BindingContext).OpenAccountSettingsCommand.Execute(null);
                 MessagingCenter.Unsubscribe<HomeViewModel>(this, HomeViewModel.OpenAccountSettingsPageMessage);
@@ -373,7 +376,7 @@ namespace PriviMex.Tests
                 AccountFixture.LogIn(user);
                 MessagingCenter.Subscribe<LanguageSettingsViewModel>(this, LanguageSettingsViewModel.SwitchLanguageCompletedMessage, s => switched = true);
                 Application.Current.MainPage = new SNavigationPage(new LanguageSettingsPage());
-                languages = AccountFixture.Until(null, "Inglese");
+                languages = AccountFixture.Until(null, "(page LanguageSettingsPage)");
                 TextScreen.Command("tap " + N(languages, "Inglese"));
                 for (int i = 0; i < 300 && !switched; i++)
                     TextScreen.Command("wait 0.1");
@@ -401,7 +404,7 @@ namespace PriviMex.Tests
                 MessagingCenter.Subscribe<CodeSettingsViewModel>(this, CodeSettingsViewModel.SwitchCodeCompletedMessage, s => switched = true);
                 var page = new CodeSettingsPage();
                 Application.Current.MainPage = new SNavigationPage(page);
-                var codes = AccountFixture.Until(null, "Patente B 2");
+                var codes = AccountFixture.Until(null, "(page CodeSettingsPage)");
                 TextScreen.Command("type " + N(codes, "Entry (XXXXX-XXXX-XXXX)") + " ABCDE1234FGHI");
                 // The keyboard's done key of the code entry.
                 ((CodeSettingsViewModel)page.BindingContext).RegisterNewCodeCommand.Execute(null);
@@ -433,7 +436,7 @@ namespace PriviMex.Tests
             {
                 AccountFixture.LogIn(user);
                 Application.Current.MainPage = new SNavigationPage(new AccountSettingsPage());
-                var account = AccountFixture.Until(null, "Sincronizza risultati");
+                var account = AccountFixture.Until(null, "(page AccountSettingsPage)");
                 synced = AccountFixture.Until("tap " + N(account, "Sincronizza risultati"), "ALERT");
                 TextScreen.Command("yes");
                 var asked = AccountFixture.Until("tap " + N(account, "ic_sign_out.png"), "ALERT");

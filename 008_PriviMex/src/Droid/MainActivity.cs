@@ -44,8 +44,7 @@ namespace PriviMex.Droid
             DependencyService.Register<IInvokeBrowser, SInvokeBrowserImplementation>();
             DependencyService.Register<IInvokeMarket, InvokeMarketImplementation>();
             DependencyService.Register<IMailComposer, MailComposerImplementation>();
-            DependencyService.Register<ISettingsService, SettingsService>();
-            DependencyService.Register<IVideoWidgetView, VideoWidgetViewImplementation>();
+            DependencyService.Register<ISettingsService, Dependencies.SettingsService>();
 
             LoadApplication(new App());
         }
