@@ -164,8 +164,8 @@ namespace PriviMex.Tests
         {
             var service = new MobileMgrService(_f.NewDatabase(), ETipoMobileMgr.Locale);
 
-            var e = Assert.ThrowsAny<Exception>(() => service.GetInfoListati().GetAwaiter().GetResult());
-            Assert.Contains("403", e.Message);
+            var e = Assert.Throws<WebException>(() => service.GetInfoListati().GetAwaiter().GetResult());
+            Assert.Equal(HttpStatusCode.Forbidden, ((HttpWebResponse)e.Response).StatusCode);
         }
     }
 }
