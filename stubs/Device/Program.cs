@@ -26,6 +26,8 @@ namespace PriviMex.Device
             if (!args.Contains("--no-server") && !Answers(port))
             {
                 server = StartServer(port);
+                // Ctrl+C ends the device: the server it started ends with it.
+                Console.CancelKeyPress += (s, e) => { if (!server.HasExited) server.Kill(); };
             }
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("http_proxy")))
             {
@@ -109,6 +111,7 @@ namespace PriviMex.Device
             activity.PerformDestroy();
             if (below == null)
             {
+                TextScreen.Out.WriteLine("(the app's last activity finished: the app is closed)");
                 TextScreen.Quit();
             }
         }

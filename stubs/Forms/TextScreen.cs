@@ -177,12 +177,37 @@ namespace Xamarin.Forms.Platform.Android
             foreach (var page in gone)
             {
                 page.SendDisappearing();
+                ShowNative(page, false);
             }
             foreach (var page in come)
             {
                 // A renderer marks its page platform-enabled; until then Forms holds back the page's dialogs.
                 page.IsPlatformEnabled = true;
                 page.SendAppearing();
+                ShowNative(page, true);
+            }
+        }
+
+        /// <summary>A page with an exported renderer gets it, laid out on the screen and told when its window shows or goes.</summary>
+        static void ShowNative(Page page, bool visible)
+        {
+            if (Activity == null || Platform.RendererType(page.GetType()) == null)
+            {
+                return;
+            }
+            try
+            {
+                var renderer = Platform.GetRenderer(page) ?? Platform.CreateRendererWithContext(page, Activity);
+                if (visible)
+                {
+                    page.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+                    renderer.Tracker.UpdateLayout();
+                }
+                renderer.View.DispatchWindowVisibilityChanged(visible ? global::Android.Views.ViewStates.Visible : global::Android.Views.ViewStates.Gone);
+            }
+            catch (Exception e)
+            {
+                notices.Add("renderer of " + page.GetType().Name + " failed: " + e.Message);
             }
         }
 

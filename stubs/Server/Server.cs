@@ -2,13 +2,14 @@
 //
 // Registration API (for handlers in other files of this program):
 //   server.Register(host, pathPrefix, handler);
-//     host       "api.quizservice.example" (case-insensitive) or "*" for any host;
+//     host       "api.quizservice.example" (case-insensitive), "*" for any host, or "loopback" for
+//                requests sent straight to the server's own port (never proxied: admin calls);
 //     pathPrefix "/token" etc., case-insensitive; the longest matching prefix wins;
 //     handler    Func<StubRequest, StubResponse>: build the answer from req.Method, req.Host, req.Path,
 //                req.Query, req.Headers, req.Body / req.BodyText / req.Form(). Return
 //                StubResponse.Text/Json/Bytes(...). To keep the connection for yourself (websocket),
 //                write to req.Connection and return StubResponse.Hijacked.
-//   Add one line per handler file in Program.Main, e.g.  MyHandlers.Register(server);
+//   Add one line per handler file in Program.Start, e.g.  MyHandlers.Register(server);
 // Requests reach it three ways: through http_proxy with an absolute URI (plain HTTP), through CONNECT
 // (HTTPS, TLS ended here with a host certificate signed by the server's own CA), or straight to the
 // loopback port (req.IsDirect: only these may use the /admin/ calls).

@@ -146,11 +146,11 @@ namespace PriviMex.Tests
             {
                 TextScreen.Command("tap " + N(screen, "[ Accedi ]"));
             }
-            for (int i = 0; i < 300 && !App.BookInfo.Loaded; i++)
+            for (int i = 0; i < 300 && !App.BookInfo.Loaded && !screen.Contains("ALERT"); i++)
             {
-                TextScreen.Command("wait 0.1");
+                screen = TextScreen.Command("wait 0.1");
             }
-            Assert.True(App.BookInfo.Loaded);
+            Assert.True(App.BookInfo.Loaded, screen);
         }
 
         /// <summary>Number of the first element on the screen whose line contains the text.</summary>

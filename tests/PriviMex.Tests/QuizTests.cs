@@ -37,9 +37,12 @@ namespace PriviMex.Tests
     {
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "privimex-quiz-" + Guid.NewGuid().ToString("N"));
         public readonly StubServer.Server Server;
+        private readonly string _dataDir = Environment.GetEnvironmentVariable("PRIVIMEX_DATA_DIR");
 
         public QuizFixture()
         {
+            // The app's files (settings among them) go to this fixture's folder.
+            Environment.SetEnvironmentVariable("PRIVIMEX_DATA_DIR", Path.Combine(Dir, "device"));
             var serverDir = Path.Combine(Dir, "server");
             Directory.CreateDirectory(serverDir);
             var state = JObject.Parse(File.ReadAllText(StubServer.Program.SeedPath()));
@@ -119,6 +122,7 @@ namespace PriviMex.Tests
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("PRIVIMEX_DATA_DIR", _dataDir);
             Server.Stop();
             Directory.Delete(Dir, true);
         }
