@@ -46,13 +46,15 @@ namespace Xamarin.Forms
     {
         public ExportRendererAttribute(Type handler, Type target) : base(handler, target)
         {
-            Handler = handler;
-            Target = target;
+            ViewType = handler;
+            RendererType = target;
         }
 
-        public Type Handler { get; }
+        /// <summary>The Forms element type (the first argument).</summary>
+        public Type ViewType { get; }
 
-        public Type Target { get; }
+        /// <summary>The renderer type (the second argument).</summary>
+        public Type RendererType { get; }
     }
 }
 

@@ -278,10 +278,10 @@ namespace Xamarin.Forms.Platform.Android
                 .SelectMany(a => a.GetCustomAttributes<ExportRendererAttribute>()).ToList();
             for (var type = elementType; type != null && type != typeof(object); type = type.BaseType)
             {
-                var export = exports.FirstOrDefault(x => x.Target == type && typeof(IVisualElementRenderer).IsAssignableFrom(x.Handler));
+                var export = exports.FirstOrDefault(x => x.ViewType == type && typeof(IVisualElementRenderer).IsAssignableFrom(x.RendererType));
                 if (export != null)
                 {
-                    return export.Handler;
+                    return export.RendererType;
                 }
             }
             return null;

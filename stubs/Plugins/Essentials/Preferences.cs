@@ -1,4 +1,5 @@
 // Stands in for Xamarin.Essentials.Preferences: the app's key/value settings, kept in a JSON file in the app's data folder.
+using System;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -46,21 +47,37 @@ namespace Xamarin.Essentials
             {
                 var values = Load();
                 values[key] = value;
+                // Written aside and renamed over the file, so another process never reads half a file.
                 var path = FilePath();
-                var temp = path + ".tmp";
+                var temp = path + "." + Guid.NewGuid().ToString("N") + ".tmp";
                 File.WriteAllText(temp, values.ToString(Formatting.Indented));
                 if (File.Exists(path))
                 {
-                    File.Delete(path);
+                    File.Replace(temp, path, null);
                 }
-                File.Move(temp, path);
+                else
+                {
+                    File.Move(temp, path);
+                }
             }
         }
 
         private static JObject Load()
         {
             var path = FilePath();
-            return File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
+            if (!File.Exists(path))
+            {
+                return new JObject();
+            }
+            try
+            {
+                return JObject.Parse(File.ReadAllText(path));
+            }
+            catch (JsonReaderException)
+            {
+                // As Android does with an unreadable preferences file: start again from no values.
+                return new JObject();
+            }
         }
 
         private static string FilePath()
