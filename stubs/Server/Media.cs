@@ -10,7 +10,7 @@ namespace PriviMex.StubServer
 {
     /// <summary>
     /// Serves the quiz images the content names (blank PNGs), icons, badges and skins, and the videos
-    /// of the state (a bare MP4 header, also in the low-resolution "L.mp4" form the app asks for).
+    /// of the state (a blank MP4 of the video's length, also in the low-resolution "L.mp4" form the app asks for).
     /// </summary>
     public class Media
     {
@@ -43,7 +43,7 @@ namespace PriviMex.StubServer
                     var v = _state.Video.FirstOrDefault(x => x.File == video.Groups[1].Value + ".mp4" || x.File == video.Groups[1].Value + video.Groups[2].Value + ".mp4");
                     if (v == null)
                         return StubResponse.Text(404, "No video " + path);
-                    return StubResponse.Bytes("video/mp4", Mp4(v.File));
+                    return StubResponse.Bytes("video/mp4", Mp4(v.File, v.Seconds));
                 }
             }
             if (path.EndsWith(".png", StringComparison.OrdinalIgnoreCase) || path.EndsWith(".jpg", StringComparison.OrdinalIgnoreCase))
@@ -106,8 +106,11 @@ namespace PriviMex.StubServer
             s.Write(new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }, 0, 4);
         }
 
-        /// <summary>An MP4 with only its file-type box and an empty media box named after the file.</summary>
-        private static byte[] Mp4(string name)
+        /// <summary>
+        /// An MP4 with its file-type box, a box naming the file and a blank media-data box sized for the
+        /// play time at 2 Mbit/s (what a player reads as its length).
+        /// </summary>
+        private static byte[] Mp4(string name, int seconds)
         {
             var s = new MemoryStream();
             WriteBE(s, 20);
@@ -116,6 +119,10 @@ namespace PriviMex.StubServer
             WriteBE(s, (uint)(8 + title.Length));
             s.Write(Encoding.ASCII.GetBytes("free"), 0, 4);
             s.Write(title, 0, title.Length);
+            int data = seconds * 250000;
+            WriteBE(s, (uint)(8 + data));
+            s.Write(Encoding.ASCII.GetBytes("mdat"), 0, 4);
+            s.Write(new byte[data], 0, data);
             return s.ToArray();
         }
 

@@ -276,17 +276,14 @@ namespace PriviMex.StubServer
                 Candidate = candidate, Code = code, Hw = (int)code, Lw = t.IdsLw, Lst = t.Lst, Template = t.IdsLw, T1 = t.T1, T2 = t.T2, Idb = t.Idb, Idc = t.Idc,
                 Idg = t.Idg, Lez = t.Lez, Num = t.Num, Mxtm = t.Mxtm, Pr = t.Pr, Mcrm = t.Mcrm, Grp = t.Grp, Tit = t.Tit
             };
-            foreach (var q in t.Q)
-                sheet.Qz.Add(new SheetQuiz { Id = _state.NextId("quiz", 100000001), Q = q, A = SingleStatement(q) });
+            // One quiz row per statement (answer) of each question, as the app grades them.
+            foreach (var q in t.Q.Select(id => _state.Domande.First(d => d.Qst == id)))
+            {
+                foreach (var a in q.Risposte)
+                    sheet.Qz.Add(new SheetQuiz { Id = _state.NextId("quiz", 100000001), Q = q.Qst, A = a.Aswx });
+            }
             _state.Sheets.Add(sheet);
             return sheet;
-        }
-
-        /// <summary>The answer id of a question made of one true/false statement, else -1.</summary>
-        private int SingleStatement(int qst)
-        {
-            var q = _state.Domande.FirstOrDefault(d => d.Qst == qst);
-            return q != null && q.Risposte.Count == 1 ? q.Risposte[0].Aswx : -1;
         }
 
         private static JObject SheetJson(Sheet s, bool withOwner)
@@ -461,11 +458,20 @@ namespace PriviMex.StubServer
                 wrong = wrong.Where(q => lessons.Length == 0 || lessons.Contains(LessonOf(q.Q))).GroupBy(q => new { q.Q, q.A }).Select(g => g.First()).ToList();
                 if (wrong.Count == 0)
                     return new WSJSONDataRet { JSONData = "", ReturnValue = Err(8, "Non ci sono errori da ripassare") };
+                // The app lays a sheet out by its statements per question: a revision holds the wrong
+                // one-statement questions, or else the wrong questions of three, each with all its statements.
+                var single = wrong.Where(q => StatementsOf(q.Q) == 1).ToList();
+                if (single.Count == 0)
+                    wrong = wrong.Select(q => q.Q).Distinct().SelectMany(q => _state.Domande.First(d => d.Qst == q).Risposte.Select(a => new SheetQuiz { Q = q, A = a.Aswx })).ToList();
+                else
+                    wrong = single;
+                int statements = StatementsOf(wrong[0].Q);
+                var mode = _state.ModiQuiz.FirstOrDefault(m => (int?)m["mqqq"] == statements) ?? _state.ModiQuiz.FirstOrDefault();
                 var sheet = new Sheet
                 {
                     Candidate = IDCandidato, Code = IDQuizCasa, Hw = (int)IDQuizCasa, Lw = (int)_state.NextId("ripasso", 900001), Lst = (int)listing.IDListato, T1 = 5,
                     T2 = 0, Idb = 0, Idc = (int)IDCorso, Lez = lessons.FirstOrDefault(), Num = 1, Mxtm = wrong.Count * 60, Pr = demo ? 1 : 0, Grp = "R", Tit = "Ripasso errori",
-                    Mcrm = (int?)_state.ModiQuiz.FirstOrDefault()?["mcrm"] ?? 0
+                    Mcrm = (int?)mode?["mcrm"] ?? 0
                 };
                 foreach (var w in wrong)
                     sheet.Qz.Add(new SheetQuiz { Id = _state.NextId("quiz", 100000001), Q = w.Q, A = w.A });
@@ -475,6 +481,8 @@ namespace PriviMex.StubServer
                 return new WSJSONDataRet { JSONData = json.ToString(Formatting.None), ReturnValue = Ok() };
             }
         }
+
+        private int StatementsOf(int qst) => _state.Domande.FirstOrDefault(d => d.Qst == qst)?.Risposte.Count ?? 0;
 
         public WSJSONDataRet GetManPage(string key, uint ids_lw, uint ids_lhw, uint idqe, uint kid, uint idqz, uint lang)
         {
@@ -531,7 +539,9 @@ namespace PriviMex.StubServer
                 var error = Access(IDCandidato, IDQuizCasa, out _, out var listing, out bool demo);
                 if (error != null)
                     return new WSJSONDataRet { JSONData = "", ReturnValue = error };
-                var videos = _state.Video.Where(v => v.Lst == listing.IDListato && (v.Demo || !(demo || demoMode)));
+                var videos = _state.Video.Where(v => v.Lst == listing.IDListato && (v.Demo || !(demo || demoMode))).ToList();
+                // A section per group; each video names its lesson, and the lesson lists the section's
+                // videos of that lesson. movieUrl is the video's id for GetUrl; imgUrl is a path on BaseUri.
                 var json = new
                 {
                     video = videos.GroupBy(v => v.Group).Select(g => new
@@ -539,8 +549,15 @@ namespace PriviMex.StubServer
                         desc = g.Key, type = g.First().Type, play = g.First().Play,
                         list = g.Select(v => new
                         {
-                            movieUrl = BaseUri + "/wwwcommon/video/" + v.File, imgUrl = BaseUri + "/wwwcommon/video/" + v.Id + ".jpg", @checked = false,
-                            lezs = new[] { new { lez = State.Text(_state.Lezioni.FirstOrDefault(l => l.Id == v.Lez)?.Descr, 0), video = new uint[] { v.Id } } }
+                            movieUrl = v.Id.ToString(), imgUrl = "/wwwcommon/video/" + v.Id + ".jpg", @checked = true,
+                            lezs = v.Lez == 0 ? new object[0] : new object[]
+                            {
+                                new
+                                {
+                                    lez = State.Text(_state.Lezioni.FirstOrDefault(l => l.Id == v.Lez)?.Descr, 0),
+                                    video = g.Where(y => y.Lez == v.Lez).Select(y => new { movieUrl = y.Id.ToString(), imgUrl = "/wwwcommon/video/" + y.Id + ".jpg", @checked = true })
+                                }
+                            }
                         })
                     })
                 };

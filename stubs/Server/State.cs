@@ -104,10 +104,11 @@ namespace PriviMex.StubServer
         public int[] Q;
     }
 
+    /// <summary>A video lesson: its section (Group, Play 1 for 360°), lesson, file and play time.</summary>
     public class Video
     {
         public uint Id;
-        public int Lst, Lez, Type, Play;
+        public int Lst, Lez, Type, Play, Seconds;
         public string File, Group;
         public bool Demo;
         public Dictionary<string, string> Desc;

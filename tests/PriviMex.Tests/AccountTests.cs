@@ -114,11 +114,11 @@ namespace PriviMex.Tests
                 throw new Exception(failure.Message, failure);
         }
 
-        /// <summary>Runs the command, then lets the app work until the screen shows the text (at most 30 s).</summary>
+        /// <summary>Runs the command, then lets the app work until the screen shows the text (at most a few minutes: the first SOAP calls of a run are slow on Mono).</summary>
         public static string Until(string command, string text)
         {
             var screen = TextScreen.Command(command);
-            for (int i = 0; i < 150 && !screen.Contains(text); i++)
+            for (int i = 0; i < 600 && !screen.Contains(text); i++)
             {
                 // Some UI work lets the screen see a page the app switched to on its own.
                 UiThread.Post(() => { });
@@ -146,7 +146,7 @@ namespace PriviMex.Tests
             {
                 TextScreen.Command("tap " + N(screen, "[ Accedi ]"));
             }
-            for (int i = 0; i < 300 && !App.BookInfo.Loaded && !screen.Contains("ALERT"); i++)
+            for (int i = 0; i < 900 && !App.BookInfo.Loaded && !screen.Contains("ALERT"); i++)
             {
                 screen = TextScreen.Command("wait 0.1");
             }
@@ -313,12 +313,12 @@ namespace PriviMex.Tests
 
                 signUp.Username = taken.Username + "x";
                 signUp.CheckLoginCommand.Execute(null);
-                for (int i = 0; i < 150 && steps < 1; i++)
+                for (int i = 0; i < 600 && steps < 1; i++)
                     TextScreen.Command("wait 0.2");
                 signUp.Email = "nuovo@mail.it";
                 signUp.RepeatEmail = "nuovo@mail.it";
                 signUp.SignUpCommand.Execute(null);
-                for (int i = 0; i < 150 && steps < 2; i++)
+                for (int i = 0; i < 600 && steps < 2; i++)
                     TextScreen.Command("wait 0.2");
 
                 signUp.RegistrationCode = "ABCDE-1234-FGHI";
@@ -378,7 +378,7 @@ namespace PriviMex.Tests
                 Application.Current.MainPage = new SNavigationPage(new LanguageSettingsPage());
                 languages = AccountFixture.Until(null, "(page LanguageSettingsPage)");
                 TextScreen.Command("tap " + N(languages, "Inglese"));
-                for (int i = 0; i < 300 && !switched; i++)
+                for (int i = 0; i < 900 && !switched; i++)
                     TextScreen.Command("wait 0.1");
                 MessagingCenter.Unsubscribe<LanguageSettingsViewModel>(this, LanguageSettingsViewModel.SwitchLanguageCompletedMessage);
             });
@@ -412,7 +412,7 @@ namespace PriviMex.Tests
                 TextScreen.Command("yes");
                 switchAsked = AccountFixture.Until("tap " + N(codes, "Patente B 2"), "ALERT");
                 TextScreen.Command("yes");
-                for (int i = 0; i < 300 && !switched; i++)
+                for (int i = 0; i < 900 && !switched; i++)
                     TextScreen.Command("wait 0.1");
                 MessagingCenter.Unsubscribe<CodeSettingsViewModel>(this, CodeSettingsViewModel.SwitchCodeCompletedMessage);
             });

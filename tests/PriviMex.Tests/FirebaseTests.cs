@@ -194,49 +194,63 @@ public class FirebaseTests : IClassFixture<FirebaseTests.ServerFixture>
     [Fact]
     public async Task RemoteConfigReadsTheValuesSwitchedOnTheServer()
     {
-        await _f.Send("PATCH", "/remoteconfig",
-            "{\"server_maintenance_enabled\":\"true\",\"force_update_required\":\"true\",\"force_update_current_version\":\"99.0.0\"," +
-            "\"login_check\":\"false\",\"demo_video_max_count\":\"7\",\"quiz_min_version_required\":\"2.3\"}");
-        var remoteConfig = new RemoteConfigImplementation();
-        remoteConfig.Init(new LocalSettingsService());
-        // Developer mode fetches past the 15-minute cache, which an earlier fetch in this process may have filled.
-        FirebaseRemoteConfig.Instance.SetConfigSettings(new FirebaseRemoteConfigSettings.Builder().SetDeveloperModeEnabled(true).Build());
+        var appVersion = Environment.GetEnvironmentVariable("PRIVIMEX_APP_VERSION");
+        Environment.SetEnvironmentVariable("PRIVIMEX_APP_VERSION", "2.1.0");
+        try
+        {
+            await _f.Send("PATCH", "/remoteconfig",
+                "{\"server_maintenance_enabled\":\"true\",\"force_update_required\":\"true\",\"force_update_current_version\":\"2.2.0\"," +
+                "\"login_check\":\"false\",\"demo_video_max_count\":\"7\",\"quiz_min_version_required\":\"2.3\"}");
+            var remoteConfig = new RemoteConfigImplementation();
+            remoteConfig.Init(new LocalSettingsService());
+            // Developer mode fetches past the 15-minute cache, which an earlier fetch in this process may have filled.
+            FirebaseRemoteConfig.Instance.SetConfigSettings(new FirebaseRemoteConfigSettings.Builder().SetDeveloperModeEnabled(true).Build());
 
-        await remoteConfig.FetchData();
+            await remoteConfig.FetchData();
 
-        Assert.True(remoteConfig.ServerMaintenanceEnabled());
-        Assert.True(remoteConfig.ForceUpdateEnabled());
-        Assert.False(remoteConfig.LoginCheckEnabled());
-        Assert.Equal(7, remoteConfig.GetDemoVideoMaxCount());
-        Assert.Equal(23, remoteConfig.GetQuizMinVersionRequired());
+            Assert.True(remoteConfig.ServerMaintenanceEnabled());
+            Assert.True(remoteConfig.ForceUpdateEnabled());
+            Assert.False(remoteConfig.LoginCheckEnabled());
+            Assert.Equal(7, remoteConfig.GetDemoVideoMaxCount());
+            Assert.Equal(23, remoteConfig.GetQuizMinVersionRequired());
+
+            await _f.Send("PATCH", "/remoteconfig", "{\"force_update_current_version\":\"2.1.0\"}");
+            await remoteConfig.FetchData();
+
+            Assert.False(remoteConfig.ForceUpdateEnabled());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("PRIVIMEX_APP_VERSION", appVersion);
+        }
     }
 
     [Fact]
     public async Task AValueWrittenFromOutsideReachesTheAppsListener()
     {
         var services = new QuizAppServicesManager();
-        var appIds = new List<string>();
+        var first = new TaskCompletionSource<ServicesEventArgs>();
         var changed = new TaskCompletionSource<bool>();
         services.OnStateChanged += (s, e) =>
         {
-            lock (appIds)
+            first.TrySetResult(e);
+            if (e?.CurrentCloudServices.CurrentAppId == "device-B")
             {
-                appIds.Add(e?.CurrentCloudServices.CurrentAppId);
-                if (e?.CurrentCloudServices.CurrentAppId == "device-B")
-                {
-                    changed.TrySetResult(true);
-                }
+                changed.TrySetResult(true);
             }
         };
         var record = FirebaseDatabase.GetInstance(FirebaseApp.GetInstance("quizapp_services")).Reference
             .Child(FirebaseDatabaseFields.QuizAppServices).Child("CODE-2");
         record.AddValueEventListener(services);
 
+        // A record with no app_id yet is reported as null, so the manager claims it rather than logging out.
+        Assert.Same(first.Task, await Task.WhenAny(first.Task, Task.Delay(15000)));
+        Assert.Null(first.Task.Result);
+
         await _f.Send("PUT", "/firebase/quizapp-services-database.example/" + Uri.EscapeDataString(FirebaseDatabaseFields.QuizAppServices) + "/CODE-2/app_id.json", "\"device-B\"");
 
         Assert.Same(changed.Task, await Task.WhenAny(changed.Task, Task.Delay(15000)));
         record.RemoveEventListener(services);
-        Assert.Null(appIds[0]);
     }
 
     private static ServicesEventArgs Record(string appId) => new ServicesEventArgs(new CloudServices(new ParserJson("{\"app_id\":\"" + appId + "\"}")));

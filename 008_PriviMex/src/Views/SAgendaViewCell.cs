@@ -525,11 +525,11 @@ namespace PriviMex.Views
             var date = StartTime;
             var lessonDate = LessonStartTime;
 
-            // Appointments take their date from StartTime and every other event type from
+            // Driving lessons take their date from StartTime and every other event type from
             // LessonStartTime. "ddd" gives the abbreviated weekday name of the current culture.
-            _weekday.Text = TipoEvento == ETipoEvento.Appuntamento ? StringUtil.UppercaseFirst(date.ToString("ddd")) : StringUtil.UppercaseFirst(lessonDate.ToString("ddd"));
-            _day.Text = TipoEvento == ETipoEvento.Appuntamento ? date.Day.ToString() : lessonDate.Day.ToString();
-            _month.Text = TipoEvento == ETipoEvento.Appuntamento ? DateUtil.ToMonthString(date.Month) : DateUtil.ToMonthString(lessonDate.Month);
+            _weekday.Text = TipoEvento == ETipoEvento.Guida ? StringUtil.UppercaseFirst(date.ToString("ddd")) : StringUtil.UppercaseFirst(lessonDate.ToString("ddd"));
+            _day.Text = TipoEvento == ETipoEvento.Guida ? date.Day.ToString() : lessonDate.Day.ToString();
+            _month.Text = TipoEvento == ETipoEvento.Guida ? DateUtil.ToMonthString(date.Month) : DateUtil.ToMonthString(lessonDate.Month);
         }
 
         private void SetNotes()
