@@ -157,7 +157,7 @@ namespace Xamarin.Forms.Platform.Android
 
         static string Answer(int number, string text)
         {
-            if (dialogs.Count == 0) return "no dialog open";
+            if (dialogs.Count == 0) return AnswerNative(number);
             var dialog = dialogs[0];
             var buttons = DialogButtons(dialog);
             if (number < 1 || number > buttons.Count) return "choose alert 1.." + buttons.Count;
@@ -168,6 +168,18 @@ namespace Xamarin.Forms.Platform.Android
                 case ActionSheetArguments sheet: sheet.SetResult(buttons[number - 1]); break;
                 case PromptArguments prompt: prompt.SetResult(number == 1 ? text ?? prompt.InitialValue ?? string.Empty : null); break;
             }
+            Changed();
+            return null;
+        }
+
+        /// <summary>Taps button N (positive, negative, neutral, as listed) of an open Android alert.</summary>
+        static string AnswerNative(int number)
+        {
+            var alert = global::Android.App.Dialog.Showing.OfType<global::Android.App.AlertDialog>().FirstOrDefault();
+            if (alert == null) return "no dialog open";
+            var which = alert.Buttons.Keys.OrderByDescending(k => k).ToList();
+            if (number < 1 || number > which.Count) return "choose alert 1.." + which.Count;
+            alert.Click(which[number - 1]);
             Changed();
             return null;
         }
@@ -269,7 +281,7 @@ namespace Xamarin.Forms.Platform.Android
         {
             switch (target.Element)
             {
-                case Entry entry: entry.Text = text; break;
+                case Entry entry: entry.Text = text; entry.SendCompleted(); break;
                 case Editor editor: editor.Text = text; break;
                 case SearchBar search: search.Text = text; ((ISearchBarController)search).OnSearchButtonPressed(); break;
                 case DatePicker date: date.Date = DateTime.Parse(text, CultureInfo.InvariantCulture); break;

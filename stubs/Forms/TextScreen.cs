@@ -184,6 +184,8 @@ namespace Xamarin.Forms.Platform.Android
                 // A renderer marks its page platform-enabled; until then Forms holds back the page's dialogs.
                 page.IsPlatformEnabled = true;
                 page.SendAppearing();
+                // Laid out at the screen's size, as the platform does, so size-driven pages build their content.
+                page.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
                 ShowNative(page, true);
             }
         }
@@ -276,6 +278,11 @@ namespace Xamarin.Forms.Platform.Android
             {
                 var alert = native as global::Android.App.AlertDialog;
                 text.AppendLine(" (android dialog: " + (alert == null ? native.GetType().Name : alert.Title + " - " + alert.Message) + ")");
+                if (alert != null)
+                {
+                    var buttons = alert.Buttons.OrderByDescending(b => b.Key).Select((b, i) => "alert " + (i + 1) + " = " + b.Value);
+                    text.AppendLine(" answer: " + string.Join(", ", buttons));
+                }
             }
             foreach (var notice in notices)
             {

@@ -17,6 +17,9 @@ namespace PriviMex.StubServer
     {
         public const string BaseUri = "https://mobilemgr.quizserver.example";
 
+        /// <summary>Videos are streamed from the same host over plain HTTP.</summary>
+        public const string VideoUri = "http://mobilemgr.quizserver.example/wwwcommon/video/";
+
         private readonly State _state;
 
         public MobileMgr(State state)
@@ -44,6 +47,13 @@ namespace PriviMex.StubServer
             listing = null;
             demo = false;
             account = AccountById(idCandidato);
+            if (account == null && idCandidato == 0)
+            {
+                // The demo ("Trovami e Provami") has no account: candidate 0 tries a listing.
+                demo = true;
+                listing = DemoListing(idQuizCasa);
+                return listing == null ? Err(11, "Listato non disponibile") : null;
+            }
             if (account == null)
                 return Err(10, "Candidato sconosciuto");
             var codes = CodesOf(account);
@@ -528,7 +538,7 @@ namespace PriviMex.StubServer
                 var video = _state.Video.FirstOrDefault(v => v.Id == idImage && (idListato == 0 || v.Lst == idListato));
                 if (video == null)
                     return new WSUrlRet { Url = "", ReturnValue = Err(11, "Video non trovato") };
-                return new WSUrlRet { UrlKind = 1, Url = BaseUri + "/wwwcommon/video/" + video.File, ReturnValue = Ok() };
+                return new WSUrlRet { UrlKind = 1, Url = VideoUri + video.File, ReturnValue = Ok() };
             }
         }
 

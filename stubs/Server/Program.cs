@@ -54,6 +54,8 @@ namespace PriviMex.StubServer
             server.Register("loopback", "/admin/account-code", mobileMgr.AdminAccountCode);
             // Handlers of other files register here, one line each (see Server.cs).
             FirebaseHandlers.Register(server, State, Tokens, dataDir);
+            ClassroomHandlers.Register(server, State);
+            ChatHandlers.Register(server, State, dataDir);
             server.Start(port);
             return server;
         }

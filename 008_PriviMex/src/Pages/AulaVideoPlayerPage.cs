@@ -34,8 +34,9 @@ namespace PriviMex.Pages
 
         protected override bool OnBackButtonPressed()
         {
-            // Broadcast so whoever plays the video stops before the page is popped.
-            Xamarin.Forms.MessagingCenter.Send(this, "stopVideo");
+            // Broadcast so whoever plays the video stops before the page is popped; the player
+            // (S360VideoPlayerActivity) listens for "stopVideo" sent by the session's view model.
+            Xamarin.Forms.MessagingCenter.Send(ViewModel, "stopVideo");
 
             return base.OnBackButtonPressed();
         }

@@ -24,8 +24,8 @@ namespace PriviMex.Pages
         public DemoContactPage(DemoContactViewModel viewModel)
         {
             BindingContext = viewModel;
-            SetBinding(TitleProperty, nameof(viewModel.Title));
-            SetBinding(IsBusyProperty, nameof(viewModel.IsBusy));
+            this.SetBinding(TitleProperty, nameof(viewModel.Title));
+            this.SetBinding(IsBusyProperty, nameof(viewModel.IsBusy));
 
             var contentLayout = new StackLayout
             {

@@ -75,7 +75,7 @@ namespace PriviMex.Pages
             //Messaging Input box
             var messagingComponent = new SMessagingInputBox();
 
-            messagingComponent.MessageTextInput.SetBinding(Entry.TextProperty, "MessageToSend");
+            messagingComponent.MessageTextInput.SetBinding(Xamarin.Forms.Entry.TextProperty, "MessageToSend");
 
             messagingComponent.SendButton.Command = ViewModel.SendMessageCommand;
 

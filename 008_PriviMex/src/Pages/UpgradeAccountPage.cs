@@ -25,8 +25,8 @@ namespace PriviMex.Pages
 
             BindingContext = viewModel;
 
-            SetBinding(TitleProperty, "Title");
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(TitleProperty, "Title");
+            this.SetBinding(IsBusyProperty, "IsBusy");
 
             BackgroundColor = Xamarin.Forms.Color.FromHex("#FFFFFF");
         }

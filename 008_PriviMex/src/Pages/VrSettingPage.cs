@@ -39,8 +39,8 @@ namespace PriviMex.Pages
             // The view model is created here, so ViewModel is never null inside the constructor.
             BindingContext = new VrSettingViewModel(Navigation, new LocalSettingsService());
 
-            SetBinding(TitleProperty, "Title");
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(TitleProperty, "Title");
+            this.SetBinding(IsBusyProperty, "IsBusy");
 
             var tableView = new TableView
             {

@@ -38,8 +38,8 @@ namespace PriviMex.Pages
             // page's navigation stack.
             BindingContext = new WizardDemoViewModel(Navigation, settingsService, kid);
 
-            SetBinding(TitleProperty, "Title");
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(TitleProperty, "Title");
+            this.SetBinding(IsBusyProperty, "IsBusy");
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace PriviMex.Util
 {
     public class BBBManager
     {
-        private const string JoinMethod = "/joinAsAttendee?";
+        private const string JoinMethod = "joinAsAttendee?";
         private const string AndChar = "&";
 
         private string _meetingId;
