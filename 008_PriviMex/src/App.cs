@@ -11,6 +11,7 @@ using PriviMex.Services.Interface;
 using PriviMex.Services.MobileMgr;
 using PriviMex.SettingsService;
 using PriviMex.Util;
+using PriviMex.ViewModels;
 using Xamarin.Forms;
 
 namespace PriviMex
@@ -30,6 +31,7 @@ namespace PriviMex
         public static ICandidate Candidate { get; set; }
         public static BookInfo BookInfo { get; set; }
         public static Lazy<AulaHttpController> AulaHttpController { get; private set; }
+        public static CrossCloudServicesManager CloudServicesManager { get; set; }
         public static string SelectedBBBServer { get; set; }
         public static SNotificationManager NotificationManager { get; private set; }
 

@@ -101,6 +101,9 @@ namespace Xamarin.Forms.Platform.Android
                         UiThread.Run(() => QuitRequested, TimeSpan.FromSeconds(seconds));
                         return null;
                     case "back":
+                        // The back key closes a dialog window (e.g. a bottom sheet) first.
+                        var window = global::Android.App.Dialog.Showing.LastOrDefault(d => !(d is global::Android.App.AlertDialog));
+                        if (window != null) return Do(window.Cancel);
                         return Activity is FormsAppCompatActivity activity ? Do(activity.OnBackPressed) : Back() ? null : "nothing to go back to";
                     case "yes":
                         return Answer(1, null);
@@ -129,8 +132,12 @@ namespace Xamarin.Forms.Platform.Android
                             return null;
                         }
                         var shownNotifications = global::Android.App.NotificationManager.Shown;
-                        return shownNotifications.Count == 0 ? "no notifications" : string.Join(Environment.NewLine,
-                            shownNotifications.Select(x => " #" + x.Key + " " + x.Value.Title + ": " + (x.Value.BigText ?? x.Value.Text)));
+                        // The scheduled alarms follow: what the app will notify later (e.g. the daily reminder).
+                        var alarms = global::Android.App.AlarmManager.Scheduled.Select(a => " alarm " + a.TriggerAt.ToString("yyyy-MM-dd HH:mm")
+                            + (a.IntervalMillis > 0 ? " every " + TimeSpan.FromMilliseconds(a.IntervalMillis) : string.Empty) + " (" + a.Operation.Intent.Component?.Name + ")");
+                        return (shownNotifications.Count == 0 ? "no notifications" : string.Join(Environment.NewLine,
+                            shownNotifications.Select(x => " #" + x.Key + " " + x.Value.Title + ": " + (x.Value.BigText ?? x.Value.Text))))
+                            + string.Concat(alarms.Select(a => Environment.NewLine + a));
                     case "tap":
                     case "type":
                     case "toggle":

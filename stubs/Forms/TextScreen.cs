@@ -278,6 +278,10 @@ namespace Xamarin.Forms.Platform.Android
             {
                 var alert = native as global::Android.App.AlertDialog;
                 text.AppendLine(" (android dialog: " + (alert == null ? native.GetType().Name : alert.Title + " - " + alert.Message) + ")");
+                if (alert == null && native.ContentView != null)
+                {
+                    DescribeNative(native.ContentView, text, 2);
+                }
                 if (alert != null)
                 {
                     var buttons = alert.Buttons.OrderByDescending(b => b.Key).Select((b, i) => "alert " + (i + 1) + " = " + b.Value);
@@ -291,6 +295,19 @@ namespace Xamarin.Forms.Platform.Android
             notices.Clear();
             text.AppendLine(line);
             return text.ToString();
+        }
+
+        /// <summary>The texts and images of a native dialog's views (e.g. a bottom sheet's list rows).</summary>
+        static void DescribeNative(global::Android.Views.View view, StringBuilder text, int depth)
+        {
+            var pad = new string(' ', depth);
+            if (view is global::Android.Widget.TextView label && !string.IsNullOrEmpty(label.Text))
+                text.AppendLine(pad + label.Text);
+            if (view is global::Android.Widget.ImageView image && !string.IsNullOrEmpty(image.ImageSource))
+                text.AppendLine(pad + "Image " + image.ImageSource);
+            if (view is global::Android.Views.ViewGroup group)
+                for (int i = 0; i < group.ChildCount; i++)
+                    DescribeNative(group.GetChildAt(i), text, depth + 1);
         }
 
         static string Number(Element element, object item = null, int group = 0, int index = 0)

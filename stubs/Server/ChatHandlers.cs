@@ -15,6 +15,7 @@
 //   {"cmd":"contact","userid","online"}.
 // The school's side (curl, loopback only):
 //   POST /admin/chat/reply  {"user":"mario","msg":"Ciao!"}     the school writes; pushed to the app
+//                           ("time": Unix seconds, optional: a message of the past, for a longer history)
 //   POST /admin/chat/read   {"user":"mario"}                   the school reads the candidate's messages
 //   POST /admin/chat/online {"user":"mario","online":true}     the school (of that candidate) goes online/offline
 //   GET  /admin/chat/messages?user=mario                       the conversation, oldest first
@@ -271,7 +272,7 @@ namespace PriviMex.StubServer
                     ChatMessage message;
                     lock (_chat)
                     {
-                        message = new ChatMessage { Id = "m" + _chat.Next++, User = account.User, School = account.School, FromSchool = true, Text = text, Time = Now() };
+                        message = new ChatMessage { Id = "m" + _chat.Next++, User = account.User, School = account.School, FromSchool = true, Text = text, Time = (long?)body["time"] ?? Now() };
                         _chat.Messages.Add(message);
                         Save();
                     }

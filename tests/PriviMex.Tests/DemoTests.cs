@@ -77,7 +77,7 @@ namespace PriviMex.Tests
                 TextScreen.Command("tap " + N(screen, "Trovami e Provami"));
                 screen = LaidOut("DemoPage");
                 Log("demo", screen);
-                TextScreen.Command("tap " + N(screen, "AB"));
+                TextScreen.Command("tap " + N(screen, "ic_ab.png"));
                 screen = LaidOut("WizardDemoPage");
                 Log("wizard", screen);
                 emptyName = AccountFixture.Until("tap " + N(screen, "[ Avanti ]"), "ALERT");
@@ -86,7 +86,7 @@ namespace PriviMex.Tests
                 privacy = AccountFixture.Until("tap " + N(screen, "[ Avanti ]"), "Accetto");
                 Log("privacy", privacy);
                 consentOff = TextScreen.Command("tap " + N(privacy, "[ Avanti ]"));
-                TextScreen.Command("toggle " + N(privacy, "Accetto"));
+                TextScreen.Command("toggle " + N(privacy, "[ ]"));
                 screen = AccountFixture.Until("tap " + N(privacy, "[ Avanti ]"), "Abilita localizzazione");
                 Log("geo", screen);
                 screen = TextScreen.Command("tap " + N(screen, "Abilita localizzazione"));
@@ -104,6 +104,120 @@ namespace PriviMex.Tests
             var info = JObject.Parse(Rest("GET", "apps/demo-wizard-app/info"));
             Assert.Equal("Giulia", (string)info["username"]);
             Assert.Equal(6, (int)info["kid"]);
+        }
+
+        /// <summary>A demo learner trying the AB course, as the wizard leaves it.</summary>
+        private static void DemoLearner()
+        {
+            App.Candidate = new DemoCandidate(App.Database, App.MobileMgrManager)
+            {
+                Listato = new Model.Entities.Listato { Id = 2, Kid = (int)EKid.AB },
+                CodiceAttivo = new Model.Entities.Codice { IdListato = 2, Listato = new Model.Entities.Listato { Id = 2, Kid = (int)EKid.AB } }
+            };
+        }
+
+        /// <summary>Job 2: schools by distance from the device (CercaScuoleProdotti); the card opens the mail app; location off offers the settings.</summary>
+        [Fact]
+        public void SchoolSearchListsTheNearestAndTheCardOpensMail()
+        {
+            _f.ResetApp();
+            DemoLearner();
+            string list = null, card = null, mail = null, off = null;
+            var location = Environment.GetEnvironmentVariable("PRIVIMEX_DEVICE_LOCATION");
+            AccountFixture.OnScreen(() => new SNavigationPage(new ContentPage()), () =>
+            {
+                Environment.SetEnvironmentVariable("PRIVIMEX_DEVICE_LOCATION", "45.4642,9.1900");
+                Application.Current.MainPage.Navigation.PushAsync(new SearchDrivingSchoolPage());
+                list = AccountFixture.Until(null, "Autoscuola Centrale");
+                card = AccountFixture.Until("tap " + N(list, "Autoscuola Centrale"), "(page DrivingSchoolPage)");
+                mail = TextScreen.Command("tap " + N(card, "info@centrale.example"));
+                Log("card", mail);
+
+                Environment.SetEnvironmentVariable("PRIVIMEX_DEVICE_LOCATION", "off");
+                Application.Current.MainPage.Navigation.PushAsync(new SearchDrivingSchoolPage());
+                off = AccountFixture.Until(null, "ALERT");
+                TextScreen.Command("no");
+            });
+            Environment.SetEnvironmentVariable("PRIVIMEX_DEVICE_LOCATION", location);
+            Log("list", list);
+
+            var names = list.Split('\n').Where(l => l.Contains("Autoscuola ")).ToList();
+            Assert.Contains("Autoscuola Centrale", names[0]);
+            Assert.Contains("opened mailto:info@centrale.example", mail);
+            Assert.Contains("Geolocalizzazione disabilitata", off);
+        }
+
+        /// <summary>Job 3: a school's interest written into the stub database reaches the app; a yes is written back and the chat runs both ways.</summary>
+        [Fact]
+        public void SchoolInterestFromTheDatabaseThenYesAndChat()
+        {
+            _f.ResetApp();
+            DemoLearner();
+            if (App.NotificationManager == null)
+                typeof(App).GetProperty(nameof(App.NotificationManager)).SetValue(null, new SNotificationManager());
+            var settings = new LocalSettingsService();
+            settings.SetString(LocalSettingsService.AppId, "demo-contact-app");
+            settings.SetInt(LocalSettingsService.DemoContactId, 0);
+            settings.SetInt(LocalSettingsService.DemoContactIdAnswered, 0);
+            Rest("PUT", "apps/demo-contact-app/contact", "{\"id\":1}");
+            string offer = null, chat = null;
+            AccountFixture.OnScreen(() => new SNavigationPage(new ContentPage()), () =>
+            {
+                var viewModel = new DemoContactViewModel(Application.Current.MainPage.Navigation, settings,
+                    new ContactDemoService(settings), new ContactDemoChatService(settings));
+                Application.Current.MainPage.Navigation.PushAsync(new DemoContactPage(viewModel));
+                offer = AccountFixture.Until(null, "Vuoi essere contattato?");
+                var screen = AccountFixture.Until("tap " + N(offer, "[ Sì ]"), "Non ci sono messaggi");
+                Rest("POST", "chats/1/demo-contact-app/out", "{\"timestamp\":" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ",\"text\":\"Buongiorno dalla scuola\"}");
+                screen = AccountFixture.Until(null, "Buongiorno dalla scuola");
+                Log("chat", screen);
+                TextScreen.Command("type " + N(screen, "Entry") + " Vorrei iscrivermi");
+                chat = AccountFixture.Until("tap " + N(screen, "[ Invia ]"), "Vorrei iscrivermi");
+            });
+            Log("offer", offer);
+
+            Assert.Contains("Autoscuola Centrale", offer);
+            Assert.NotNull(JObject.Parse(Rest("GET", "customers/1/demo-contact-app"))["interested"]);
+            Assert.Equal(1, settings.GetInt(LocalSettingsService.DemoContactIdAnswered));
+            Assert.Contains("Buongiorno dalla scuola", chat);
+            Assert.Contains("Vorrei iscrivermi", Rest("GET", "chats/1/demo-contact-app/in"));
+        }
+
+        /// <summary>Job 4: the demo becomes an account on the course it tried; the code step stays refused by the server.</summary>
+        [Fact]
+        public void UpgradeCreatesTheAccountFromTheDemo()
+        {
+            _f.ResetApp();
+            DemoLearner();
+            var steps = 0;
+            string wrongMail = null;
+            AccountFixture.OnScreen(() => new SNavigationPage(new ContentPage()), () =>
+            {
+                MessagingCenter.Subscribe<UpgradeAccountViewModel>(this, UpgradeAccountViewModel.SignUpUsernameValidationCompletedMessage, s => steps++);
+                MessagingCenter.Subscribe<UpgradeAccountViewModel>(this, UpgradeAccountViewModel.SignUpAccountCompletedMessage, s => steps++);
+                var upgrade = new UpgradeAccountViewModel(Application.Current.MainPage.Navigation)
+                {
+                    Username = "d" + Guid.NewGuid().ToString("N").Substring(0, 8), Password = "segreta1", Email = "demo@mail.it", RepeatEmail = "altra@mail.it"
+                };
+                upgrade.CheckLoginCommand.Execute(null);
+                for (int i = 0; i < 600 && steps < 1; i++)
+                    TextScreen.Command("wait 0.2");
+                upgrade.SignUpCommand.Execute(null);
+                wrongMail = AccountFixture.Until(null, "ALERT");
+                TextScreen.Command("yes");
+                upgrade.RepeatEmail = "demo@mail.it";
+                upgrade.SignUpCommand.Execute(null);
+                for (int i = 0; i < 600 && steps < 2; i++)
+                    TextScreen.Command("wait 0.2");
+                MessagingCenter.Unsubscribe<UpgradeAccountViewModel>(this, UpgradeAccountViewModel.SignUpUsernameValidationCompletedMessage);
+                MessagingCenter.Unsubscribe<UpgradeAccountViewModel>(this, UpgradeAccountViewModel.SignUpAccountCompletedMessage);
+            });
+
+            Assert.Contains("ALERT", wrongMail);
+            Assert.Equal(2, steps);
+            Assert.IsType<FullAccessCandidate>(App.Candidate);
+            Assert.True(App.Candidate.GetId() > 0);
+            Assert.Equal(2, App.Candidate.Listato.Id);
         }
     }
 }

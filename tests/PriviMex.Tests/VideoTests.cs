@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
 using PriviMex.Data;
 using PriviMex.Dependencies;
+using PriviMex.Droid;
 using PriviMex.Model;
 using PriviMex.Model.Entities.Candidate;
 using PriviMex.Model.Managers;
@@ -25,7 +27,8 @@ namespace PriviMex.Tests
 {
     /// <summary>
     /// Video lessons against the stub server of QuizFixture: sections, a plain video played to its
-    /// end by its renderer, the VR settings used by the 360° player, and the demo cap.
+    /// end by its renderer, the VR settings used by the 360° player, the demo cap, and the classroom
+    /// video page stopping the 360° player.
     /// </summary>
     public class VideoTests : IClassFixture<QuizFixture>
     {
@@ -134,6 +137,23 @@ namespace PriviMex.Tests
                 }
                 settings.OnVideoSwitchToggled(true);
             }
+        }
+
+        [Fact]
+        public async Task LeavingTheClassroomVideoPageStopsThe360Player()
+        {
+            await StartWithMedia();
+            var player = new S360VideoPlayerActivity { Intent = new Android.Content.Intent() };
+            player.Intent.PutExtra("url", "http://mobilemgr.quizserver.example/wwwcommon/video/curva360.mp4");
+            player.Intent.PutExtra("IsAula", true);
+            player.PerformCreate(null);
+            // The page's session view model is only the message's sender here; its classroom
+            // connection (Firebase sign-in over HTTPS) is not part of this job.
+            var session = (SessioneViewModel)FormatterServices.GetUninitializedObject(typeof(SessioneViewModel));
+
+            new AulaVideoPlayerPage(player.Intent.GetStringExtra("url"), false) { BindingContext = session }.SendBackButtonPressed();
+
+            Assert.True(player.IsFinishing);
         }
 
         private static IEnumerable<Element> Descendants(Element element)

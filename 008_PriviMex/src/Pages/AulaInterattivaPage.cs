@@ -10,7 +10,7 @@ namespace PriviMex.Pages
 {
     /// <summary>
     /// Classroom waiting screen; it swaps to an instruction message once the session leaves the
-    /// Started state.
+    /// StartingSession state.
     /// </summary>
     public class AulaInterattivaPage : BasePage
     {
@@ -43,9 +43,9 @@ namespace PriviMex.Pages
         {
             if (e.PropertyName == nameof(ViewModel.Stato))
             {
-                // Any state other than Started replaces the welcome content; the page never
+                // Any state other than StartingSession replaces the welcome content; the page never
                 // switches back to the welcome message on its own.
-                if(ViewModel.Stato != EStatoAulaInterattiva.Started)
+                if(ViewModel.Stato != EStatoAulaInterattiva.StartingSession)
                 {
                     CurrentLayout(TitleError, string.Empty);
                 }

@@ -30,7 +30,7 @@ namespace PriviMex.Pages
         public AulaWebPage(string sessionId, string roomUrl)
         {
             BindingContext = new AulaWebViewModel(sessionId, new LocalSettingsService());
-            NavigationPage.SetHasNavigationBar(this, false);
+            Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
             On<Xamarin.Forms.PlatformConfiguration.iOS>().SetUseSafeArea(true);
 
             if (Device.RuntimePlatform == "Android")

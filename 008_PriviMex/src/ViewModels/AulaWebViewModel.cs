@@ -539,7 +539,7 @@ namespace PriviMex.ViewModels
         /// </summary>
         private void SendAnswer(bool answer)
         {
-            Risposta risp = CrossSessionManager.Current.SendAnswer(answer, _candidateId);
+            RealtimeDatabase.Model.Risposta risp = CrossSessionManager.Current.SendAnswer(answer, _candidateId);
             Sondaggio.Risposta = risp;
             OldSondaggio = CrossSessionManager.Current.CurrentSession.Sondaggio;
         }

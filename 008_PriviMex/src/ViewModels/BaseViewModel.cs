@@ -149,6 +149,8 @@ namespace PriviMex.ViewModels
                 candidate.Reset();
             }
 
+            App.CloudServicesManager?.DismissCloudServices();
+            App.CloudServicesManager = null;
             App.BookInfo.Reset();
             App.Candidate = null;
         }

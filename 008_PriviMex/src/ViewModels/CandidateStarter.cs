@@ -6,6 +6,7 @@ using PriviMex.Model.Entities.Candidate;
 using PriviMex.Notifications;
 using PriviMex.Repository;
 using PriviMex.Services;
+using PriviMex.Services.RealtimeDatabase;
 using PriviMex.SettingsService;
 using PriviMex.Util;
 
@@ -90,6 +91,10 @@ namespace PriviMex.ViewModels
         {
             await DownloadContent(candidate, settingsService);
             ShowMenuPage();
+
+            // Watches the account's cloud record, so a login on another device logs this one out.
+            App.CloudServicesManager = new CrossCloudServicesManager(settingsService, CrossCloudServices.Current, candidate.GetDrivingSchoolId());
+            await App.CloudServicesManager.Init();
         }
 
         /// <summary>

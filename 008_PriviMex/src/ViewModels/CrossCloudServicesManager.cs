@@ -62,7 +62,7 @@ namespace PriviMex.ViewModels
             _serviceManager.SubscribeToServices(codiceAttivo);
         }
 
-        private void DismissCloudServices()
+        internal void DismissCloudServices()
         {
             _serviceManager.OnStateChanged -= Current_OnStateChanged;
             _serviceManager.Disconnect();

@@ -118,8 +118,10 @@ namespace PriviMex.ViewModels
                  {
                      await this.DisplayErrorAndAskForEnablingScanner(ex.Message);
                  }
-                 catch (Exception)
+                 catch (Exception ex__)
                  {
+                     System.Console.Error.WriteLine("SCANDEBUG " + ex__);
+                     await _customProgressDialog.Hide();
                      ScannerEnabled(true);
                  }
              }
@@ -132,6 +134,8 @@ namespace PriviMex.ViewModels
         /// </summary>
         private async Task DisplayErrorAndAskForEnablingScanner(string message)
         {
+            // A classroom code refused after the progress dialog was shown must not leave it open.
+            await _customProgressDialog.Hide();
             bool enableScanner = await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Attenzione", message, "Riprova", "Chiudi scanner");
             if (enableScanner)
             {
@@ -195,10 +199,7 @@ namespace PriviMex.ViewModels
                 if (!codiceSessione.VersioneAula.VersioneMajorMaggiore(Config.versioneAppAutenticazione))
                 {
                     _customProgressDialog.Show("Attendi", "Autenticazione in corso...");
-                    // This call is not awaited, so the progress dialog is hidden and the page
-                    // popped before login and Disconnect have finished, and exceptions from login
-                    // do not reach the catch blocks above.
-                    PerformAuthentication(codiceSessione);
+                    await PerformAuthentication(codiceSessione);
                     await _customProgressDialog.Hide();
                     await Navigation.PopAsync();
                 }
@@ -217,14 +218,20 @@ namespace PriviMex.ViewModels
         {
 
 
-            // Login happens only for a candidate with a positive id. Disconnect runs in either
-            // case.
+            // Login happens only for a candidate with a positive id, after the sign-in Login
+            // needs. Disconnect runs in either case.
             var id = App.Candidate.GetId();
-            if (id > 0)
+            try
             {
-                await CrossAuthDravofen.Current.Login(codiceSessione.IdSessione, id);
+                if (id > 0 && await CrossAuthDravofen.Current.Authenticate())
+                {
+                    await CrossAuthDravofen.Current.Login(codiceSessione.IdSessione, id);
+                }
             }
-            CrossAuthDravofen.Current.Disconnect();
+            finally
+            {
+                CrossAuthDravofen.Current.Disconnect();
+            }
         }
 
         async Task OpenVr(SQrCode qrCode)

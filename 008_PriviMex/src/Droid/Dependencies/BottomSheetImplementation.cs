@@ -14,6 +14,8 @@ using FFImageLoading;
 
 namespace PriviMex.Droid.Dependencies
 {
+    using Dialog = Android.App.Dialog;
+
     public class BottomSheetImplementation : IBottomSheet
     {
         List<BottomSheetItem> _list;

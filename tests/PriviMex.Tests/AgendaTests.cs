@@ -1,0 +1,236 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using Android.App;
+using Newtonsoft.Json.Linq;
+using Plugin.Calendars;
+using PriviMex.Data;
+using PriviMex.Model.Entities.Candidate;
+using PriviMex.Notifications;
+using PriviMex.Services;
+using PriviMex.Services.MobileMgr;
+using PriviMex.SettingsService;
+using PriviMex.Util;
+using PriviMex.ViewModels;
+using Xunit;
+
+namespace PriviMex.Tests
+{
+    /// <summary>
+    /// The stub server in this process with a device folder of its own, reached through the proxy
+    /// settings a run uses; logged-in candidates whose school (multisede) is linked from outside.
+    /// </summary>
+    public class AgendaFixture : IDisposable
+    {
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "privimex-agenda-" + Guid.NewGuid().ToString("N"));
+        public readonly StubServer.Server Server;
+        private readonly string[] _env = { "PRIVIMEX_DATA_DIR", "http_proxy", "https_proxy" };
+        private readonly string[] _saved;
+
+        public AgendaFixture()
+        {
+            _saved = _env.Select(Environment.GetEnvironmentVariable).ToArray();
+            // HTTPS (the token service) is answered with the CA the start adds to Mono's trust store, added here the same way.
+            var ca = new StubServer.Certificates(StubServer.Program.DataDir()).CaPath;
+            Process.Start("cert-sync", "--quiet --user " + ca).WaitForExit();
+            Directory.CreateDirectory(Path.Combine(Dir, "server"));
+            foreach (var file in new[] { "ca.crt", "ca.pfx" })
+                File.Copy(Path.Combine(Path.GetDirectoryName(ca), file), Path.Combine(Dir, "server", file));
+            Server = StubServer.Program.Start(0, Path.Combine(Dir, "server"));
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
+            Environment.SetEnvironmentVariable("PRIVIMEX_DATA_DIR", Path.Combine(Dir, "device"));
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Server.Port);
+            Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + Server.Port);
+            Xamarin.Forms.Forms.Init(null, null);
+            Android.App.Application.Context = Android.App.Application.Context ?? new Android.App.Application();
+        }
+
+        public SDatabase NewDatabase() => new SDatabase(Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".db3"));
+
+        public void GiveCode(string user) => Send("POST", "/admin/account-code", "{\"user\":\"" + user + "\",\"kid\":6}");
+
+        public async Task<FullAccessCandidate> LogIn(string multisede)
+        {
+            var db = NewDatabase();
+            var service = new MobileMgrService(db, ETipoMobileMgr.Milano);
+            await new ListatoService(db, service).GetInfoListati();
+            var user = new Credentials { Username = "a" + Guid.NewGuid().ToString("N").Substring(0, 10), Password = "segreta1", Mail = "agenda@mail.example" };
+            service.CreateAccount(user, new NotificationSettings(), "test");
+            GiveCode(user.Username);
+            Send("POST", "/admin/account-multisede", "{\"user\":\"" + user.Username + "\",\"multi\":\"" + multisede + "\"}");
+            var candidate = new FullAccessCandidate(db, service);
+            Assert.True((await candidate.FirstLogin(user)).Success());
+            return candidate;
+        }
+
+        /// <summary>A write from outside, as curl sends it.</summary>
+        public string Send(string method, string path, string body)
+        {
+            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + Server.Port + path);
+            request.Proxy = null;
+            request.Method = method;
+            if (body != null)
+            {
+                var bytes = Encoding.UTF8.GetBytes(body);
+                using (var s = request.GetRequestStream())
+                    s.Write(bytes, 0, bytes.Length);
+            }
+            using (var response = request.GetResponse())
+            using (var reader = new StreamReader(response.GetResponseStream()))
+                return reader.ReadToEnd();
+        }
+
+        public void Dispose()
+        {
+            for (int i = 0; i < _env.Length; i++)
+                Environment.SetEnvironmentVariable(_env[i], _saved[i]);
+            Server.Stop();
+            Directory.Delete(Dir, true);
+        }
+    }
+
+    public class AgendaTests : IClassFixture<AgendaFixture>
+    {
+        private readonly AgendaFixture _f;
+
+        public AgendaTests(AgendaFixture f)
+        {
+            _f = f;
+        }
+
+        private static long Unix(DateTime local) => new DateTimeOffset(local).ToUnixTimeSeconds();
+
+        private static JObject Lesson(int candidate, DateTime start, int duration, string note, bool publicNote) => new JObject
+        {
+            ["id_web_candidato"] = candidate, ["id_agenda"] = 1, ["durata"] = duration, ["non_fatta"] = false, ["note"] = note,
+            ["nota_pubblica"] = publicNote, ["id_istr"] = 7, ["id_obbligatoria"] = 0, ["id_vei"] = 3, ["orario"] = Unix(start)
+        };
+
+        /// <summary>A school's agenda written from outside: shared instructors, vehicles and notes, and these bookings.</summary>
+        private void School(string multisede, JObject prenotate)
+        {
+            var school = new JObject
+            {
+                ["capabilities"] = new JObject { ["condividi_istruttore"] = true, ["condividi_veicoli"] = true, ["condividi_note"] = true },
+                ["istruttori"] = new JObject { ["7"] = new JObject { ["nome"] = "Mario", ["cognome"] = "Rossi" } },
+                ["veicoli"] = new JObject { ["3"] = new JObject { ["desc"] = "Fiat Panda", ["targa"] = "AB123CD" } },
+                ["info"] = new JObject { ["build"] = "2.4" },
+                ["prenotazioni"] = new JObject { ["prenotate"] = prenotate }
+            };
+            _f.Send("PUT", "/firebase/agenda-guide-database.example/autoscuole/" + multisede + ".json", school.ToString());
+        }
+
+        private static async Task Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 150 && !condition(); i++)
+                await Task.Delay(100);
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public async Task AgendaShowsTheComingLessonsByMonthAndFollowsTheSchoolsChangesThenSyncsAndReminds()
+        {
+            var candidate = await _f.LogIn("21");
+            int id = candidate.GetId();
+            var tomorrow = DateTime.Today.AddDays(1).AddHours(10);
+            var nextMonth = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(1).AddDays(4).AddHours(9);
+            School("21", new JObject
+            {
+                ["501"] = Lesson(id, tomorrow, 60, "Parcheggio", true),
+                ["502"] = Lesson(id, nextMonth, 90, "solo per la scuola", false),
+                ["503"] = Lesson(id + 1, tomorrow.AddHours(2), 60, "altro candidato", true),
+                ["500"] = Lesson(id, DateTime.Today.AddDays(-3), 60, "passata", true)
+            });
+            App.Candidate = candidate;
+            Xamarin.Forms.Application.Current = new Xamarin.Forms.Application { MainPage = new Xamarin.Forms.ContentPage() };
+            var agenda = new AgendaViewModel(null, new LocalSettingsService());
+
+            await agenda.ExecuteConnectAgendaCommand();
+            await Until(() => agenda.AgendaIsVisible && agenda.Reservations.Sum(g => g.Count) == 2);
+
+            var first = agenda.Reservations.First().First();
+            Assert.False(agenda.NoSchoolAvailable || agenda.AgendaIsEmptyIsVisible);
+            Assert.Equal(tomorrow, first.StartTime);
+            Assert.Equal("Parcheggio", first.Notes);
+            Assert.Equal("Rossi", first.Instructor.Surname);
+            Assert.Equal("AB123CD", first.Vehicle.Plate);
+            Assert.Equal("-", agenda.Reservations.Last().Single().Notes);
+            if (tomorrow.Month != nextMonth.Month)
+                Assert.Equal(2, agenda.Reservations.Count);
+
+            // The school adds a lesson: the open agenda follows, and every coming lesson gets its reminder an hour before.
+            _f.Send("PUT", "/firebase/agenda-guide-database.example/autoscuole/21/prenotazioni/prenotate/504.json", Lesson(id, tomorrow.AddHours(5), 60, "Rotonde", true).ToString());
+            await Until(() => agenda.Reservations.Sum(g => g.Count) == 3);
+            // An alarm keeps the seconds of the moment it was set (Calendar.Set leaves them), so minutes are compared.
+            var alarms = AlarmManager.Scheduled.Select(a => a.TriggerAt.AddTicks(-(a.TriggerAt.Ticks % TimeSpan.TicksPerMinute))).ToList();
+            Assert.Contains(tomorrow.AddHours(-1), alarms);
+            Assert.Contains(tomorrow.AddHours(4), alarms);
+            Assert.Contains(nextMonth.AddHours(-1), alarms);
+
+            // The user picks the device calendar; syncing twice leaves one event per lesson.
+            agenda.ChooseCalendarCommand.Execute(null);
+            await Until(() => agenda.CalendarPickerIsVisible);
+            Assert.Equal("Calendario", agenda.Calendars.Single());
+            agenda.SyncEventsCommand.Execute(0);
+            await Until(() => !agenda.IsBusy);
+            agenda.SyncEventsCommand.Execute(0);
+            await Until(() => !agenda.IsBusy);
+            var calendar = (await CrossCalendars.Current.GetCalendarsAsync()).Single();
+            var events = await CrossCalendars.Current.GetEventsAsync(calendar, DateTime.Today.AddDays(-30), DateTime.Today.AddDays(90));
+            Assert.Equal(4, events.Count(e => e.Name == "Guida pratica"));
+            Assert.Equal(tomorrow.AddMinutes(60), events.First(e => e.Start == tomorrow).End);
+            Assert.Equal(calendar.ExternalID, new LocalSettingsService().GetString(LocalSettingsService.CalendarToSaveId));
+
+            agenda.Dispose();
+        }
+
+        [Fact]
+        public async Task WithoutSchoolOrLessonsTheAgendaSaysSo()
+        {
+            Xamarin.Forms.Application.Current = new Xamarin.Forms.Application { MainPage = new Xamarin.Forms.ContentPage() };
+            App.Candidate = await _f.LogIn("");
+            var noSchool = new AgendaViewModel(null, new LocalSettingsService());
+            await noSchool.ExecuteConnectAgendaCommand();
+            Assert.True(noSchool.NoSchoolAvailable);
+            Assert.False(noSchool.AgendaIsVisible);
+
+            App.Candidate = await _f.LogIn("22");
+            School("22", new JObject { ["601"] = Lesson(App.Candidate.GetId() + 1, DateTime.Today.AddDays(2), 60, "altro", true) });
+            var empty = new AgendaViewModel(null, new LocalSettingsService());
+            await empty.ExecuteConnectAgendaCommand();
+            await Until(() => empty.AgendaIsEmptyIsVisible);
+            Assert.False(empty.NoSchoolAvailable || empty.AgendaIsVisible);
+            empty.Dispose();
+        }
+
+        [Fact]
+        public async Task ARunningMeetingIsJoinedThroughTheClassroomProvider()
+        {
+            _f.Send("PUT", "/firebase/aula-interattiva-database.example/aula_interattiva/sessioni_aula/-Mseduta0000000001.json",
+                "{\"meeting\":{\"id_meeting\":\"m-77\",\"descrizione_meeting\":\"Segnali di pericolo\",\"stato_meeting\":{\"is_running\":0},\"lista_candidati\":{\"4242\":1,\"4243\":3}}}");
+            typeof(App).GetProperty(nameof(App.AulaHttpController)).SetValue(null, new Lazy<AulaHttpController>(() => new AulaHttpController()));
+            App.SelectedBBBServer = Config.BaseMilanoStreamingServiceUrl;
+
+            var refused = await new BBBManager("m-77", "agendina", "4242").RequestMeeting();
+            Assert.Null(new BBBManager().BuildMeetingFromJson(new ParserJson(refused)).session_token);
+
+            _f.Send("PATCH", "/firebase/aula-interattiva-database.example/aula_interattiva/sessioni_aula/-Mseduta0000000001/meeting/stato_meeting.json", "{\"is_running\":1}");
+            Assert.Equal("FAILED", (string)(await new BBBManager("m-77", "rinuncia", "4243").RequestMeeting())["response"]["returncode"]);
+            var manager = new BBBManager("m-77", "agendina", "4242");
+            long joins = App.AulaHttpController.Value.CounterJoin;
+            var meeting = manager.BuildMeetingFromJson(new ParserJson(await manager.RequestMeeting()));
+            Assert.Equal("-Mseduta0000000001", meeting.session_id);
+            Assert.Equal(1, App.AulaHttpController.Value.CounterJoin - joins);
+
+            var url = (string)typeof(BBBMeeting).GetMethod("GetUrl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(meeting, new object[] { "m-77", 0L });
+            var room = new WebClient().DownloadString(url);
+            Assert.Contains("Segnali di pericolo", room);
+            Assert.Contains("agendina", room);
+        }
+    }
+}

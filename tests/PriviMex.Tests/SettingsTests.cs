@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using PriviMex.Dependencies;
+using PriviMex.Droid.Dependencies;
+using PriviMex.Droid.Notifications.DravofenNotification;
+using PriviMex.Droid.Notifications.LocalNotifications;
+using PriviMex.Notifications.DravofenNotification;
+using PriviMex.Pages;
+using PriviMex.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+using static PriviMex.Tests.AccountFixture;
+using Application = Xamarin.Forms.Application;
+
+namespace PriviMex.Tests
+{
+    /// <summary>
+    /// The settings tab of the menu, the reminder, review and feedback, and a tapped notification's
+    /// route, on the text screen of a signed-in learner.
+    /// </summary>
+    [Collection("App statics")]
+    public class SettingsTests : IClassFixture<AccountFixture>
+    {
+        private readonly AccountFixture _f;
+        private readonly List<Intent> _started = new List<Intent>();
+
+        public SettingsTests(AccountFixture f)
+        {
+            _f = f;
+            _f.ResetApp();
+            // As MainActivity does; activities the app starts (mail, store) are recorded.
+            DependencyService.Register<ILocalNotification, LocalNotificationsImplementation>();
+            DependencyService.Register<IMailComposer, MailComposerImplementation>();
+            DependencyService.Register<IInvokeMarket, InvokeMarketImplementation>();
+            Android.App.Application.Context = Android.App.Application.Context ?? new Android.App.Application();
+            Plugin.CurrentActivity.CrossCurrentActivity.Current.Init(new Activity(), null);
+            Context.ActivityStarter = (from, intent, code) => _started.Add(intent);
+            typeof(App).GetProperty(nameof(App.NotificationManager)).SetValue(null, new SNotificationManager());
+        }
+
+        /// <summary>Signs a new learner in and shows the menu's settings tab.</summary>
+        private string SettingsTab()
+        {
+            LogIn(_f.NewAccount(1));
+            Application.Current.MainPage = new MenuPage();
+            return Until("tab 4", "SettingsPage");
+        }
+
+        private static List<AlarmManager.ScheduledAlarm> ReminderAlarms()
+        {
+            return AlarmManager.Scheduled.Where(a => a.Operation.Intent.Component == typeof(AlarmNotificationBroadcastReceiver)).ToList();
+        }
+
+        [Fact]
+        public void Settings_tab_shows_info_and_privacy_and_sets_the_daily_reminder()
+        {
+            OnScreen(() => new ContentPage(), () =>
+            {
+                var screen = SettingsTab();
+                screen = TextScreen.Command("tap " + N(screen, "Informazioni sull'applicazione"));
+                Assert.Contains("AppInfoPage", screen);
+                Assert.Contains("Versione ", screen);
+                screen = TextScreen.Command("back");
+                screen = TextScreen.Command("tap " + N(screen, "Informativa sulla privacy"));
+                Assert.Contains("Web https://www.quizsite.example/privacy.html", screen);
+                screen = TextScreen.Command("back");
+
+                if (screen.Contains("Switch: on"))
+                    screen = TextScreen.Command("toggle " + N(screen, "Switch:"));
+                Assert.Contains("Non ricordare.", screen);
+                Assert.Empty(ReminderAlarms());
+
+                screen = TextScreen.Command("toggle " + N(screen, "Switch:"));
+                var settingsPage = (SettingsPage)((NavigationPage)((MenuPage)Application.Current.MainPage).CurrentPage).CurrentPage;
+                ((SettingsViewModel)settingsPage.BindingContext).ReminderTime = new TimeSpan(7, 30, 0);
+                screen = TextScreen.Command("s");
+                Assert.Contains("Alle 07:30", screen);
+                var alarm = Assert.Single(ReminderAlarms());
+                Assert.Equal(AlarmManager.IntervalDay, alarm.IntervalMillis);
+                Assert.Equal(new TimeSpan(7, 30, 0), alarm.TriggerAt.TimeOfDay - TimeSpan.FromSeconds(alarm.TriggerAt.Second));
+
+                // The device's clock reaches the alarm: the reminder shows in the notification list.
+                AlarmManager.Fire(alarm);
+                Assert.Contains(NotificationManager.Shown, n => n.Value.Title == "PriviMex" && n.Value.Text.Contains(", facciamo un quiz?"));
+            });
+        }
+
+        [Fact]
+        public void Feedback_mails_even_an_empty_text_and_not_now_mails_nothing()
+        {
+            OnScreen(() => new ContentPage(), () =>
+            {
+                var screen = SettingsTab();
+                screen = TextScreen.Command("tap " + N(screen, "Segnala un problema"));
+                screen = TextScreen.Command("tap " + N(screen, "[ NON ADESSO ]"));
+                Assert.Empty(_started);
+
+                screen = TextScreen.Command("tap " + N(screen, "Segnala un problema"));
+                screen = TextScreen.Command("tap " + N(screen, "[ INVIA ]"));
+                var mail = Assert.Single(_started);
+                Assert.Equal(Intent.ActionSend, mail.Action);
+                Assert.Equal(Util.Strings.HelpMailSubject, mail.GetStringExtra(Intent.ExtraSubject));
+                Assert.StartsWith("\r\nTicketNumber: ", mail.GetStringExtra(Intent.ExtraText));
+            });
+        }
+
+        [Fact]
+        public void Review_with_five_stars_opens_the_store()
+        {
+            OnScreen(() => new ContentPage(), () =>
+            {
+                var screen = SettingsTab();
+                screen = TextScreen.Command("tap " + N(screen, "Valuta DRAVOFEN QuizApp"));
+                var fifthStar = screen.Split('\n').Where(l => l.Contains("ic_star_empty.png")).ElementAt(4);
+                screen = TextScreen.Command("tap " + N(fifthStar, "ic_star_empty.png"));
+                Assert.Contains("Eccezionale", screen);
+                TextScreen.Command("tap " + N(screen, "[ VALUTA ]"));
+                var store = Assert.Single(_started);
+                Assert.StartsWith("market://details?id=", store.Data.ToString());
+            });
+        }
+
+        [Fact]
+        public void Tapped_agenda_reminder_opens_the_agenda_on_the_home_tab()
+        {
+            OnScreen(() => new ContentPage(), () =>
+            {
+                SettingsTab();
+                var intent = new Intent(Android.App.Application.Context, typeof(Droid.MainActivity));
+                intent.PutExtra(AlarmAgendaGuideNotificationBroadcastReceiver.AGENDAGUIDE, "true");
+                Assert.Equal(ENotificationType.AGENDA_GUIDE, new DravofenNotificationHandler().OnOpened(intent));
+                var screen = Until(null, "AgendaPage");
+                Assert.Contains("(1) Home*", screen);
+                Assert.Equal(ENotificationType.NONE, App.NotificationManager.CurrentNotificationType);
+            });
+        }
+    }
+}
