@@ -35,6 +35,27 @@ namespace PriviMex.Tests
 
         private static string N(string screen, string text) => AccountFixture.N(screen, text);
 
+        /// <summary>
+        /// Runs the body with the proxy settings a run has and the server's CA in Mono's trust store, as the start adds
+        /// it: the geolocation database signs in through the HTTPS token service.
+        /// </summary>
+        private void WithHttps(Action body)
+        {
+            var saved = new[] { "http_proxy", "https_proxy" }.Select(Environment.GetEnvironmentVariable).ToArray();
+            System.Diagnostics.Process.Start("cert-sync", "--quiet --user " + new StubServer.Certificates(Path.Combine(_f.Dir, "server")).CaPath).WaitForExit();
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + _f.Server.Port);
+            Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + _f.Server.Port);
+            try
+            {
+                body();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("http_proxy", saved[0]);
+                Environment.SetEnvironmentVariable("https_proxy", saved[1]);
+            }
+        }
+
         /// <summary>The page on top is laid out on the device's portrait screen, as Android does.</summary>
         private static string LaidOut(string pageName)
         {
@@ -71,7 +92,7 @@ namespace PriviMex.Tests
             var settings = new LocalSettingsService();
             settings.SetString(LocalSettingsService.AppId, "demo-wizard-app");
             string emptyName = null, consentOff = null, privacy = null;
-            AccountFixture.OnScreen(() => new SNavigationPage(new LoginPage()), () =>
+            WithHttps(() => AccountFixture.OnScreen(() => new SNavigationPage(new LoginPage()), () =>
             {
                 var screen = AccountFixture.Until(null, "(page LoginPage)");
                 TextScreen.Command("tap " + N(screen, "Trovami e Provami"));
@@ -93,7 +114,7 @@ namespace PriviMex.Tests
                 for (int i = 0; i < 900 && !App.BookInfo.Loaded && !screen.Contains("ALERT"); i++)
                     screen = TextScreen.Command("wait 0.1");
                 Log("end", screen);
-            });
+            }));
 
             Assert.Contains("Inserisci il tuo nome", emptyName);
             Assert.Contains("(page WizardDemoPage)", consentOff);
@@ -161,7 +182,7 @@ namespace PriviMex.Tests
             settings.SetInt(LocalSettingsService.DemoContactIdAnswered, 0);
             Rest("PUT", "apps/demo-contact-app/contact", "{\"id\":1}");
             string offer = null, chat = null;
-            AccountFixture.OnScreen(() => new SNavigationPage(new ContentPage()), () =>
+            WithHttps(() => AccountFixture.OnScreen(() => new SNavigationPage(new ContentPage()), () =>
             {
                 var viewModel = new DemoContactViewModel(Application.Current.MainPage.Navigation, settings,
                     new ContactDemoService(settings), new ContactDemoChatService(settings));
@@ -173,7 +194,7 @@ namespace PriviMex.Tests
                 Log("chat", screen);
                 TextScreen.Command("type " + N(screen, "Entry") + " Vorrei iscrivermi");
                 chat = AccountFixture.Until("tap " + N(screen, "[ Invia ]"), "Vorrei iscrivermi");
-            });
+            }));
             Log("offer", offer);
 
             Assert.Contains("Autoscuola Centrale", offer);

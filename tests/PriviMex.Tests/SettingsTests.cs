@@ -45,8 +45,9 @@ namespace PriviMex.Tests
         /// <summary>Signs a new learner in and shows the menu's settings tab.</summary>
         private string SettingsTab()
         {
+            // Signing in ends on the menu (its home tab).
             LogIn(_f.NewAccount(1));
-            Application.Current.MainPage = new MenuPage();
+            Until(null, "tabs: (1) Home*");
             return Until("tab 4", "SettingsPage");
         }
 

@@ -45,6 +45,7 @@ namespace PriviMex.Droid
             DependencyService.Register<IInvokeMarket, InvokeMarketImplementation>();
             DependencyService.Register<IMailComposer, MailComposerImplementation>();
             DependencyService.Register<ISettingsService, Dependencies.SettingsService>();
+            DependencyService.Register<IVideoWidgetView, VideoWidgetViewImplementation>();
 
             LoadApplication(new App());
         }

@@ -220,16 +220,17 @@ namespace PriviMex.ViewModels
                 IsBusy = true;
                 await _agenda.SyncEventsWithCalendar(calendar);
                 SettingsService.SetString(LocalSettingsService.CalendarToSaveId, calendar.ExternalID);
-                await Application.Current.MainPage.DisplayAlert("Agenda", "Le guide sono state salvate nel calendario " + calendar.Name + ".", "Chiudi");
             }
             catch (Exception ex)
             {
                 DisplayErrorAlert("Errore nel salvataggio nel calendario: " + ex.Message);
+                return;
             }
             finally
             {
                 IsBusy = false;
             }
+            await Application.Current.MainPage.DisplayAlert("Agenda", "Le guide sono state salvate nel calendario " + calendar.Name + ".", "Chiudi");
         }
 
         /// <summary>

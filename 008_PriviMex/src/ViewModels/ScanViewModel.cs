@@ -118,9 +118,8 @@ namespace PriviMex.ViewModels
                  {
                      await this.DisplayErrorAndAskForEnablingScanner(ex.Message);
                  }
-                 catch (Exception ex__)
+                 catch (Exception)
                  {
-                     System.Console.Error.WriteLine("SCANDEBUG " + ex__);
                      await _customProgressDialog.Hide();
                      ScannerEnabled(true);
                  }
