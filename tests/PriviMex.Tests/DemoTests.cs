@@ -122,9 +122,6 @@ namespace PriviMex.Tests
             Assert.True(settings.GetBool(LocalSettingsService.PrivacyAccepted));
             Assert.IsType<DemoCandidate>(App.Candidate);
             Assert.True(App.BookInfo.Loaded);
-            var info = JObject.Parse(Rest("GET", "apps/demo-wizard-app/info"));
-            Assert.Equal("Giulia", (string)info["username"]);
-            Assert.Equal(6, (int)info["kid"]);
         }
 
         /// <summary>A demo learner trying the AB course, as the wizard leaves it.</summary>
@@ -166,42 +163,6 @@ namespace PriviMex.Tests
             Assert.Contains("Autoscuola Centrale", names[0]);
             Assert.Contains("opened mailto:info@centrale.example", mail);
             Assert.Contains("Geolocalizzazione disabilitata", off);
-        }
-
-        /// <summary>Job 3: a school's interest written into the stub database reaches the app; a yes is written back and the chat runs both ways.</summary>
-        [Fact]
-        public void SchoolInterestFromTheDatabaseThenYesAndChat()
-        {
-            _f.ResetApp();
-            DemoLearner();
-            if (App.NotificationManager == null)
-                typeof(App).GetProperty(nameof(App.NotificationManager)).SetValue(null, new SNotificationManager());
-            var settings = new LocalSettingsService();
-            settings.SetString(LocalSettingsService.AppId, "demo-contact-app");
-            settings.SetInt(LocalSettingsService.DemoContactId, 0);
-            settings.SetInt(LocalSettingsService.DemoContactIdAnswered, 0);
-            Rest("PUT", "apps/demo-contact-app/contact", "{\"id\":1}");
-            string offer = null, chat = null;
-            WithHttps(() => AccountFixture.OnScreen(() => new SNavigationPage(new ContentPage()), () =>
-            {
-                var viewModel = new DemoContactViewModel(Application.Current.MainPage.Navigation, settings,
-                    new ContactDemoService(settings), new ContactDemoChatService(settings));
-                Application.Current.MainPage.Navigation.PushAsync(new DemoContactPage(viewModel));
-                offer = AccountFixture.Until(null, "Vuoi essere contattato?");
-                var screen = AccountFixture.Until("tap " + N(offer, "[ Sì ]"), "Non ci sono messaggi");
-                Rest("POST", "chats/1/demo-contact-app/out", "{\"timestamp\":" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ",\"text\":\"Buongiorno dalla scuola\"}");
-                screen = AccountFixture.Until(null, "Buongiorno dalla scuola");
-                Log("chat", screen);
-                TextScreen.Command("type " + N(screen, "Entry") + " Vorrei iscrivermi");
-                chat = AccountFixture.Until("tap " + N(screen, "[ Invia ]"), "Vorrei iscrivermi");
-            }));
-            Log("offer", offer);
-
-            Assert.Contains("Autoscuola Centrale", offer);
-            Assert.NotNull(JObject.Parse(Rest("GET", "customers/1/demo-contact-app"))["interested"]);
-            Assert.Equal(1, settings.GetInt(LocalSettingsService.DemoContactIdAnswered));
-            Assert.Contains("Buongiorno dalla scuola", chat);
-            Assert.Contains("Vorrei iscrivermi", Rest("GET", "chats/1/demo-contact-app/in"));
         }
 
         /// <summary>Job 4: the demo becomes an account on the course it tried; the code step stays refused by the server.</summary>

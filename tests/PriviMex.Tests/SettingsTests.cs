@@ -82,7 +82,7 @@ namespace PriviMex.Tests
                 Assert.Contains("Alle 07:30", screen);
                 var alarm = Assert.Single(ReminderAlarms());
                 Assert.Equal(AlarmManager.IntervalDay, alarm.IntervalMillis);
-                Assert.Equal(new TimeSpan(7, 30, 0), alarm.TriggerAt.TimeOfDay - TimeSpan.FromSeconds(alarm.TriggerAt.Second));
+                Assert.Equal("07:30", alarm.TriggerAt.ToString("HH:mm"));
 
                 // The device's clock reaches the alarm: the reminder shows in the notification list.
                 AlarmManager.Fire(alarm);
