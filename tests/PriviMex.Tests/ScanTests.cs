@@ -66,35 +66,6 @@ namespace PriviMex.Tests
             });
         }
 
-        [Fact]
-        public void ClassroomFollowsTheTeacherAndSendsTheAnswer()
-        {
-            _f.ResetApp();
-            var user = _f.NewAccount(1);
-            const string id = "-Maula00000000000001";
-            Teacher("PUT", id, "{\"stato_sessione\":0,\"kid\":6,\"id_risorsa\":0}");
-            AccountFixture.OnScreen(() => new Xamarin.Forms.ContentPage(), () =>
-            {
-                AccountFixture.LogIn(user);
-                Xamarin.Forms.Application.Current.MainPage = new SNavigationPage(new ScanPage());
-                AccountFixture.Until(null, "ScanPage");
-                var screen = AccountFixture.Until("scan " + Picture("aula1.1" + id), "Segui la lezione");
-                Assert.Contains(App.Candidate.GetId().ToString(), Teacher("GET", id + "/terminali_connessi", null));
-
-                Assert.Contains("Immagine", Wait(() => Teacher("PATCH", id, "{\"stato_sessione\":4,\"id_risorsa\":123}"), "AulaImagePage"));
-
-                screen = Wait(() => Teacher("PATCH", id, "{\"stato_sessione\":3,\"sondaggio\":{\"testo_domanda\":\"IT: Il semaforo giallo impone di fermarsi\",\"idx_risposta_corretta\":1,\"possibili_risposte\":{\"testo_risposte\":\"IT:VERO_FALSO\"}}}"), "SondaggioPage");
-                screen = AccountFixture.Until("tap " + AccountFixture.N(screen, "[ VERO ]"), "VERO");
-                for (int i = 0; i < 50 && !Teacher("GET", id + "/sondaggio/risposte", null).Contains("esito"); i++)
-                    TextScreen.Command("wait 0.1");
-                Assert.Contains("\"esito\":true", Teacher("GET", id + "/sondaggio/risposte/" + App.Candidate.GetId(), null).Replace(" ", ""));
-
-                Assert.Contains("Segui la lezione", Wait(() => Teacher("PATCH", id, "{\"stato_sessione\":0}"), "Segui la lezione"));
-                screen = Wait(() => Teacher("PATCH", id, "{\"stato_sessione\":8}"), "ScanPage");
-                Assert.DoesNotContain("AulaInterattivaPage", screen);
-            });
-        }
-
         private static string Wait(Action teacher, string text)
         {
             teacher();

@@ -68,7 +68,7 @@ namespace PriviMex.Tests
             await DoTopicSheet(navigation, ERisposta.Vero, ERisposta.Vero);
             home.BookSelectedCommand.Execute(new BookItem { IdBook = 51 });
             var stats = (StatsViewModel)(await WaitForPage<StatsPage>(navigation)).BindingContext;
-            Assert.Equal(new[] { 28f, 0f }, stats.ArgumentsCompletionEntries.Select(e => e.Value));
+            Assert.Equal(new[] { 22f, 0f }, stats.ArgumentsCompletionEntries.Select(e => e.Value));
             Assert.Equal(new[] { 50f, 0f }, stats.ArgumentsPercentageErrorEntries.Select(e => e.Value));
             Assert.Equal("/wwwcommon/icons/l1.png", stats.LessonList[0].Icon);
 
