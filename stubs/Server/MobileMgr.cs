@@ -202,8 +202,11 @@ namespace PriviMex.StubServer
         {
             lock (_state)
             {
-                var account = AccountByUser(user);
-                if (account == null || !string.Equals(account.Email, email?.Trim(), StringComparison.OrdinalIgnoreCase))
+                // Either field finds the account (the app asks for at least one); both must then agree.
+                var account = string.IsNullOrWhiteSpace(user)
+                    ? _state.Accounts.FirstOrDefault(a => string.Equals(a.Email, email?.Trim(), StringComparison.OrdinalIgnoreCase))
+                    : AccountByUser(user);
+                if (account == null || (!string.IsNullOrWhiteSpace(email) && !string.Equals(account.Email, email.Trim(), StringComparison.OrdinalIgnoreCase)))
                     return Err(6, "Nome utente o email non trovati");
                 account.RecoveryRequested = DateTime.UtcNow;
                 _state.Save();

@@ -34,13 +34,22 @@ namespace PriviMex.Tests
     {
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "privimex-account-" + Guid.NewGuid().ToString("N"));
         public readonly StubServer.Server Server;
+        private readonly string[] _proxies = { "http_proxy", "https_proxy" };
+        private readonly string[] _savedProxies;
 
         public AccountFixture()
         {
             Server = StubServer.Program.Start(0, Path.Combine(Dir, "server"));
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
+            // As the start does: the server's CA in Mono's trust store and the proxy settings (HTTPS token service, Firebase).
+            System.Diagnostics.Process.Start("cert-sync", "--quiet --user " + new StubServer.Certificates(Path.Combine(Dir, "server")).CaPath).WaitForExit();
+            _savedProxies = _proxies.Select(Environment.GetEnvironmentVariable).ToArray();
+            foreach (var name in _proxies)
+                Environment.SetEnvironmentVariable(name, "http://127.0.0.1:" + Server.Port);
 
-            // As MainActivity does: the device's notification state for the login's notification settings.
+            // As the device and MainActivity do: the application context, the activity, the device's notification state.
+            Android.App.Application.Context = Android.App.Application.Context ?? new Android.App.Application();
+            Plugin.CurrentActivity.CrossCurrentActivity.Current.Init(new Android.App.Activity(), null);
             var app = typeof(App).Assembly;
             typeof(DependencyService).GetMethods().First(m => m.Name == "Register" && m.GetGenericArguments().Length == 2)
                 .MakeGenericMethod(app.GetType("PriviMex.Dependencies.IDeviceInfo"), app.GetType("PriviMex.Droid.Dependencies.DeviceInfo"))
@@ -114,11 +123,12 @@ namespace PriviMex.Tests
                 throw new Exception(failure.Message, failure);
         }
 
-        /// <summary>Runs the command, then lets the app work until the screen shows the text (at most a few minutes: the first SOAP calls of a run are slow on Mono).</summary>
+        /// <summary>Runs the command, then lets the app work until the screen shows the text or an alert (at most a few minutes).</summary>
         public static string Until(string command, string text)
         {
             var screen = TextScreen.Command(command);
-            for (int i = 0; i < 600 && !screen.Contains(text); i++)
+            // An alert the test did not wait for stops the app too: the screen then tells why.
+            for (int i = 0; i < 600 && !screen.Contains(text) && !screen.Contains("ALERT"); i++)
             {
                 // Some UI work lets the screen see a page the app switched to on its own.
                 UiThread.Post(() => { });
@@ -129,7 +139,7 @@ namespace PriviMex.Tests
 
         /// <summary>
         /// Signs in on the login screen as a user would (picking the named code when the account has
-        /// several) and waits until the app has the learner with the code's content downloaded.
+        /// several) and waits until the app has the code's content downloaded and shows the menu.
         /// </summary>
         public static void LogIn(Credentials user, string pickCode = null)
         {
@@ -146,10 +156,8 @@ namespace PriviMex.Tests
             {
                 TextScreen.Command("tap " + N(screen, "[ Accedi ]"));
             }
-            for (int i = 0; i < 900 && !App.BookInfo.Loaded && !screen.Contains("ALERT"); i++)
-            {
-                screen = TextScreen.Command("wait 0.1");
-            }
+            // The content comes first, then the menu opens on its home tab.
+            screen = Until("wait 0.1", "tabs: (1) Home*");
             Assert.True(App.BookInfo.Loaded, screen);
         }
 
@@ -162,6 +170,8 @@ namespace PriviMex.Tests
 
         public void Dispose()
         {
+            for (int i = 0; i < _proxies.Length; i++)
+                Environment.SetEnvironmentVariable(_proxies[i], _savedProxies[i]);
             Server.Stop();
             try { Directory.Delete(Dir, true); } catch (IOException) { }
         }
@@ -377,14 +387,15 @@ namespace PriviMex.Tests
                 MessagingCenter.Subscribe<LanguageSettingsViewModel>(this, LanguageSettingsViewModel.SwitchLanguageCompletedMessage, s => switched = true);
                 Application.Current.MainPage = new SNavigationPage(new LanguageSettingsPage());
                 languages = AccountFixture.Until(null, "(page LanguageSettingsPage)");
-                TextScreen.Command("tap " + N(languages, "Inglese"));
-                for (int i = 0; i < 900 && !switched; i++)
-                    TextScreen.Command("wait 0.1");
+                var screen = TextScreen.Command("tap " + N(languages, "Inglese"));
+                for (int i = 0; i < 900 && !switched && !screen.Contains("ALERT"); i++)
+                    screen = TextScreen.Command("wait 0.1");
+                languages += screen;
                 MessagingCenter.Unsubscribe<LanguageSettingsViewModel>(this, LanguageSettingsViewModel.SwitchLanguageCompletedMessage);
             });
 
             Assert.Contains("Italiano", languages);
-            Assert.True(switched);
+            Assert.True(switched, languages);
             Assert.Equal(2, App.Candidate.CodiceAttivo.IdLinguaAttiva);
             Assert.Equal("The sign shows a dangerous bend to the right ahead",
                 new DomandaRepository(App.Database).GetFromLinguaAndListatoAsync(5001, 2, App.Candidate.CodiceAttivo.Listato.Id).Result.Text);

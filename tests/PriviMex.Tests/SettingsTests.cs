@@ -36,8 +36,6 @@ namespace PriviMex.Tests
             DependencyService.Register<ILocalNotification, LocalNotificationsImplementation>();
             DependencyService.Register<IMailComposer, MailComposerImplementation>();
             DependencyService.Register<IInvokeMarket, InvokeMarketImplementation>();
-            Android.App.Application.Context = Android.App.Application.Context ?? new Android.App.Application();
-            Plugin.CurrentActivity.CrossCurrentActivity.Current.Init(new Activity(), null);
             Context.ActivityStarter = (from, intent, code) => _started.Add(intent);
             typeof(App).GetProperty(nameof(App.NotificationManager)).SetValue(null, new SNotificationManager());
         }

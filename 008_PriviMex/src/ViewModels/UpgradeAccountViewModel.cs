@@ -1,215 +1,25 @@
-using System;
-using System.Threading.Tasks;
-using PriviMex.Model.Entities.Candidate;
-using PriviMex.Notifications;
-using PriviMex.SettingsService;
-using PriviMex.Util;
-using PriviMex.ViewModels.Interface;
+using PriviMex.Model.Entities;
 using Xamarin.Forms;
 
 namespace PriviMex.ViewModels
 {
     /// <summary>
-    /// Turns the demo into an account in the sign-up's three steps: a free username with a
-    /// password, the e-mail typed twice (the account is created here, on the course tried in the
-    /// demo), then the code the school gave. Each finished step tells the page to move on.
+    /// Turns the demo into an account in the sign-up's three steps; the account is created on the
+    /// course tried in the demo.
     /// </summary>
-    public class UpgradeAccountViewModel : BaseViewModel, ISignUpViewModel
+    public class UpgradeAccountViewModel : SignUpWizardViewModel
     {
-        public const string SignUpUsernameValidationCompletedMessage = "SignUpUsernameValidationCompleted";
-        public const string SignUpAccountCompletedMessage = "SignUpAccountCompleted";
-
         private const string UpgradeTitle = "Registra il tuo account";
-        private const string UsernameTakenSuggestionText = "Prova con: ";
 
-        private string _username = string.Empty;
-        private string _password = string.Empty;
-        private string _email = string.Empty;
-        private string _repeatEmail = string.Empty;
-        private string _registrationCode = string.Empty;
-
-        private Command _checkLoginCommand;
-        private Command _signUpCommand;
-        private Command _registerCodeCommand;
-        private Command _openScanPageCommand;
-        private Command _alreadySignUpCommand;
-
-        public UpgradeAccountViewModel(INavigation navigation)
+        public UpgradeAccountViewModel(INavigation navigation) : base(navigation, UpgradeTitle)
         {
-            Navigation = navigation;
-            SettingsService = new LocalSettingsService();
-            Title = UpgradeTitle;
         }
 
-        public string Username
+        protected override Listato Listing => App.Candidate?.Listato;
+
+        protected override void StepCompleted(string message)
         {
-            get => _username;
-            set => SetProperty(ref _username, value, SignUpViewModelConst.UsernamePropertyName);
-        }
-
-        public string Password
-        {
-            get => _password;
-            set => SetProperty(ref _password, value, SignUpViewModelConst.PasswordPropertyName);
-        }
-
-        public string Email
-        {
-            get => _email;
-            set => SetProperty(ref _email, value, SignUpViewModelConst.EmailPropertyName);
-        }
-
-        public string RepeatEmail
-        {
-            get => _repeatEmail;
-            set => SetProperty(ref _repeatEmail, value, SignUpViewModelConst.RepeatEmailPropertyName);
-        }
-
-        public string RegistrationCode
-        {
-            get => _registrationCode;
-            set => SetProperty(ref _registrationCode, value, SignUpViewModelConst.RegistrationCodePropertyName);
-        }
-
-        public Command CheckLoginCommand
-        {
-            get { return _checkLoginCommand ?? (_checkLoginCommand = new Command(async () => await ExecuteCheckLoginCommand())); }
-        }
-
-        public Command SignUpCommand
-        {
-            get { return _signUpCommand ?? (_signUpCommand = new Command(async () => await ExecuteSignUpCommand())); }
-        }
-
-        public Command RegisterCodeCommand
-        {
-            get { return _registerCodeCommand ?? (_registerCodeCommand = new Command(async () => await ExecuteRegisterCodeCommand())); }
-        }
-
-        public Command OpenScanPageCommand
-        {
-            get { return _openScanPageCommand ?? (_openScanPageCommand = new Command(async () => await OpenScanPage())); }
-        }
-
-        public Command AlreadySignUpCommand
-        {
-            get { return _alreadySignUpCommand ?? (_alreadySignUpCommand = new Command(async () => await Navigation.PopAsync())); }
-        }
-
-        private Credentials MakeCredentials()
-        {
-            return new Credentials
-            {
-                Username = Username?.Trim(),
-                Password = Password,
-                Mail = Email?.Trim()
-            };
-        }
-
-        /// <summary>
-        /// Step 1: the username must be free on the server.
-        /// </summary>
-        protected async Task ExecuteCheckLoginCommand()
-        {
-            if (IsBusy)
-                return;
-            try
-            {
-                IsBusy = true;
-                var credentials = MakeCredentials();
-                credentials.UsernamePasswordValidation();
-
-                var result = await Task.FromResult(App.MobileMgrManager.CheckLogin(credentials));
-                if (!result.Success())
-                {
-                    throw new Exception(WithSuggestion(result.ErrorText, result.Suggest));
-                }
-
-                MessagingCenter.Send(this, SignUpUsernameValidationCompletedMessage);
-            }
-            catch (Exception e)
-            {
-                DisplayErrorAlert(e.Message);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
-        }
-
-        /// <summary>
-        /// Step 2: the account is created with the demo's listing and replaces the demo learner
-        /// on this device.
-        /// </summary>
-        protected async Task ExecuteSignUpCommand()
-        {
-            if (IsBusy)
-                return;
-            try
-            {
-                IsBusy = true;
-                var credentials = MakeCredentials();
-                credentials.UsernamePasswordValidation();
-                credentials.CompareMail(RepeatEmail?.Trim());
-                credentials.MailValidation();
-
-                var candidate = new FullAccessCandidate(App.Database, App.MobileMgrManager);
-                var notificationSettings = await NotificationSettings.CreateAsync(SettingsService);
-                var result = candidate.CreateAccount(credentials, notificationSettings, App.Candidate?.Listato);
-                if (!result.Success())
-                {
-                    throw new Exception(WithSuggestion(result.ErrorText, result.Suggest));
-                }
-
-                await candidate.StoreCandidate();
-                App.Candidate = candidate;
-
-                MessagingCenter.Send(this, SignUpAccountCompletedMessage);
-            }
-            catch (Exception e)
-            {
-                DisplayErrorAlert(e.Message);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
-        }
-
-        /// <summary>
-        /// Step 3: the code is checked on the device, then registered by the server, which may
-        /// refuse it; a registered code opens the app with it.
-        /// </summary>
-        protected async Task ExecuteRegisterCodeCommand()
-        {
-            if (IsBusy)
-                return;
-            try
-            {
-                IsBusy = true;
-                var candidate = App.Candidate;
-                var result = await candidate.RegisterCode(RegistrationCode);
-                if (!result.Success())
-                {
-                    throw new Exception(result.ErrorText);
-                }
-
-                await candidate.StoreNewCode(result, true);
-                await CandidateStarter.LoginAndOpenMenu(candidate, candidate.CodiceAttivo, SettingsService);
-            }
-            catch (Exception e)
-            {
-                DisplayErrorAlert(e.Message);
-            }
-            finally
-            {
-                IsBusy = false;
-            }
-        }
-
-        private static string WithSuggestion(string errorText, string suggest)
-        {
-            return string.IsNullOrEmpty(suggest) ? errorText : errorText + "\n" + UsernameTakenSuggestionText + suggest;
+            MessagingCenter.Send(this, message);
         }
     }
 }
