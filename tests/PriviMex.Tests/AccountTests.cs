@@ -181,6 +181,7 @@ namespace PriviMex.Tests
         {
             public bool Maintenance;
             public bool ForceUpdate;
+            public bool LoginCheck;
             public event EventHandler FetchCompletedEventHandler;
             public void Init(ILocalSettingsService settingsService) { }
             public Task FetchData() => Task.CompletedTask;
@@ -198,7 +199,7 @@ namespace PriviMex.Tests
             public int GetAulaMinVersionRequired() => 0;
             public int GetQuizMinVersionRequired() => 0;
             public int GetVideoMinVersionRequired() => 0;
-            public bool LoginCheckEnabled() => false;
+            public bool LoginCheckEnabled() => LoginCheck;
         }
     }
 

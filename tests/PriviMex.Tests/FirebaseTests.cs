@@ -162,7 +162,7 @@ public class FirebaseTests : IClassFixture<FirebaseTests.ServerFixture>
             Application.Current = new Application { MainPage = new ContentPage() };
             new LocalSettingsService().SetString("AppId", "device-A");
             App.Candidate = new FullAccessCandidate(null, null) { CodiceAttivo = new Codice { StringaCodice = "CODE-1" } };
-            var remoteConfig = new LoginCheckConfig();
+            var remoteConfig = new PriviMex.Tests.AccountFixture.Config { LoginCheck = true };
             remoteConfigProperty.SetValue(null, remoteConfig);
             var services = new RecordingServices();
             var manager = new CrossCloudServicesManager(new LocalSettingsService(), services, 12);
@@ -269,29 +269,5 @@ public class FirebaseTests : IClassFixture<FirebaseTests.ServerFixture>
         public void SendStoredAppId(string codiceAttivo, string storedAppId) { Sent.Add(codiceAttivo + "=" + storedAppId); }
         public void UpdateStatistics(string codiceAttivo, int idSchool, string storedAppId, string deviceInfo) { }
         public void Raise(ServicesEventArgs e) { OnStateChanged?.Invoke(this, e); }
-    }
-
-    private class LoginCheckConfig : IRemoteConfig
-    {
-        public bool LoginCheck = true;
-
-        public event EventHandler FetchCompletedEventHandler;
-        public bool LoginCheckEnabled() => LoginCheck;
-        public void Init(ILocalSettingsService settingsService) { }
-        public Task FetchData() => Task.FromResult(0);
-        public void ShowServerDownMessage() { }
-        public bool ForceUpdateEnabled() => false;
-        public void ShowForceUpdateMessage() { }
-        public string GetForceUpdateMessage() => "";
-        public bool ServerMaintenanceEnabled() => false;
-        public void ShowServerMaintenanceMessage() { }
-        public string GetServerMaintenanceMessage() => "";
-        public int GetDemoVideoMaxCount() => 0;
-        public int GetGeolocationDistance() => 0;
-        public int GetGeolocationTrackingInterval() => 0;
-        public int GetAgendaMinVersionRequired() => 0;
-        public int GetAulaMinVersionRequired() => 0;
-        public int GetQuizMinVersionRequired() => 0;
-        public int GetVideoMinVersionRequired() => 0;
     }
 }
