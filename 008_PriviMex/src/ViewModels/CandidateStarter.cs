@@ -30,6 +30,22 @@ namespace PriviMex.ViewModels
         }
 
         /// <summary>
+        /// Registers the code, which the server may refuse (thrown with its text); a registered code
+        /// becomes the active one and the menu opens with it.
+        /// </summary>
+        public static async Task RegisterCodeAndOpenMenu(ICandidate candidate, string code, ILocalSettingsService settingsService)
+        {
+            var result = await candidate.RegisterCode(code);
+            if (!result.Success())
+            {
+                throw new Exception(result.ErrorText);
+            }
+
+            await candidate.StoreNewCode(result, true);
+            await LoginAndOpenMenu(candidate, candidate.CodiceAttivo, settingsService);
+        }
+
+        /// <summary>
         /// Logs in with the code (Login3), which becomes the active one, and keeps learner and
         /// codes on this device; a refused login throws with the server's text.
         /// </summary>

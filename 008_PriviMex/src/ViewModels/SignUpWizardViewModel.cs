@@ -188,15 +188,7 @@ namespace PriviMex.ViewModels
             try
             {
                 IsBusy = true;
-                var candidate = App.Candidate;
-                var result = await candidate.RegisterCode(RegistrationCode);
-                if (!result.Success())
-                {
-                    throw new Exception(result.ErrorText);
-                }
-
-                await candidate.StoreNewCode(result, true);
-                await CandidateStarter.LoginAndOpenMenu(candidate, candidate.CodiceAttivo, SettingsService);
+                await CandidateStarter.RegisterCodeAndOpenMenu(App.Candidate, RegistrationCode, SettingsService);
             }
             catch (Exception e)
             {
