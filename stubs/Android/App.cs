@@ -613,11 +613,19 @@ namespace Android.Content
         public string ClassName => Class.Name;
     }
 
-    /// <summary>The content resolver; here it only holds the global settings values (Settings.Global).</summary>
+    /// <summary>The content resolver; here it holds the global settings values (Settings.Global) and opens file: content.</summary>
     public class ContentResolver : Java.Lang.Object
     {
         internal static readonly ContentResolver Instance = new ContentResolver();
         internal readonly Dictionary<string, string> GlobalSettings = new Dictionary<string, string>();
+
+        /// <summary>Opens the content a URI names; here file: URIs (what the gallery and camera apps hand back).</summary>
+        public System.IO.Stream OpenInputStream(Android.Net.Uri uri)
+        {
+            if (uri?.Scheme != "file") throw new Java.IO.FileNotFoundException("no content provider for " + uri);
+            try { return System.IO.File.OpenRead(uri.Path); }
+            catch (System.IO.IOException e) { throw new Java.IO.FileNotFoundException(e.Message); }
+        }
     }
 
     public class DialogClickEventArgs : EventArgs
@@ -657,6 +665,8 @@ namespace Android.Content.PM
 {
     [Flags]
     public enum ConfigChanges { Orientation = 128, ScreenLayout = 256, ScreenSize = 1024, LayoutDirection = 8192, Keyboard = 16, KeyboardHidden = 32 }
+
+    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
 
     public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Sensor = 4, UserLandscape = 11, UserPortrait = 12 }
 }

@@ -115,6 +115,11 @@ namespace Java.IO
         public IOException(string message) : base(message) { }
         public IOException(string message, System.Exception inner) : base(message, inner) { }
     }
+
+    public class FileNotFoundException : IOException
+    {
+        public FileNotFoundException(string message) : base(message) { }
+    }
 }
 
 namespace Android.OS
@@ -155,6 +160,8 @@ namespace Android.Content
         public const string ActionSend = "android.intent.action.SEND";
         public const string ActionSendto = "android.intent.action.SENDTO";
         public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
+        public const string ActionPick = "android.intent.action.PICK";
+        public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         public const string ExtraEmail = "android.intent.extra.EMAIL";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
         public const string ExtraText = "android.intent.extra.TEXT";
@@ -172,6 +179,8 @@ namespace Android.Content
 
         public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
         public Intent SetAction(string action) { Action = action; return this; }
+        public string Type { get; private set; }
+        public Intent SetType(string type) { Type = type; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 
         public Intent PutExtra(string name, string value) { Extras.PutString(name, value); return this; }
@@ -214,6 +223,7 @@ namespace Android.Content
         public virtual string PackageName => Package;
 
         public virtual ContentResolver ContentResolver => ContentResolver.Instance;
+        public virtual Android.Content.PM.PackageManager PackageManager => Android.Content.PM.PackageManager.Instance;
 
         public virtual Android.Content.Res.Resources Resources => Android.Content.Res.Resources.System;
 
@@ -283,6 +293,7 @@ namespace Android.App
         public string Theme { get; set; }
         public bool MainLauncher { get; set; }
         public bool NoHistory { get; set; }
+        public Android.Content.PM.LaunchMode LaunchMode { get; set; }
         public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
         public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
     }
@@ -308,9 +319,15 @@ namespace Android.App
         protected virtual void OnStop() { }
         protected virtual void OnDestroy() { }
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Android.Content.Intent data) { }
+        protected virtual void OnNewIntent(Android.Content.Intent intent) { }
         public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
         public virtual void Finish() { IsFinishing = true; Finished?.Invoke(this, EventArgs.Empty); }
-        public virtual void StartActivityForResult(Android.Content.Intent intent, int requestCode) { ActivityStarter?.Invoke(this, intent, requestCode); }
+        public virtual void StartActivityForResult(Android.Content.Intent intent, int requestCode)
+        {
+            // A picture intent goes to the device's gallery or camera app, which answers with an activity result.
+            if (PictureApps.Start(this, intent, requestCode)) return;
+            ActivityStarter?.Invoke(this, intent, requestCode);
+        }
 
         /// <summary>Raised when the activity calls Finish, so the device can close it.</summary>
         public event EventHandler Finished;
@@ -322,6 +339,7 @@ namespace Android.App
         public void PerformPause() { OnPause(); }
         public void PerformStop() { OnStop(); }
         public void PerformDestroy() { OnDestroy(); }
+        public void PerformNewIntent(Android.Content.Intent intent) { OnNewIntent(intent); }
         public void PerformActivityResult(int requestCode, Result resultCode, Android.Content.Intent data) { OnActivityResult(requestCode, resultCode, data); }
         public void PerformConfigurationChanged(Android.Content.Res.Configuration newConfig) { OnConfigurationChanged(newConfig); }
     }

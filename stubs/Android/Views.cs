@@ -63,11 +63,20 @@ namespace Android.Views
             bool changed = l != Left || t != Top || r != Right || b != Bottom;
             Left = l; Top = t; Right = r; Bottom = b;
             OnLayout(changed, l, t, r, b);
+            // A finished layout pass of a window's tree is told to its global layout listeners.
+            if (Parent == null) observer?.DispatchOnGlobalLayout();
         }
 
         protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
 
         public void SetMinimumHeight(int minHeight) { MinimumHeight = minHeight; }
+        /// <summary>The top of this view's tree.</summary>
+        public View RootView { get { var view = this; while (view.Parent is View parent) view = parent; return view; } }
+        /// <summary>One observer per view tree, kept by its root.</summary>
+        public ViewTreeObserver ViewTreeObserver => RootView == this ? observer ?? (observer = new ViewTreeObserver()) : RootView.ViewTreeObserver;
+        ViewTreeObserver observer;
+        /// <summary>The part of the window not covered by system decor; this device has no soft keyboard (the console types), so it is the whole window.</summary>
+        public void GetWindowVisibleDisplayFrame(Android.Graphics.Rect outRect) { var root = RootView; outRect.Left = root.Left; outRect.Top = root.Top; outRect.Right = root.Right; outRect.Bottom = root.Bottom; }
         public void Invalidate() { }
         public void RequestLayout() { }
         public void DestroyDrawingCache() { }
@@ -154,6 +163,9 @@ namespace Android.Views
 
     public class Window : Java.Lang.Object
     {
+        View decorView;
+        /// <summary>The top view of the window.</summary>
+        public View DecorView => decorView ?? (decorView = new ViewGroup());
         public WindowManagerFlags Flags { get; private set; }
         public GravityFlags Gravity { get; private set; }
         public void AddFlags(WindowManagerFlags flags) { Flags |= flags; }
@@ -161,7 +173,11 @@ namespace Android.Views
         public void SetGravity(GravityFlags gravity) { Gravity = gravity; }
     }
 
-    public class ViewTreeObserver : Java.Lang.Object { }
+    public class ViewTreeObserver : Java.Lang.Object
+    {
+        public event EventHandler GlobalLayout;
+        public void DispatchOnGlobalLayout() { GlobalLayout?.Invoke(this, EventArgs.Empty); }
+    }
 
     /// <summary>Builds views from the app's layout XML.</summary>
     public class LayoutInflater : Java.Lang.Object
@@ -548,7 +564,28 @@ namespace Android.Widget
         }
 
         public void Pause() { startWhenPrepared = false; player?.Pause(); }
-        public void Resume() { if (player != null && VideoUri != null && !player.IsPrepared) player.PrepareAsync(); }
+
+        /// <summary>Opens the video again after its surface went (it plays on Start).</summary>
+        public void Resume()
+        {
+            if (player == null && VideoUri != null)
+            {
+                var uri = VideoUri;
+                startWhenPrepared = false;
+                SetVideoURI(uri);
+            }
+        }
+
+        /// <summary>As a VideoView's surface is destroyed when its window goes, the player is released and the video stops.</summary>
+        protected override void OnWindowVisibilityChanged(ViewStates visibility)
+        {
+            base.OnWindowVisibilityChanged(visibility);
+            if (visibility == ViewStates.Gone)
+            {
+                startWhenPrepared = false;
+                StopPlayback();
+            }
+        }
 
         public void StopPlayback()
         {

@@ -58,6 +58,8 @@ namespace Java.Interop
         public const int DisplayModeFullscreenMono = 2;
         public const int DisplayModeFullscreenStereo = 3;
 
+        static readonly List<VrWidgetViewJava> live = new List<VrWidgetViewJava>();
+
         protected SynchronizationContext Context;
         protected IntPtr Listener;
         protected IntPtr Renderer;
@@ -75,8 +77,64 @@ namespace Java.Interop
         public bool PureTouchTracking { get; private set; }
         public long RenderedFrames => (JavaVM.Instance(Renderer) as VrWidgetRendererJava)?.Frames ?? 0;
 
-        void init(IntPtr context) { Context = SynchronizationContext.Current; }
-        void init(IntPtr context, IntPtr attrs) { Context = SynchronizationContext.Current; }
+        void init(IntPtr context) { Created(); }
+        void init(IntPtr context, IntPtr attrs) { Created(); }
+
+        /// <summary>The Java constructor's work (subclasses' constructors call it, as super does).</summary>
+        protected void Created()
+        {
+            Context = SynchronizationContext.Current;
+            lock (live)
+            {
+                live.Add(this);
+            }
+        }
+
+        /// <summary>The widget whose view is this one, while it is not shut down (for the device console).</summary>
+        public static VrWidgetViewJava Of(object view)
+        {
+            lock (live)
+            {
+                return live.FirstOrDefault(w => w.Peer == view);
+            }
+        }
+
+        /// <summary>What the widget shows, as one line of text.</summary>
+        public virtual string ScreenText => "VR widget, " + ModeText;
+
+        protected string ModeText => DisplayMode == DisplayModeFullscreenStereo ? "fullscreen stereo (cardboard)" : DisplayMode == DisplayModeFullscreenMono ? "fullscreen" : "embedded";
+
+        /// <summary>The buttons the widget draws over its picture in the current display mode.</summary>
+        public IReadOnlyList<string> Buttons
+        {
+            get
+            {
+                var buttons = new List<string>();
+                if (DisplayMode != DisplayModeEmbedded) buttons.Add("Back");
+                if (DisplayMode == DisplayModeEmbedded && FullscreenButtonEnabled) buttons.Add("Fullscreen");
+                if (DisplayMode != DisplayModeFullscreenStereo && StereoModeButtonEnabled) buttons.Add("Cardboard");
+                return buttons;
+            }
+        }
+
+        /// <summary>The back key: a fullscreen mode (the widget's fullscreen window) goes back to the embedded view; true when it did.</summary>
+        public bool BackPressed()
+        {
+            if (IsShutdown || DisplayMode == DisplayModeEmbedded) return false;
+            setDisplayMode(DisplayModeEmbedded);
+            return true;
+        }
+
+        /// <summary>The user presses one of the Buttons: Back leaves the fullscreen modes, the others enter theirs.</summary>
+        public void Press(string button)
+        {
+            switch (button)
+            {
+                case "Back": setDisplayMode(DisplayModeEmbedded); break;
+                case "Fullscreen": setDisplayMode(DisplayModeFullscreenMono); break;
+                case "Cardboard": setDisplayMode(DisplayModeFullscreenStereo); break;
+            }
+        }
 
         int getDisplayMode() { return DisplayMode; }
 
@@ -126,6 +184,10 @@ namespace Java.Interop
             pauseRendering();
             if (Renderer != IntPtr.Zero) Call(Renderer, "nativeDestroy", "(J)V", nativeRenderer);
             IsShutdown = true;
+            lock (live)
+            {
+                live.Remove(this);
+            }
             OnShutdown();
         }
 
@@ -168,6 +230,7 @@ namespace Java.Interop
         readonly object gate = new object();
         Timer clock;
         DateTime lastTick;
+        DateTime lastFrame;
         double position;
         int loadVersion;
         bool playWhenReady = true;
@@ -179,6 +242,27 @@ namespace Java.Interop
         public long PositionMs { get { lock (gate) { return (long)position; } } }
         public float Volume { get; private set; } = 1f;
         public string LastError { get; private set; }
+
+        /// <summary>The video, its state and the display mode; the position only while it stands still, so a playing video does not redraw the screen.</summary>
+        public override string ScreenText
+        {
+            get
+            {
+                string state;
+                lock (gate)
+                {
+                    var length = (DurationMs / 1000.0).ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + " s";
+                    var at = (position / 1000.0).ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + " s of " + length;
+                    state = State == PlayerState.Playing ? "playing (" + length + ")" : State == PlayerState.Paused ? "paused at " + at
+                        : State == PlayerState.Error ? "error: " + LastError : State.ToString().ToLowerInvariant();
+                }
+                var name = Uri == null ? "(no video)" : Uri.Substring(Uri.LastIndexOf('/') + 1);
+                return "VR video " + name + ": " + state + ", " + ModeText + (Volume == 0f ? ", muted" : string.Empty) + "  (tap: the widget's click)";
+            }
+        }
+
+        void init(IntPtr context) { Created(); }
+        void init(IntPtr context, IntPtr attrs) { Created(); }
 
         IntPtr createRenderer(IntPtr context, IntPtr glThreadScheduler, float xMetersPerPixel, float yMetersPerPixel)
         {
@@ -312,7 +396,12 @@ namespace Java.Interop
                 }
             }
             RenderFrame();
-            Notify("onNewFrame", "()V");
+            // This device reports a new frame to the listener once a second, so the UI thread has quiet moments while a video plays.
+            if (DateTime.UtcNow - lastFrame >= TimeSpan.FromSeconds(1))
+            {
+                lastFrame = DateTime.UtcNow;
+                Notify("onNewFrame", "()V");
+            }
             if (completed)
             {
                 Notify("onCompletion", "()V");

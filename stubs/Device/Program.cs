@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Threading;
 using Android.App;
 using Android.Content;
+using Android.Content.PM;
 using Xamarin.Forms.Platform.Android;
 
 namespace PriviMex.Device
@@ -79,6 +80,13 @@ namespace PriviMex.Device
             }
             var front = activities.LastOrDefault();
             front?.PerformPause();
+            // A single-top activity already in front gets the intent instead of a new instance.
+            if (front?.GetType() == intent.Component && intent.Component.GetCustomAttribute<ActivityAttribute>()?.LaunchMode == LaunchMode.SingleTop)
+            {
+                front.PerformNewIntent(intent);
+                front.PerformResume();
+                return;
+            }
             var activity = (Activity)Activator.CreateInstance(intent.Component);
             activity.Intent = intent;
             activity.Finished += (s, e) => UiThread.Post(() => Close(activity));

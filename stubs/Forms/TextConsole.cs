@@ -143,6 +143,7 @@ namespace Xamarin.Forms.Platform.Android
                     case "toggle":
                     case "pick":
                         if (dialogs.Count > 0) return "answer the dialog first (alert N, yes, no)";
+                        if (verb == "tap" && FrontActivity != null) return TapNative(n);
                         if (n < 1 || n > shown.Count) return "no element " + parts.ElementAtOrDefault(1) + " on the screen (try s)";
                         var target2 = shown[n - 1];
                         return verb == "tap" ? Tap(target2) : verb == "type" ? Type(target2, argument ?? string.Empty) : verb == "toggle" ? Toggle(target2) : Pick(target2, argument);
@@ -194,6 +195,10 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>The hardware back key: top popup, then top modal page, then the current page's own handling.</summary>
         public static bool Back()
         {
+            if (global::Android.App.PictureApps.Cancel() || BackNative())
+            {
+                return true;
+            }
             if (BeforeBack != null && BeforeBack())
             {
                 return true;

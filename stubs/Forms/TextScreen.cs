@@ -91,6 +91,8 @@ namespace Xamarin.Forms.Platform.Android
             MessagingCenter.Subscribe<Page, PromptArguments>(Subscriber, Page.PromptSignalName, (p, a) => AddDialog(a));
             UiThread.Idle -= OnIdle;
             UiThread.Idle += OnIdle;
+            GalleryPicture -= global::Android.App.PictureApps.Hand;
+            GalleryPicture += global::Android.App.PictureApps.Hand;
             Changed();
         }
 
@@ -237,7 +239,11 @@ namespace Xamarin.Forms.Platform.Android
             var line = new string('=', 64);
             text.AppendLine(line);
             var page = CurrentPage;
-            if (page == null)
+            if (RenderActivity(text))
+            {
+                // The activity in front covers the app's page.
+            }
+            else if (page == null)
             {
                 text.AppendLine(" (no page)");
             }
@@ -268,6 +274,7 @@ namespace Xamarin.Forms.Platform.Android
                 }
                 text.AppendLine(new string('-', 64));
                 Walk(page, 1, text);
+                WalkRendererMedia(page, text);
             }
             foreach (var dialog in dialogs.Take(1))
             {
@@ -287,6 +294,10 @@ namespace Xamarin.Forms.Platform.Android
                     var buttons = alert.Buttons.OrderByDescending(b => b.Key).Select((b, i) => "alert " + (i + 1) + " = " + b.Value);
                     text.AppendLine(" answer: " + string.Join(", ", buttons));
                 }
+            }
+            if (global::Android.App.PictureApps.Waiting != null)
+            {
+                text.AppendLine(" (device: the " + global::Android.App.PictureApps.Waiting + " is open: hand a picture with gallery FILE, back cancels)");
             }
             foreach (var notice in notices)
             {

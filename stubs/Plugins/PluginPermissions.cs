@@ -1,5 +1,5 @@
 // Stand-in for Plugin.Permissions (old API): the device's permission state. What the device has is granted;
-// permissions named in $PRIVIMEX_DENIED_PERMISSIONS (e.g. "Location,Storage") start denied, and a request for them
+// permissions named in $PRIVIMEX_DENIED_PERMISSIONS (e.g. "Location,Storage") are denied until the user answers, and a request for them
 // shows the system question on the text screen.
 using System;
 using System.Collections.Generic;
@@ -40,20 +40,16 @@ namespace Plugin.Permissions
         readonly Dictionary<Permission, PermissionStatus> state = new Dictionary<Permission, PermissionStatus>();
         readonly HashSet<Permission> asked = new HashSet<Permission>();
 
-        public PermissionsImplementation()
+        /// <summary>A permission the user has not answered yet is denied when the device's setting names it.</summary>
+        static bool DeniedByDevice(Permission permission)
         {
-            foreach (var name in (Environment.GetEnvironmentVariable("PRIVIMEX_DENIED_PERMISSIONS") ?? string.Empty).Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                if (Enum.TryParse(name, true, out Permission permission))
-                {
-                    state[permission] = PermissionStatus.Denied;
-                }
-            }
+            return (Environment.GetEnvironmentVariable("PRIVIMEX_DENIED_PERMISSIONS") ?? string.Empty).Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries)
+                .Any(name => Enum.TryParse(name, true, out Permission denied) && denied == permission);
         }
 
         public Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission)
         {
-            return Task.FromResult(state.TryGetValue(permission, out var status) ? status : PermissionStatus.Granted);
+            return Task.FromResult(state.TryGetValue(permission, out var status) ? status : DeniedByDevice(permission) ? PermissionStatus.Denied : PermissionStatus.Granted);
         }
 
         /// <summary>Android shows a rationale after the user has refused once.</summary>

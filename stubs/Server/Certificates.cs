@@ -10,8 +10,12 @@ using Mono.Security.X509.Extensions;
 namespace PriviMex.StubServer
 {
     /// <summary>
-    /// Makes the CA at first start (ca.crt in PEM for cert-sync, ca.pfx with its key) and signs host
-    /// certificates with it on demand. Nothing is trusted until the start script runs cert-sync on ca.crt.
+    /// Makes the CA at first start and signs host certificates with it on demand; each data directory gets
+    /// the CA as ca.crt (PEM) for cert-sync. Nothing is trusted until the start script runs cert-sync on it.
+    /// One CA serves every stub server of the user (kept in PriviMex.StubServer.CA beside the default data
+    /// directory): cert-sync makes the given file the whole user trust store, so with a CA per data
+    /// directory each sync took the trust from every other server running and their hosts failed the
+    /// chain check.
     /// </summary>
     public class Certificates
     {
@@ -24,33 +28,57 @@ namespace PriviMex.StubServer
         public Certificates(string dataDir)
         {
             CaPath = Path.Combine(dataDir, "ca.crt");
-            var pfxPath = Path.Combine(dataDir, "ca.pfx");
-            if (File.Exists(pfxPath) && File.Exists(CaPath))
+            var caDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PriviMex.StubServer.CA");
+            var pfxPath = Path.Combine(caDir, "ca.pfx");
+            if (!File.Exists(pfxPath))
             {
-                var p12 = new Mono.Security.X509.PKCS12(File.ReadAllBytes(pfxPath), "privimex-stub");
-                _ca = p12.Certificates[0];
-                _caKey = (RSA)p12.Keys[0];
-                return;
+                Directory.CreateDirectory(caDir);
+                try
+                {
+                    // Servers starting together: the one that makes the lock file makes the CA, the others wait for it.
+                    new FileStream(Path.Combine(caDir, "ca.lock"), FileMode.CreateNew).Dispose();
+                    MakeCa(pfxPath);
+                }
+                catch (IOException)
+                {
+                    for (int i = 0; i < 600 && !File.Exists(pfxPath); i++)
+                        System.Threading.Thread.Sleep(100);
+                }
             }
-            _caKey = new RSACryptoServiceProvider(2048);
+            var p12 = new Mono.Security.X509.PKCS12(File.ReadAllBytes(pfxPath), "privimex-stub");
+            _ca = p12.Certificates[0];
+            _caKey = (RSA)p12.Keys[0];
+            var pem = "-----BEGIN CERTIFICATE-----\n" + Convert.ToBase64String(_ca.RawData, Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE-----\n";
+            Directory.CreateDirectory(dataDir);
+            if (!File.Exists(CaPath) || File.ReadAllText(CaPath) != pem)
+                File.WriteAllText(CaPath, pem);
+        }
+
+        /// <summary>
+        /// Writes a new CA with its key; the file appears whole (moved in once written).
+        /// </summary>
+        private static void MakeCa(string pfxPath)
+        {
+            var caKey = new RSACryptoServiceProvider(2048);
+            var name = "CN=PriviMex Stub Server CA, O=PriviMex stub";
             var builder = new X509CertificateBuilder(3)
             {
                 SerialNumber = Serial(),
-                IssuerName = "CN=PriviMex Stub Server CA, O=PriviMex stub",
-                SubjectName = "CN=PriviMex Stub Server CA, O=PriviMex stub",
+                IssuerName = name,
+                SubjectName = name,
                 NotBefore = DateTime.UtcNow.AddDays(-1),
                 NotAfter = DateTime.UtcNow.AddYears(10),
-                SubjectPublicKey = _caKey,
+                SubjectPublicKey = caKey,
                 Hash = "SHA256",
             };
             builder.Extensions.Add(new BasicConstraintsExtension { CertificateAuthority = true });
-            _ca = new Mono.Security.X509.X509Certificate(builder.Sign(_caKey));
+            var ca = new Mono.Security.X509.X509Certificate(builder.Sign(caKey));
             var store = new Mono.Security.X509.PKCS12 { Password = "privimex-stub" };
-            store.AddCertificate(_ca);
-            store.AddPkcs8ShroudedKeyBag(_caKey);
-            Directory.CreateDirectory(dataDir);
-            File.WriteAllBytes(pfxPath, store.GetBytes());
-            File.WriteAllText(CaPath, "-----BEGIN CERTIFICATE-----\n" + Convert.ToBase64String(_ca.RawData, Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE-----\n");
+            store.AddCertificate(ca);
+            store.AddPkcs8ShroudedKeyBag(caKey);
+            var temp = pfxPath + "." + Guid.NewGuid().ToString("N");
+            File.WriteAllBytes(temp, store.GetBytes());
+            File.Move(temp, pfxPath);
         }
 
         public X509Certificate2 ForHost(string host)

@@ -6,8 +6,8 @@ using System.Threading;
 namespace PriviMex.StubServer
 {
     /// <summary>
-    /// Starts the stub server. Port: PRIVIMEX_STUB_PORT (default 8631); data directory (state.json, ca.crt,
-    /// ca.pfx): PRIVIMEX_STUB_DATA (default ~/.local/share/PriviMex.StubServer), first filled from seed.json
+    /// Starts the stub server. Port: PRIVIMEX_STUB_PORT (default 8631); data directory (state.json, ca.crt of the
+    /// user's one stub CA): PRIVIMEX_STUB_DATA (default ~/.local/share/PriviMex.StubServer), first filled from seed.json
     /// beside the program. "--init" only makes the data directory and prints the CA file to trust.
     /// </summary>
     public static class Program

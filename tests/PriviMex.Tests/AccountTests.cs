@@ -146,15 +146,16 @@ namespace PriviMex.Tests
             Application.Current.MainPage = new SNavigationPage(new LoginPage());
             var screen = Until(null, "LoginPage");
             TextScreen.Command("type " + N(screen, "Entry (Username)") + " " + user.Username);
-            TextScreen.Command("type " + N(screen, "Entry (Password)") + " " + user.Password);
+            // The keyboard's done key on the password signs in.
+            var password = "type " + N(screen, "Entry (Password)") + " " + user.Password;
             if (pickCode != null)
             {
-                screen = Until("tap " + N(screen, "[ Accedi ]"), pickCode);
+                screen = Until(password, pickCode);
                 TextScreen.Command("tap " + N(screen, pickCode));
             }
             else
             {
-                TextScreen.Command("tap " + N(screen, "[ Accedi ]"));
+                TextScreen.Command(password);
             }
             // The content comes first, then the menu opens on its home tab.
             screen = Until("wait 0.1", "tabs: (1) Home*");
@@ -249,11 +250,10 @@ namespace PriviMex.Tests
                 empty = TextScreen.Command("tap " + N(screen, "[ Accedi ]"));
                 TextScreen.Command("yes");
                 TextScreen.Command("type " + N(screen, "Entry (Username)") + " " + user.Username);
-                TextScreen.Command("type " + N(screen, "Entry (Password)") + " errata1");
-                wrong = AccountFixture.Until("tap " + N(screen, "[ Accedi ]"), "ALERT");
+                // The keyboard's done key on the password signs in.
+                wrong = AccountFixture.Until("type " + N(screen, "Entry (Password)") + " errata1", "ALERT");
                 TextScreen.Command("yes");
-                TextScreen.Command("type " + N(screen, "Entry (Password)") + " " + user.Password);
-                noCode = AccountFixture.Until("tap " + N(screen, "[ Accedi ]"), "CodeRegistrationPage");
+                noCode = AccountFixture.Until("type " + N(screen, "Entry (Password)") + " " + user.Password, "CodeRegistrationPage");
             });
 
             Assert.Contains("Campi non compilati correttamente", empty);
@@ -273,8 +273,7 @@ namespace PriviMex.Tests
             {
                 var screen = TextScreen.Command(null);
                 TextScreen.Command("type " + N(screen, "Entry (Username)") + " " + user.Username);
-                TextScreen.Command("type " + N(screen, "Entry (Password)") + " " + user.Password);
-                choice = AccountFixture.Until("tap " + N(screen, "[ Accedi ]"), "Patente B 2");
+                choice = AccountFixture.Until("type " + N(screen, "Entry (Password)") + " " + user.Password, "Patente B 2");
             });
 
             Assert.Contains("(page CodeChoicePage)", choice);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -35,13 +36,9 @@ namespace PriviMex.Tests
         public AgendaFixture()
         {
             _saved = _env.Select(Environment.GetEnvironmentVariable).ToArray();
-            // HTTPS (the token service) is answered with the CA the start adds to Mono's trust store, added here the same way.
-            var ca = new StubServer.Certificates(StubServer.Program.DataDir()).CaPath;
-            Process.Start("cert-sync", "--quiet --user " + ca).WaitForExit();
-            Directory.CreateDirectory(Path.Combine(Dir, "server"));
-            foreach (var file in new[] { "ca.crt", "ca.pfx" })
-                File.Copy(Path.Combine(Path.GetDirectoryName(ca), file), Path.Combine(Dir, "server", file));
             Server = StubServer.Program.Start(0, Path.Combine(Dir, "server"));
+            // HTTPS (the token service) is answered with the server's CA, added to Mono's trust store as the start does.
+            Process.Start("cert-sync", "--quiet --user " + new StubServer.Certificates(Path.Combine(Dir, "server")).CaPath).WaitForExit();
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
             Environment.SetEnvironmentVariable("PRIVIMEX_DATA_DIR", Path.Combine(Dir, "device"));
             Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Server.Port);
@@ -125,6 +122,9 @@ namespace PriviMex.Tests
             _f.Send("PUT", "/firebase/agenda-guide-database.example/autoscuole/" + multisede + ".json", school.ToString());
         }
 
+        /// <summary>The scheduled alarms' times; an alarm keeps the seconds of the moment it was set (Calendar.Set leaves them), so minutes are compared.</summary>
+        private static List<DateTime> Alarms() => AlarmManager.Scheduled.Select(a => a.TriggerAt.AddTicks(-(a.TriggerAt.Ticks % TimeSpan.TicksPerMinute))).ToList();
+
         private static async Task Until(Func<bool> condition)
         {
             for (int i = 0; i < 150 && !condition(); i++)
@@ -166,11 +166,9 @@ namespace PriviMex.Tests
             // The school adds a lesson: the open agenda follows, and every coming lesson gets its reminder an hour before.
             _f.Send("PUT", "/firebase/agenda-guide-database.example/autoscuole/21/prenotazioni/prenotate/504.json", Lesson(id, tomorrow.AddHours(5), 60, "Rotonde", true).ToString());
             await Until(() => agenda.Reservations.Sum(g => g.Count) == 3);
-            // An alarm keeps the seconds of the moment it was set (Calendar.Set leaves them), so minutes are compared.
-            var alarms = AlarmManager.Scheduled.Select(a => a.TriggerAt.AddTicks(-(a.TriggerAt.Ticks % TimeSpan.TicksPerMinute))).ToList();
-            Assert.Contains(tomorrow.AddHours(-1), alarms);
-            Assert.Contains(tomorrow.AddHours(4), alarms);
-            Assert.Contains(nextMonth.AddHours(-1), alarms);
+            Assert.Contains(tomorrow.AddHours(-1), Alarms());
+            Assert.Contains(tomorrow.AddHours(4), Alarms());
+            Assert.Contains(nextMonth.AddHours(-1), Alarms());
 
             // The user picks the device calendar; syncing twice leaves one event per lesson.
             agenda.ChooseCalendarCommand.Execute(null);
@@ -185,6 +183,12 @@ namespace PriviMex.Tests
             Assert.Equal(4, events.Count(e => e.Name == "Guida pratica"));
             Assert.Equal(tomorrow.AddMinutes(60), events.First(e => e.Start == tomorrow).End);
             Assert.Equal(calendar.ExternalID, new LocalSettingsService().GetString(LocalSettingsService.CalendarToSaveId));
+
+            // The school cancels a lesson: its reminder goes with it.
+            _f.Send("DELETE", "/firebase/agenda-guide-database.example/autoscuole/21/prenotazioni/prenotate/504.json", null);
+            await Until(() => agenda.Reservations.Sum(g => g.Count) == 2);
+            Assert.DoesNotContain(tomorrow.AddHours(4), Alarms());
+            Assert.Contains(tomorrow.AddHours(-1), Alarms());
 
             agenda.Dispose();
         }

@@ -62,8 +62,8 @@ namespace PriviMex.Tests
         }
 
         /// <summary>
-        /// The popup of a conquered belt: CONDIVIDI cancelled on Facebook leaves it unshared and
-        /// open; shared, the belt is marked shared and the popup closes.
+        /// The popup of the belt a sheet conquers, shown by its review: CONDIVIDI cancelled on
+        /// Facebook leaves it unshared and open; shared, the belt is marked shared and the popup closes.
         /// </summary>
         [Fact]
         public async Task SharingTheBadgeOfThePopupMarksItShared()
@@ -76,8 +76,10 @@ namespace PriviMex.Tests
             var belt = (await new BadgeService(App.Database).GetTopicsBadges(code)).First();
             Assert.Equal(1, belt.IsConquest);
 
-            var popup = new BadgePopup(belt);
-            await PopupNavigation.Instance.PushAsync(popup);
+            // The review of the sheet, appearing, shows the belt just conquered.
+            ((IPageController)navigation.NavigationStack.Last()).SendAppearing();
+            await Until(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is BadgePopup);
+            var popup = (BadgePopup)PopupNavigation.Instance.PopupStack.Last();
             var viewModel = (BadgePopupViewModel)popup.BindingContext;
             Assert.Equal("level_1.png", viewModel.BadgeImagePath);
 

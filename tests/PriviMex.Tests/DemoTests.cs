@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using PriviMex.Droid.GeoLocationDatabase;
+using PriviMex.GeoLocationDatabase;
 using PriviMex.Model.Entities.Candidate;
 using PriviMex.Notifications.DravofenNotification;
 using PriviMex.Pages;
@@ -35,27 +36,6 @@ namespace PriviMex.Tests
 
         private static string N(string screen, string text) => AccountFixture.N(screen, text);
 
-        /// <summary>
-        /// Runs the body with the proxy settings a run has and the server's CA in Mono's trust store, as the start adds
-        /// it: the geolocation database signs in through the HTTPS token service.
-        /// </summary>
-        private void WithHttps(Action body)
-        {
-            var saved = new[] { "http_proxy", "https_proxy" }.Select(Environment.GetEnvironmentVariable).ToArray();
-            System.Diagnostics.Process.Start("cert-sync", "--quiet --user " + new StubServer.Certificates(Path.Combine(_f.Dir, "server")).CaPath).WaitForExit();
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + _f.Server.Port);
-            Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + _f.Server.Port);
-            try
-            {
-                body();
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("http_proxy", saved[0]);
-                Environment.SetEnvironmentVariable("https_proxy", saved[1]);
-            }
-        }
-
         /// <summary>The page on top is laid out on the device's portrait screen, as Android does.</summary>
         private static string LaidOut(string pageName)
         {
@@ -82,8 +62,6 @@ namespace PriviMex.Tests
                 return reader.ReadToEnd();
         }
 
-        private static void Log(string name, string screen) => File.AppendAllText("/tmp/demo-helper/screens.txt", "==== " + name + "\n" + screen + "\n");
-
         /// <summary>Job 1: an empty name and a missing consent stop the wizard; then the position is published and the demo content downloaded for a demo learner.</summary>
         [Fact]
         public void WizardChecksNameAndConsentThenStartsTheDemo()
@@ -92,29 +70,24 @@ namespace PriviMex.Tests
             var settings = new LocalSettingsService();
             settings.SetString(LocalSettingsService.AppId, "demo-wizard-app");
             string emptyName = null, consentOff = null, privacy = null;
-            WithHttps(() => AccountFixture.OnScreen(() => new SNavigationPage(new LoginPage()), () =>
+            AccountFixture.OnScreen(() => new SNavigationPage(new LoginPage()), () =>
             {
                 var screen = AccountFixture.Until(null, "(page LoginPage)");
                 TextScreen.Command("tap " + N(screen, "Trovami e Provami"));
                 screen = LaidOut("DemoPage");
-                Log("demo", screen);
                 TextScreen.Command("tap " + N(screen, "ic_ab.png"));
                 screen = LaidOut("WizardDemoPage");
-                Log("wizard", screen);
                 emptyName = AccountFixture.Until("tap " + N(screen, "[ Avanti ]"), "ALERT");
                 TextScreen.Command("yes");
                 TextScreen.Command("type " + N(screen, "Entry (Username)") + " Giulia");
                 privacy = AccountFixture.Until("tap " + N(screen, "[ Avanti ]"), "Accetto");
-                Log("privacy", privacy);
                 consentOff = TextScreen.Command("tap " + N(privacy, "[ Avanti ]"));
                 TextScreen.Command("toggle " + N(privacy, "[ ]"));
                 screen = AccountFixture.Until("tap " + N(privacy, "[ Avanti ]"), "Abilita localizzazione");
-                Log("geo", screen);
                 screen = TextScreen.Command("tap " + N(screen, "Abilita localizzazione"));
                 for (int i = 0; i < 900 && !App.BookInfo.Loaded && !screen.Contains("ALERT"); i++)
                     screen = TextScreen.Command("wait 0.1");
-                Log("end", screen);
-            }));
+            });
 
             Assert.Contains("Inserisci il tuo nome", emptyName);
             Assert.Contains("(page WizardDemoPage)", consentOff);
@@ -149,7 +122,6 @@ namespace PriviMex.Tests
                 list = AccountFixture.Until(null, "Autoscuola Centrale");
                 card = AccountFixture.Until("tap " + N(list, "Autoscuola Centrale"), "(page DrivingSchoolPage)");
                 mail = TextScreen.Command("tap " + N(card, "info@centrale.example"));
-                Log("card", mail);
 
                 Environment.SetEnvironmentVariable("PRIVIMEX_DEVICE_LOCATION", "off");
                 Application.Current.MainPage.Navigation.PushAsync(new SearchDrivingSchoolPage());
@@ -157,12 +129,52 @@ namespace PriviMex.Tests
                 TextScreen.Command("no");
             });
             Environment.SetEnvironmentVariable("PRIVIMEX_DEVICE_LOCATION", location);
-            Log("list", list);
 
             var names = list.Split('\n').Where(l => l.Contains("Autoscuola ")).ToList();
             Assert.Contains("Autoscuola Centrale", names[0]);
             Assert.Contains("opened mailto:info@centrale.example", mail);
             Assert.Contains("Geolocalizzazione disabilitata", off);
+        }
+
+        /// <summary>Job 3: the published position draws a school's offer (written from outside); the learner says yes and chats with the school both ways.</summary>
+        [Fact]
+        public void SchoolOfferOpensTheContactPageAndTheChatRunsBothWays()
+        {
+            _f.ResetApp();
+            DemoLearner();
+            typeof(App).GetProperty(nameof(App.NotificationManager)).SetValue(null, new SNotificationManager());
+            var appId = "demo-contact-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var settings = new LocalSettingsService();
+            settings.SetString(LocalSettingsService.AppId, appId);
+            settings.SetInt(LocalSettingsService.DemoContactIdAnswered, 0);
+            // Push settings saved as they are: the next NotificationSettings carries no AppId (gaps §7.2).
+            Notifications.NotificationSettings.CreateAsync(settings, true).Result.Save();
+            string offer = null, chat = null;
+            AccountFixture.OnScreen(() => new MenuPage(), () =>
+            {
+                AccountFixture.Until(null, "tabs: (1) Home*");
+                new GeolocatorService().TrackPosition(new GeolocationEntry
+                {
+                    Username = "Giulia", Kid = (int)EKid.AB, Coordinates = new GeoCoordinate.SGeoCoordinate(45.4642, 9.19),
+                    NotificationSettings = new Notifications.NotificationSettings()
+                });
+                for (int i = 0; i < 100 && Rest("GET", "apps/" + appId + "/info/username") == "null"; i++)
+                    TextScreen.Command("wait 0.1");
+                Rest("PUT", "apps/" + appId + "/contact", "{\"id\":1}");
+                offer = AccountFixture.Until(null, "Vuoi essere contattato?");
+                var screen = AccountFixture.Until("tap " + N(offer, "[ Sì ]"), "Scrivi per primo");
+                // Typing ends with the keyboard's done key, which sends as the Invia button does.
+                TextScreen.Command("type " + N(screen, "Entry (Scrivi") + " Vorrei informazioni");
+                Rest("POST", "chats/1/" + appId + "/out", "{\"timestamp\":{\".sv\":\"timestamp\"},\"text\":\"Passa in sede\"}");
+                chat = AccountFixture.Until(null, "Passa in sede");
+                chat = AccountFixture.Until(null, "Vorrei informazioni");
+            });
+
+            Assert.Contains("Autoscuola Centrale", offer);
+            Assert.Contains("interested", Rest("GET", "customers/1/" + appId));
+            Assert.Contains("Vorrei informazioni", Rest("GET", "chats/1/" + appId + "/in"));
+            Assert.Contains("Passa in sede", chat);
+            Assert.Contains("Vorrei informazioni", chat);
         }
 
         /// <summary>Job 4: the demo becomes an account on the course it tried; the code step stays refused by the server.</summary>

@@ -9,6 +9,7 @@ using FFImageLoading.Transformations;
 using PriviMex.Data;
 using PriviMex.Dependencies;
 using PriviMex.Droid;
+using PriviMex.Droid.Dependencies;
 using PriviMex.Model;
 using PriviMex.Model.Entities.Candidate;
 using PriviMex.Model.Managers;
@@ -90,6 +91,81 @@ namespace PriviMex.Tests
             {
                 Android.Media.MediaSource.TimeScale = 1;
             }
+        }
+
+        [Fact]
+        public async Task LeavingTheVideoPageStopsTheVideoAndLeavesFullscreen()
+        {
+            var navigation = await StartWithMedia();
+            var player = new VideoPlayerPage("http://mobilemgr.quizserver.example/wwwcommon/video/curva.mp4");
+            await navigation.PushModalAsync(player);
+            var activity = new Android.App.Activity();
+            var renderer = Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(player, activity);
+            var video = renderer.View.FindViewById<Android.Widget.VideoView>(Resource.Id.videoView);
+            renderer.View.DispatchWindowVisibilityChanged(Android.Views.ViewStates.Visible);
+            Assert.True(activity.Window.Flags.HasFlag(Android.Views.WindowManagerFlags.Fullscreen));
+            Assert.True(await Until(() => video.IsPlaying));
+
+            await navigation.PopModalAsync();
+            // The screen takes the page's window away, as the device does when a page goes.
+            renderer.View.DispatchWindowVisibilityChanged(Android.Views.ViewStates.Gone);
+
+            Assert.False(video.IsPlaying);
+            Assert.Equal(-1, video.Duration);
+            Assert.False(activity.Window.Flags.HasFlag(Android.Views.WindowManagerFlags.Fullscreen));
+        }
+
+        [Fact]
+        public async Task A360VideoPausesOnATapGoesToTheCardboardAndItsPlayerClosesAtTheEnd()
+        {
+            await StartWithMedia();
+            var started = new List<Android.Content.Intent>();
+            var starter = Android.Content.Context.ActivityStarter;
+            Android.Content.Context.ActivityStarter = (from, intent, requestCode) => started.Add(intent);
+            new Android.App.Activity().PerformResume();
+            try
+            {
+                new VideoWidgetViewImplementation().InitializeVideoview("http://mobilemgr.quizserver.example/wwwcommon/video/curva360.mp4", false);
+                var player = (S360VideoPlayerActivity)Activator.CreateInstance(started.Single().Component);
+                player.Intent = started.Single();
+                player.PerformCreate(null);
+                player.PerformStart();
+                player.PerformResume();
+                var widget = (Java.Interop.VrVideoViewJava)Java.Interop.VrWidgetViewJava.Of(player.FindViewById<Android.Views.View>(Resource.Id.videoview));
+                Assert.True(await Until(() => widget.State == Java.Interop.VrVideoViewJava.PlayerState.Playing));
+                Assert.Equal(Java.Interop.VrWidgetViewJava.DisplayModeEmbedded, widget.DisplayMode);
+
+                widget.Tap();
+                Assert.True(await Until(() => widget.State == Java.Interop.VrVideoViewJava.PlayerState.Paused));
+                widget.Press("Cardboard");
+                Assert.Equal(Java.Interop.VrWidgetViewJava.DisplayModeFullscreenStereo, widget.DisplayMode);
+
+                Android.Media.MediaSource.TimeScale = 10;
+                widget.Tap();
+                Assert.True(await Until(() => player.IsFinishing));
+                Assert.Equal(Java.Interop.VrVideoViewJava.PlayerState.Shutdown, widget.State);
+            }
+            finally
+            {
+                Android.Media.MediaSource.TimeScale = 1;
+                Android.Content.Context.ActivityStarter = starter;
+            }
+        }
+
+        [Fact]
+        public async Task A360VideoThatCannotLoadShowsAnAlertWhoseOkClosesThePlayer()
+        {
+            await StartWithMedia();
+            var player = new S360VideoPlayerActivity { Intent = new Android.Content.Intent() };
+            player.Intent.PutExtra("url", "http://mobilemgr.quizserver.example/wwwcommon/video/nessuno360.mp4");
+            player.PerformCreate(null);
+            player.PerformResume();
+
+            Android.App.AlertDialog alert = null;
+            Assert.True(await Until(() => (alert = Android.App.Dialog.Showing.OfType<Android.App.AlertDialog>().FirstOrDefault(d => d.Title == "Attenzione")) != null));
+            Assert.StartsWith("Failed to load video", alert.Message);
+            alert.Click(Android.App.AlertDialog.ButtonNeutral);
+            Assert.True(player.IsFinishing);
         }
 
         /// <summary>Records what the 360° player is asked to play.</summary>

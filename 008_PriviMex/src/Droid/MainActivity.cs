@@ -1,9 +1,11 @@
 using Android.App;
 using Android.Content;
+using Android.Content.PM;
 using Android.OS;
 using Plugin.CurrentActivity;
 using PriviMex.Dependencies;
 using PriviMex.Droid.Dependencies;
+using PriviMex.Droid.Notifications.DravofenNotification;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
@@ -13,7 +15,7 @@ namespace PriviMex.Droid
     /// The launcher activity: starts Xamarin.Forms, registers the Android implementations of the
     /// shared interfaces and loads the app.
     /// </summary>
-    [Activity(Label = "PriviMex", Theme = "@style/MainTheme", MainLauncher = true)]
+    [Activity(Label = "PriviMex", Theme = "@style/MainTheme", MainLauncher = true, LaunchMode = LaunchMode.SingleTop)]
     public class MainActivity : FormsAppCompatActivity
     {
         // Material design heights in dp, used by the pages that lay out around the bars.
@@ -38,16 +40,30 @@ namespace PriviMex.Droid
             DependencyService.Register<IRemoteConfig, RemoteConfigImplementation>();
             DependencyService.Register<IAnalyticsEvent, AnalyticsEventImplementation>();
             DependencyService.Register<IAudio, AudioService>();
+            DependencyService.Register<Avatar.IAvatarService, AvatarService>();
             DependencyService.Register<IBottomSheet, BottomSheetImplementation>();
             DependencyService.Register<IDeviceInfo, DeviceInfo>();
             DependencyService.Register<IDravofenImageStorage, DravofenImageStorage>();
             DependencyService.Register<IInvokeBrowser, SInvokeBrowserImplementation>();
             DependencyService.Register<IInvokeMarket, InvokeMarketImplementation>();
             DependencyService.Register<IMailComposer, MailComposerImplementation>();
+            DependencyService.Register<Media.IMultimedia, MultimediaImplementation>();
             DependencyService.Register<ISettingsService, Dependencies.SettingsService>();
             DependencyService.Register<IVideoWidgetView, VideoWidgetViewImplementation>();
 
             LoadApplication(new App());
+
+            // A tapped notification (a lesson reminder, a push) opens the app on its page.
+            new DravofenNotificationHandler().OnOpened(Intent);
+        }
+
+        /// <summary>
+        /// A notification tapped while the app is in front reaches the running app.
+        /// </summary>
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            new DravofenNotificationHandler().OnOpened(intent);
         }
 
         /// <summary>
@@ -57,6 +73,7 @@ namespace PriviMex.Droid
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
+            MultimediaImplementation.OnActivityResult(requestCode, resultCode, data);
 
             if (requestCode == 0)
                 MessagingCenter.Send(this, "GeolocationNeedsUpdate");

@@ -225,7 +225,7 @@ namespace PriviMex.Droid
                 activity.progressDialog.Dismiss();
 
                 Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(activity);
-                Dialog dialog = alert.Create();
+                Dialog dialog = null;
 
                 alert.SetTitle("Attenzione");
                 alert.SetMessage(p0);
@@ -235,6 +235,8 @@ namespace PriviMex.Droid
                     activity.Finish();
                 });
 
+                // The dialog is created once the builder holds the title, message and button.
+                dialog = alert.Create();
                 dialog.Show();
             }
             public override void OnCompletion()

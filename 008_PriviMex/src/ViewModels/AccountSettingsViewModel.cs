@@ -108,7 +108,7 @@ namespace PriviMex.ViewModels
 
         private void ExecuteResetAvatarCommand()
         {
-            SettingsService.SetString(LocalSettingsService.Avatar, string.Empty);
+            DependencyService.Get<Avatar.IAvatarService>().SetAvatar(string.Empty);
             ShowAvatar();
         }
 

@@ -25,9 +25,6 @@ namespace PriviMex.ViewModels
     {
         private const string ReviewTitle = "Risultato";
         private const string NoOtherSheetText = "Non ci sono altre schede da fare in questo gruppo.";
-        private const string BadgeTitle = "Complimenti!";
-        private const string BadgeText = "Hai conquistato un nuovo traguardo.";
-        private const string ContinueText = "Continua";
         private const string ShareTitle = "Il mio risultato";
         private static readonly string[] ChartColors = { "#D20613", "#D66A06", "#EFE786", "#004E90" };
 
@@ -232,8 +229,9 @@ namespace PriviMex.ViewModels
                 return;
             }
 
+            var badge = _earnedBadge;
             _earnedBadge = null;
-            await Application.Current.MainPage.DisplayAlert(BadgeTitle, BadgeText, ContinueText);
+            await PushPopupOverNavigationStack(new BadgePopup(badge));
         }
 
         /// <summary>

@@ -21,7 +21,8 @@ namespace PriviMex.Droid.Notifications.DravofenNotification
 
         /// <summary>
         /// Hands the notification of the intent to the app's notification manager, which sends
-        /// "Notification" to the menu. An intent without a notification changes nothing.
+        /// "Notification" to the menu, at once or when the menu shows. An intent without a
+        /// notification changes nothing.
         /// </summary>
         public ENotificationType OnOpened(Intent intent)
         {
@@ -35,10 +36,32 @@ namespace PriviMex.Droid.Notifications.DravofenNotification
             else if (!System.Enum.TryParse(intent.GetStringExtra(NotificationTypeExtra) ?? string.Empty, out notificationType))
                 notificationType = ENotificationType.NONE;
 
-            if (notificationType != ENotificationType.NONE)
-                App.NotificationManager?.Notify(notificationType);
+            if (notificationType == ENotificationType.NONE || App.NotificationManager == null)
+                return notificationType;
+
+            // Opened from a notification the app starts on the login screens: the page opens
+            // once the menu shows.
+            if (Xamarin.Forms.Application.Current?.MainPage is Pages.MenuPage)
+            {
+                App.NotificationManager.Notify(notificationType);
+            }
+            else
+            {
+                App.NotificationManager.CurrentNotificationType = notificationType;
+                Xamarin.Forms.Application.Current.PageAppearing += OnPageAppearing;
+            }
 
             return notificationType;
+        }
+
+        private void OnPageAppearing(object sender, Page page)
+        {
+            if (!(page is Pages.MenuPage))
+                return;
+
+            ((Xamarin.Forms.Application)sender).PageAppearing -= OnPageAppearing;
+            if (App.NotificationManager.CurrentNotificationType != ENotificationType.NONE)
+                App.NotificationManager.Notify(App.NotificationManager.CurrentNotificationType);
         }
 
         /// <summary>

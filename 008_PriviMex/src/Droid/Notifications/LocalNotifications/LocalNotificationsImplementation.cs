@@ -39,6 +39,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
         /// </summary>
         private const string REMINDER_CHANNEL = "reminder.quizapp";
         private const string AGENDA_GUIDE_CHANNEL = "agendaguide.quizapp";
+        private const string AGENDA_REMINDER_IDS = "AgendaReminderIds";
         private string chanName = "PriviMex";
 
         /// <summary>
@@ -126,10 +127,29 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
         public void BuildAgendaNotification(SAlarmManager alarmManager)
         {
             SAlarmBuilder.BuildAgendaReminder(alarmManager);
+            // The lesson's id is kept so the next rebuild can cancel its alarms.
+            Xamarin.Essentials.Preferences.Set(AGENDA_REMINDER_IDS, (Xamarin.Essentials.Preferences.Get(AGENDA_REMINDER_IDS, string.Empty) + " " + alarmManager.IdPromemoria).Trim());
         }
 
+        /// <summary>
+        /// Cancels the reminders of every lesson built since the last reset, so a lesson the school
+        /// moved or cancelled keeps no old alarm: the day-before alarm has the lesson's id, the
+        /// hour-before one the id times 100000.
+        /// </summary>
         public void ResetPendingNotification()
         {
+            foreach (string id in Xamarin.Essentials.Preferences.Get(AGENDA_REMINDER_IDS, string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                CancelAgendaReminder(int.Parse(id));
+                CancelAgendaReminder(int.Parse(id) * 100000);
+            }
+            Xamarin.Essentials.Preferences.Set(AGENDA_REMINDER_IDS, string.Empty);
+        }
+
+        private void CancelAgendaReminder(int requestCode)
+        {
+            Intent intent = new Intent(Application.Context, typeof(AlarmAgendaGuideNotificationBroadcastReceiver));
+            alarmManager.Cancel(PendingIntent.GetBroadcast(Application.Context, requestCode, intent, PendingIntentFlags.CancelCurrent));
         }
     }
 

@@ -90,7 +90,8 @@ namespace PriviMex.Model.Entities.Candidate
             {
                 throw new Exception(result.ErrorText);
             }
-            await InitBadges();
+            // The server's codes replace the stored ones; storing them keeps the badge counts of this device.
+            await StoreCodes();
         }
 
         public void Reset()
