@@ -291,12 +291,10 @@ namespace PriviMex.Tests
             AccountFixture.OnScreen(() => new SNavigationPage(new PasswordRescuePage()), () =>
             {
                 var screen = TextScreen.Command(null);
-                TextScreen.Command("type " + N(screen, "Entry (Username)") + " " + user.Username);
-                TextScreen.Command("type " + N(screen, "Entry (Email)") + " altro@mail.example");
-                unknown = AccountFixture.Until("tap " + N(screen, "[ Recupera password ]"), "ALERT");
+                // Either field is enough; the keyboard's done key sends the request.
+                unknown = AccountFixture.Until("type " + N(screen, "Entry (Email)") + " altro@mail.example", "ALERT");
                 TextScreen.Command("yes");
-                TextScreen.Command("type " + N(screen, "Entry (Email)") + " " + user.Mail);
-                sent = AccountFixture.Until("tap " + N(screen, "[ Recupera password ]"), "ALERT");
+                sent = AccountFixture.Until("type " + N(screen, "Entry (Email)") + " " + user.Mail, "ALERT");
             });
 
             Assert.Contains("Nome utente o email non trovati", unknown);
@@ -416,10 +414,8 @@ namespace PriviMex.Tests
                 var page = new CodeSettingsPage();
                 Application.Current.MainPage = new SNavigationPage(page);
                 var codes = AccountFixture.Until(null, "(page CodeSettingsPage)");
-                TextScreen.Command("type " + N(codes, "Entry (XXXXX-XXXX-XXXX)") + " ABCDE1234FGHI");
-                // The keyboard's done key of the code entry.
-                ((CodeSettingsViewModel)page.BindingContext).RegisterNewCodeCommand.Execute(null);
-                refused = AccountFixture.Until(null, "ALERT");
+                // The keyboard's done key of the code entry registers it.
+                refused = AccountFixture.Until("type " + N(codes, "Entry (XXXXX-XXXX-XXXX)") + " ABCDE1234FGHI", "ALERT");
                 TextScreen.Command("yes");
                 switchAsked = AccountFixture.Until("tap " + N(codes, "Patente B 2"), "ALERT");
                 TextScreen.Command("yes");
