@@ -93,7 +93,38 @@ namespace Xamarin.Forms.Platform.Android
             UiThread.Idle += OnIdle;
             GalleryPicture -= global::Android.App.PictureApps.Hand;
             GalleryPicture += global::Android.App.PictureApps.Hand;
+            application.DescendantAdded -= OnDescendantAdded;
+            application.DescendantAdded += OnDescendantAdded;
             Changed();
+        }
+
+        static void OnDescendantAdded(object sender, ElementEventArgs e)
+        {
+            if (e.Element is Picker picker)
+            {
+                picker.FocusChangeRequested -= OpenPicker;
+                picker.FocusChangeRequested += OpenPicker;
+            }
+        }
+
+        /// <summary>
+        /// As Android's picker renderer does, a focus request (even on a hidden picker) opens the
+        /// picker's dialog; a choice sets the index, and closing the dialog takes the focus away.
+        /// </summary>
+        static void OpenPicker(object sender, VisualElement.FocusRequestArgs e)
+        {
+            var picker = (Picker)sender;
+            if (!e.Focus) return;
+            e.Result = true;
+            picker.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            var dialog = new ActionSheetArguments(picker.Title, "Cancel", null, picker.Items.ToList());
+            dialog.Result.Task.ContinueWith(t => UiThread.Post(() =>
+            {
+                var index = picker.Items.IndexOf(t.Result);
+                if (index >= 0) picker.SelectedIndex = index;
+                picker.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+            }));
+            AddDialog(dialog);
         }
 
         static void AddDialog(object dialog)

@@ -39,8 +39,7 @@ namespace PriviMex.Tests
 
         public AccountFixture()
         {
-            Server = StubServer.Program.Start(0, Path.Combine(Dir, "server"));
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
+            Server = StartServer(Path.Combine(Dir, "server"));
             // As the start does: the server's CA in Mono's trust store and the proxy settings (HTTPS token service, Firebase).
             System.Diagnostics.Process.Start("cert-sync", "--quiet --user " + new StubServer.Certificates(Path.Combine(Dir, "server")).CaPath).WaitForExit();
             _savedProxies = _proxies.Select(Environment.GetEnvironmentVariable).ToArray();
@@ -54,6 +53,22 @@ namespace PriviMex.Tests
             typeof(DependencyService).GetMethods().First(m => m.Name == "Register" && m.GetGenericArguments().Length == 2)
                 .MakeGenericMethod(app.GetType("PriviMex.Dependencies.IDeviceInfo"), app.GetType("PriviMex.Droid.Dependencies.DeviceInfo"))
                 .Invoke(null, null);
+        }
+
+        /// <summary>
+        /// A stub server of the test class's own, reached through the default web proxy. It knows none of the
+        /// Firebase sign-ins made on the servers of earlier classes, so the app's users are signed out, as in a new process.
+        /// </summary>
+        public static StubServer.Server StartServer(string dir)
+        {
+            var server = StubServer.Program.Start(0, dir);
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.Port);
+            var users = (System.Collections.IDictionary)typeof(Firebase.Auth.FirebaseAuth)
+                .GetField("instances", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            lock (users)
+                foreach (Firebase.Auth.FirebaseAuth user in users.Values)
+                    user.SignOut();
+            return server;
         }
 
         /// <summary>A fresh database and service as the app's statics, no learner kept on the device.</summary>

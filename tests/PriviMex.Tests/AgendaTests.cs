@@ -36,10 +36,9 @@ namespace PriviMex.Tests
         public AgendaFixture()
         {
             _saved = _env.Select(Environment.GetEnvironmentVariable).ToArray();
-            Server = StubServer.Program.Start(0, Path.Combine(Dir, "server"));
+            Server = AccountFixture.StartServer(Path.Combine(Dir, "server"));
             // HTTPS (the token service) is answered with the server's CA, added to Mono's trust store as the start does.
             Process.Start("cert-sync", "--quiet --user " + new StubServer.Certificates(Path.Combine(Dir, "server")).CaPath).WaitForExit();
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
             Environment.SetEnvironmentVariable("PRIVIMEX_DATA_DIR", Path.Combine(Dir, "device"));
             Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Server.Port);
             Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + Server.Port);

@@ -28,8 +28,7 @@ namespace PriviMex.Tests
 
         public BackendFixture()
         {
-            Server = StubServer.Program.Start(0, Path.Combine(Dir, "server"));
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
+            Server = AccountFixture.StartServer(Path.Combine(Dir, "server"));
             Xamarin.Forms.Forms.Init(null, null);
         }
 

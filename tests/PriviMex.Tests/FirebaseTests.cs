@@ -42,8 +42,7 @@ public class FirebaseTests : IClassFixture<FirebaseTests.ServerFixture>
         {
             // The device's settings (its AppId) go to a folder of the test's own.
             Environment.SetEnvironmentVariable("PRIVIMEX_DATA_DIR", Path.Combine(_dir, "device"));
-            _server = PriviMex.StubServer.Program.Start(0, Path.Combine(_dir, "server"));
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + _server.Port);
+            _server = PriviMex.Tests.AccountFixture.StartServer(Path.Combine(_dir, "server"));
             Task.Run(() =>
             {
                 Xamarin.Forms.Forms.Init(null, null);

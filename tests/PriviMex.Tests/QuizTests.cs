@@ -57,8 +57,7 @@ namespace PriviMex.Tests
             state["Schede"].First(s => (int)s["IdsLw"] == 17)["Q"] = new JArray(5007, 5008, 5009, 5010);
             File.WriteAllText(Path.Combine(serverDir, "state.json"), state.ToString());
 
-            Server = StubServer.Program.Start(0, serverDir);
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
+            Server = AccountFixture.StartServer(serverDir);
             Task.Run(() =>
             {
                 Forms.Init(null, null);
