@@ -54,6 +54,9 @@ namespace PriviMex.Tests
         {
             var db = NewDatabase();
             var service = new MobileMgrService(db, ETipoMobileMgr.Milano);
+            // The app's statics hold the learner's database, as after a login.
+            typeof(App).GetProperty(nameof(App.Database)).SetValue(null, db);
+            typeof(App).GetProperty(nameof(App.MobileMgrManager)).SetValue(null, service);
             await new ListatoService(db, service).GetInfoListati();
             var user = new Credentials { Username = "a" + Guid.NewGuid().ToString("N").Substring(0, 10), Password = "segreta1", Mail = "agenda@mail.example" };
             service.CreateAccount(user, new NotificationSettings(), "test");
@@ -234,6 +237,53 @@ namespace PriviMex.Tests
             var room = new WebClient().DownloadString(url);
             Assert.Contains("Segnali di pericolo", room);
             Assert.Contains("agendina", room);
+        }
+
+        /// <summary>
+        /// The running meeting tapped in the agenda opens its web room, which follows the teacher while the agenda
+        /// is covered: the poll popup sends the answer, and leaving the room asks first and disconnects the device.
+        /// </summary>
+        [Fact]
+        public async Task TheRoomJoinedFromTheAgendaShowsThePollAndAsksBeforeLeaving()
+        {
+            App.Candidate = await _f.LogIn("31");
+            int id = App.Candidate.GetId();
+            const string session = "/firebase/aula-interattiva-database.example/aula_interattiva/sessioni_aula/-Mseduta0000000031";
+            var start = DateTime.UtcNow.AddMinutes(5);
+            _f.Send("PUT", session + ".json", new JObject
+            {
+                ["kid"] = 6, ["stato_sessione"] = 0,
+                ["meeting"] = new JObject
+                {
+                    ["id_meeting"] = "m-31", ["id_school"] = "31", ["descrizione_meeting"] = "Segnali di pericolo",
+                    ["inizio_lezione"] = start.ToString("d/M/yyyy HH:mm:ss"), ["stato_meeting"] = new JObject { ["is_running"] = 1 },
+                    ["lista_candidati"] = new JObject { [id.ToString()] = 1 }
+                }
+            }.ToString());
+            typeof(App).GetProperty(nameof(App.AulaHttpController)).SetValue(null, new Lazy<AulaHttpController>(() => new AulaHttpController()));
+            App.SelectedBBBServer = Config.BaseMilanoStreamingServiceUrl;
+            string poll = null, leaving = null, agenda = null;
+            AccountFixture.OnScreen(() => new Views.SNavigationPage(new Pages.AgendaPage()), () =>
+            {
+                var screen = AccountFixture.Until(null, "IN CORSO");
+                AccountFixture.Until("tap " + AccountFixture.N(screen, "IN CORSO"), "(modal page AulaWebPage)");
+                _f.Send("PATCH", session + ".json", "{\"stato_sessione\":3,\"sondaggio\":{\"testo_domanda\":\"Il segnale indica una curva\",\"idx_risposta_corretta\":0,"
+                    + "\"possibili_risposte\":{\"testo_risposte\":\"Vero_Falso\",\"tipo_risposta\":0}}}");
+                poll = AccountFixture.Until(null, "[ Falso ]");
+                AccountFixture.Until("tap " + AccountFixture.N(poll, "[ Vero ]"), "(disabled)");
+                _f.Send("PATCH", session + ".json", "{\"stato_sessione\":0}");
+                screen = AccountFixture.Until(null, "Esci");
+                leaving = AccountFixture.Until("tap " + AccountFixture.N(screen, "Esci"), "ALERT");
+                AccountFixture.Until("no", "Esci");
+                AccountFixture.Until("tap " + AccountFixture.N(screen, "Esci"), "ALERT");
+                agenda = AccountFixture.Until("yes", "(page AgendaPage)");
+            });
+
+            Assert.Contains("SondaggioPopupPage", poll);
+            Assert.Contains("\"esito\":true", _f.Send("GET", session + "/sondaggio/risposte/" + id + ".json", null));
+            Assert.Contains("Sei sicuro di voler uscire dalla lezione?", leaving);
+            Assert.DoesNotContain("AulaWebPage", agenda);
+            Assert.Contains("\"connesso\":0", _f.Send("GET", session + "/terminali_connessi.json", null));
         }
     }
 }

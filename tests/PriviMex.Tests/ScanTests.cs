@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -81,12 +83,68 @@ namespace PriviMex.Tests
             return AccountFixture.Until("tap " + AccountFixture.N(screen, "DRAVOFEN QR"), "scanning");
         }
 
+        /// <summary>
+        /// As the device does, a started activity (a video player) comes in front of the app and ends when it
+        /// finishes; the 360° player is the app's registered dependency.
+        /// </summary>
+        private static List<Android.App.Activity> Device()
+        {
+            DependencyService.Register<PriviMex.Dependencies.IVideoWidgetView, PriviMex.Droid.Dependencies.VideoWidgetViewImplementation>();
+            var started = new List<Android.App.Activity>();
+            Android.Content.Context.ActivityStarter = (from, intent, requestCode) =>
+            {
+                var activity = (Android.App.Activity)Activator.CreateInstance(intent.Component);
+                activity.Intent = intent;
+                activity.Finished += (s, e) => UiThread.Post(() =>
+                {
+                    activity.PerformPause();
+                    activity.PerformStop();
+                    activity.PerformDestroy();
+                });
+                started.Add(activity);
+                activity.PerformCreate(null);
+                activity.PerformStart();
+                activity.PerformResume();
+            };
+            return started;
+        }
+
+        /// <summary>Job 3: web, video and 360° codes open their players; scanning resumes when the 360° player closes.</summary>
+        [Fact]
+        public void WebVideoAndVrCodesOpenTheirPlayers()
+        {
+            const string videos = "http://mobilemgr.quizserver.example/wwwcommon/video/";
+            var players = Device();
+            string web = null, video = null, vr = null;
+            AccountFixture.OnScreen(() => new SNavigationPage(new ScanPage()), () =>
+            {
+                web = AccountFixture.Until("scan " + Picture("http://www.centrale.example/orari"), "(modal page WebViewMediaPage)");
+                Application.Current.MainPage = new SNavigationPage(new ScanPage());
+                AccountFixture.Until(null, "scanning");
+                AccountFixture.Until("scan " + Picture(videos + "curva.mp4?from=/qr&type=1"), "(modal page VideoPlayerPage)");
+                video = ((VideoPlayerPage)Application.Current.MainPage.Navigation.ModalStack.Single()).UrlVideo;
+                Application.Current.MainPage = new SNavigationPage(new ScanPage());
+                AccountFixture.Until(null, "scanning");
+                AccountFixture.Until("scan " + Picture(videos + "curva360.mp4?from=/qr&type=5"), "paused");
+                for (int i = 0; i < 100 && !(players.Count == 1 && players[0].IsFinishing); i++)
+                    TextScreen.Command("wait 0.1");
+                vr = AccountFixture.Until(null, "scanning");
+            });
+            Android.Content.Context.ActivityStarter = null;
+
+            Assert.Contains("Web http://www.centrale.example/orari", web);
+            Assert.Equal(videos + "curva.mp4?from=/qr&type=1", video);
+            Assert.StartsWith(videos + "curva360.mp4?from=/qr&type=5&app=true", players.Single().Intent.GetStringExtra("url"));
+            Assert.Contains("Camera scanner (scanning", vr);
+        }
+
         /// <summary>Job 1: the classroom follows the teacher: waiting, image, true/false poll answered, video, end.</summary>
-        [Fact(Skip = "Issue 12: in the test host the session does not reach its last screen yet; the flow runs from ./start.")]
+        [Fact]
         public void ClassroomFollowsTheTeachersChanges()
         {
             var id = "-Mtest" + Guid.NewGuid().ToString("N").Substring(0, 14);
             Db("PUT", Sessions + id, "{\"stato_sessione\":0,\"kid\":6,\"id_risorsa\":0}");
+            var players = Device();
             AccountFixture.OnScreen(() => new ContentPage(), () =>
             {
                 OpenScanPage();
@@ -105,14 +163,16 @@ namespace PriviMex.Tests
                 Assert.Contains("\"esito\":true", Db("GET", Sessions + id + "/sondaggio/risposte/" + App.Candidate.GetId()));
 
                 Db("PATCH", Sessions + id, "{\"stato_sessione\":5,\"id_risorsa\":1,\"video\":{\"posizione_frame\":0,\"audio_muto\":false}}");
-                screen = AccountFixture.Until(null, "paused at");
-                Assert.Contains("VR video curva.mp4", screen);
+                for (int i = 0; i < 100 && Db("GET", Sessions + id + "/player_pronti/" + App.Candidate.GetId()) != "true"; i++)
+                    TextScreen.Command("wait 0.1");
+                Assert.Contains("curva.mp4", players.Single().Intent.GetStringExtra("url"));
                 Assert.Equal("true", Db("GET", Sessions + id + "/player_pronti/" + App.Candidate.GetId()));
 
                 Db("PATCH", Sessions + id, "{\"stato_sessione\":8}");
-                screen = AccountFixture.Until(null, "(page ScanPage)");
-                Assert.DoesNotContain("S360VideoPlayerActivity", screen);
+                AccountFixture.Until(null, "(page HomePage)");
+                Assert.True(players.Single().IsFinishing);
             });
+            Android.Content.Context.ActivityStarter = null;
         }
 
         /// <summary>Job 2: a simulator login code writes the candidate's id into the simulator's request, after the sign-in.</summary>

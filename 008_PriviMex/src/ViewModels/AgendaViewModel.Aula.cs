@@ -36,10 +36,13 @@ namespace PriviMex.ViewModels
             }
         }
 
+        /// <summary>
+        /// The agenda only reads the rooms once; the session a joined room follows belongs to its
+        /// page, which is pushed over the agenda and disconnects it when it leaves.
+        /// </summary>
         partial void DisconnectMeetings()
         {
             CrossSessionManager.Current.OnSessionRooms -= OnSessionRooms;
-            CrossSessionManager.Current.Disconnect();
         }
 
         private void OnSessionRooms(object source, SessioneRoomsEventArgs e)

@@ -270,6 +270,20 @@ namespace PriviMex.ViewModels
         }
 
         /// <summary>
+        /// While the native VR player is in front the scan page counts as hidden: scanning stays
+        /// off until the player closes and scanning resumes.
+        /// </summary>
+        public override void OnAppearing()
+        {
+            ScannerEnabled(true);
+        }
+
+        public override void OnDisappearing()
+        {
+            ScannerEnabled(false);
+        }
+
+        /// <summary>
         /// Both flags always change together; the bound scanner view reads them to pause or resume
         /// detection.
         /// </summary>
