@@ -17,6 +17,7 @@ using PriviMex.Pages;
 using PriviMex.Repository;
 using PriviMex.Services;
 using PriviMex.Services.MobileMgr;
+using PriviMex.SettingsService;
 using PriviMex.Util;
 using PriviMex.ViewModels;
 using PriviMex.Views.Item;
@@ -276,18 +277,27 @@ namespace PriviMex.Tests
 
         /// <summary>
         /// The sheets a driving school made for the learner come into the school book's group of
-        /// their kind, with a badge.
+        /// their kind, with a badge; Home's quiz item shows a badge until it is opened.
         /// </summary>
         [Fact]
         public async Task SchoolSheetsAppearInTheirGroup()
         {
-            await _f.StartApp(school: 1);
+            var navigation = await _f.StartApp(school: 1);
 
             await new SheetsService(App.Database, App.MobileMgrManager).UpdateCustomSheets(App.Candidate, "test");
 
             var topicGroup = App.BookInfo.GetBook(new BookItem { IdBook = -1 }).Corsi[0].Gruppi[0];
             Assert.Single(topicGroup.Schede);
             Assert.True(new GroupItem(topicGroup, true).HasNotification);
+
+            var home = new HomeViewModel(navigation, new LocalSettingsService());
+            home.OnAppearing();
+            var quiz = home.DravofenBooks.First(b => b.IdBook == 54);
+            Assert.True(quiz.HasNotification);
+            home.BookSelectedCommand.Execute(quiz);
+            await WaitForPage<BooksListPage>(navigation);
+            home.OnAppearing();
+            Assert.False(quiz.HasNotification);
         }
 
         [Theory]

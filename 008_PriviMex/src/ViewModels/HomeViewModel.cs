@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using PriviMex.Enum;
 using PriviMex.Pages;
 using PriviMex.Services;
 using PriviMex.SettingsService;
 using PriviMex.Util;
+using PriviMex.Util.HomeNotification;
 using PriviMex.Views;
 using PriviMex.Views.Item;
 using Xamarin.Forms;
@@ -43,6 +45,7 @@ namespace PriviMex.ViewModels
             SettingsService = settingsService;
             Title = HomeTitle;
             DravofenBooks = SHomePageItemSource.GetSource(App.Candidate);
+            MessagingCenter.Subscribe<SHomeNotification, SHomeNotificationParam>(this, MessagingProtocol.HomeNotification, (sender, param) => ShowNotification(param.BookItem, param.Enabled, param.Count));
         }
 
         public IEnumerable<BookItem> DravofenBooks { get; }
@@ -92,11 +95,21 @@ namespace PriviMex.ViewModels
         }
 
         /// <summary>
-        /// The avatar and the school's banner may have changed on another tab.
+        /// The avatar and the school's banner may have changed on another tab, and badges may have
+        /// been stored meanwhile (e.g. the school's new quiz sheets).
         /// </summary>
         public override void OnAppearing()
         {
             base.OnAppearing();
+
+            var homeNotification = new SHomeNotification(SettingsService);
+            foreach (var book in DravofenBooks)
+            {
+                if (homeNotification.GetEnabledAndReset((EBookItem)book.IdBook))
+                {
+                    ShowNotification((EBookItem)book.IdBook, true, homeNotification.GetCountAndReset((EBookItem)book.IdBook));
+                }
+            }
 
             var avatar = SettingsService.GetString(LocalSettingsService.Avatar);
             AvatarPath = string.IsNullOrEmpty(avatar) ? (string)MediaService.ResolveOSImagePath(DefaultAvatarImage) : avatar;
@@ -110,6 +123,7 @@ namespace PriviMex.ViewModels
             try
             {
                 IsBusy = true;
+                ShowNotification((EBookItem)book.IdBook, false, 0);
                 switch (book.IdBook)
                 {
                     case 54:
@@ -163,6 +177,18 @@ namespace PriviMex.ViewModels
 
             await ResetApp(App.Candidate, false);
             Application.Current.MainPage = new SNavigationPage(new LoginPage());
+        }
+
+        private void ShowNotification(EBookItem bookItem, bool enabled, int count)
+        {
+            foreach (var book in DravofenBooks)
+            {
+                if (book.IdBook == (int)bookItem)
+                {
+                    book.NotificationCount = count;
+                    book.HasNotification = enabled;
+                }
+            }
         }
 
         partial void PushBooksListPage(BookItem book);
