@@ -123,16 +123,23 @@ namespace PriviMex.Tests
             });
         }
 
-        [Fact]
-        public void Tapped_agenda_reminder_opens_the_agenda_on_the_home_tab()
+        /// <summary>
+        /// An agenda reminder, or a push of the school's chat or of a demo contact, tapped while
+        /// the menu shows another tab.
+        /// </summary>
+        [Theory]
+        [InlineData("guida", "true", ENotificationType.AGENDA_GUIDE, "AgendaPage")]
+        [InlineData(DravofenNotificationHandler.NotificationTypeExtra, "MESSENGER", ENotificationType.MESSENGER, "MessagingPage")]
+        [InlineData(DravofenNotificationHandler.NotificationTypeExtra, "DEMO_CHAT", ENotificationType.DEMO_CHAT, "DemoContactPage")]
+        public void Tapped_notification_opens_its_page_on_the_home_tab(string extra, string value, ENotificationType type, string page)
         {
             OnScreen(() => new ContentPage(), () =>
             {
                 SettingsTab();
                 var intent = new Intent(Android.App.Application.Context, typeof(Droid.MainActivity));
-                intent.PutExtra(AlarmAgendaGuideNotificationBroadcastReceiver.AGENDAGUIDE, "true");
-                Assert.Equal(ENotificationType.AGENDA_GUIDE, new DravofenNotificationHandler().OnOpened(intent));
-                var screen = Until(null, "AgendaPage");
+                intent.PutExtra(extra, value);
+                Assert.Equal(type, new DravofenNotificationHandler().OnOpened(intent));
+                var screen = Until(null, page);
                 Assert.Contains("(1) Home*", screen);
                 Assert.Equal(ENotificationType.NONE, App.NotificationManager.CurrentNotificationType);
             });
