@@ -129,6 +129,8 @@ namespace PriviMex.Tests
                 }
                 finally
                 {
+                    // The app closes: its pages disappear and leave no subscriptions to later tests.
+                    try { Application.Current.MainPage = new ContentPage(); TextScreen.Command(null); } catch (Exception) { }
                     UiThread.Release();
                 }
             });
