@@ -248,7 +248,8 @@ public class FirebaseTests : IClassFixture<FirebaseTests.ServerFixture>
 
         await _f.Send("PUT", "/firebase/quizapp-services-database.example/" + Uri.EscapeDataString(FirebaseDatabaseFields.QuizAppServices) + "/CODE-2/app_id.json", "\"device-B\"");
 
-        Assert.Same(changed.Task, await Task.WhenAny(changed.Task, Task.Delay(15000)));
+        // The database's one long poll may still wait (up to 25 s) on an earlier test's stopped server.
+        Assert.Same(changed.Task, await Task.WhenAny(changed.Task, Task.Delay(40000)));
         record.RemoveEventListener(services);
     }
 
