@@ -96,7 +96,7 @@ namespace PriviMex.Tests
             {
                 // The ten newest come first; "Meno recenti" puts the eleventh above them.
                 var screen = Until(null, "Vecchio 11.");
-                Assert.Contains("Autoscuola Centrale   (page MessagingPage)", screen);
+                Assert.True(screen.Contains("Autoscuola Centrale   (page MessagingPage)"), screen);
                 Assert.DoesNotContain("Vecchio 1.", screen);
                 screen = Until("tap " + N(screen, "[ Meno recenti ]"), "Vecchio 1.");
                 Assert.True(screen.IndexOf("Vecchio 1.") < screen.IndexOf("Vecchio 2."));
@@ -143,6 +143,7 @@ namespace PriviMex.Tests
             InChat(user, () =>
             {
                 var screen = Until(null, "Autoscuola Centrale   (page MessagingPage)");
+                Assert.True(screen.Contains("Autoscuola Centrale   (page MessagingPage)"), screen);
                 TextScreen.Command("type " + N(screen, "Entry (Scrivi") + " " + text);
                 TextScreen.Command("tap " + N(screen, "[ Invia ]"));
                 for (int i = 0; i < 100 && Admin("chat/messages?user=" + user, null).Count() < 3; i++)
