@@ -87,7 +87,12 @@ namespace PriviMex.StubServer
             {
                 if (_hosts.TryGetValue(host, out var cert))
                     return cert;
-                var key = new RSACryptoServiceProvider(2048);
+                // Mono's TLS fails the handshake with a key whose private numbers start with a zero byte
+                // (seen with DQ and InverseQ), so such a key is drawn again.
+                RSACryptoServiceProvider key;
+                do
+                    key = new RSACryptoServiceProvider(2048);
+                while (StartsWithZero(key.ExportParameters(true)));
                 var builder = new X509CertificateBuilder(3)
                 {
                     SerialNumber = Serial(),
@@ -110,6 +115,11 @@ namespace PriviMex.StubServer
                 _hosts[host] = cert;
                 return cert;
             }
+        }
+
+        private static bool StartsWithZero(RSAParameters key)
+        {
+            return key.D[0] == 0 || key.P[0] == 0 || key.Q[0] == 0 || key.DP[0] == 0 || key.DQ[0] == 0 || key.InverseQ[0] == 0;
         }
 
         private static byte[] Serial()
