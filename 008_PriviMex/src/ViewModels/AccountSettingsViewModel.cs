@@ -1,8 +1,13 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Plugin.DeviceInfo;
+using Plugin.Permissions.Abstractions;
+using PriviMex.Avatar;
+using PriviMex.Media;
 using PriviMex.Pages;
+using PriviMex.Permissions;
 using PriviMex.Repository;
 using PriviMex.Services;
 using PriviMex.SettingsService;
@@ -15,7 +20,7 @@ namespace PriviMex.ViewModels
     /// The account tab: codes, the school's custom quizzes, the results sync with the school, the
     /// badges, the avatar and the logout from this device.
     /// </summary>
-    public partial class AccountSettingsViewModel : BaseViewModel
+    public class AccountSettingsViewModel : BaseViewModel
     {
         public const string AvatarPathPropertyName = "AvatarPath";
 
@@ -28,8 +33,13 @@ namespace PriviMex.ViewModels
         private const string SyncCompletedTitle = "Sincronizza risultati";
         private const string SyncCompletedText = "I tuoi risultati sono stati sincronizzati con l'autoscuola.";
         private const string SyncIncompleteText = "Alcuni quiz non sono stati inviati, riprova più tardi.";
+        private const string NoCameraText = "Questo dispositivo non ha una fotocamera.";
+        private const string AvatarCameraDirectory = "Avatar";
+        private const string AvatarCameraName = "avatar_camera.jpg";
+        private const int AvatarCompressionQuality = 92;
 
         private string _avatarPath = string.Empty;
+        private bool _isPicking;
 
         private Command _disconnectAccountCommand;
         private Command _openCodeSettingsCommand;
@@ -82,7 +92,7 @@ namespace PriviMex.ViewModels
 
         public Command OpenBadgePageCommand
         {
-            get { return _openBadgePageCommand ?? (_openBadgePageCommand = new Command(() => PushBadgePage())); }
+            get { return _openBadgePageCommand ?? (_openBadgePageCommand = new Command(async () => await Navigation.PushAsync(new BadgePage()))); }
         }
 
         public Command InvokeLibrary
@@ -219,8 +229,87 @@ namespace PriviMex.ViewModels
             }
         }
 
-        partial void PushBadgePage();
+        /// <summary>
+        /// A new avatar from the camera or the gallery: the picture goes to the crop page, which
+        /// saves it through the avatar service and refreshes the avatar shown here.
+        /// </summary>
+        private async void PickAvatar(bool fromCamera)
+        {
+            if (_isPicking)
+                return;
+            try
+            {
+                _isPicking = true;
+                // Leaving the page for the permission screen or the crop page keeps the edit mode.
+                IsEditNewImage = true;
+                if (fromCamera)
+                {
+                    if (await CheckPermission(Permission.Camera) != PermissionStatus.Granted)
+                        return;
+                }
+                else
+                {
+                    var permissionPage = new StorageSinglePermission(Navigation);
+                    if (await permissionPage.IsGranted() != PermissionStatus.Granted)
+                    {
+                        await Navigation.PushModalAsync(permissionPage);
+                        return;
+                    }
+                }
 
-        partial void PickAvatar(bool fromCamera);
+                var multimedia = DependencyService.Get<IMultimedia>();
+                await multimedia.Init();
+                SMediaFile file;
+                if (fromCamera)
+                {
+                    if (!multimedia.CameraSupported())
+                    {
+                        DisplayErrorAlert(NoCameraText);
+                        return;
+                    }
+                    file = await multimedia.TakePhotoAsync(new SMultimediaCameraOptions
+                    {
+                        DefaultCamera = SCameraDevice.Front,
+                        PhotoSize = SPhotoSize.Medium,
+                        CompressionQuality = AvatarCompressionQuality,
+                        Directory = AvatarCameraDirectory,
+                        Name = AvatarCameraName
+                    });
+                }
+                else
+                {
+                    file = await multimedia.PickPhotoAsync(new SMultimediaPickOptions
+                    {
+                        PhotoSize = SPhotoSize.Medium,
+                        CompressionQuality = AvatarCompressionQuality
+                    });
+                }
+
+                // No file: the user closed the camera or the gallery.
+                if (file == null)
+                    return;
+
+                byte[] picture;
+                using (file)
+                using (var stream = file.GetStream())
+                using (var memory = new MemoryStream())
+                {
+                    stream.CopyTo(memory);
+                    picture = memory.ToArray();
+                }
+                // The crop page keeps the bytes: the picker's copy is not needed any more.
+                File.Delete(file.Path);
+                IsEditNewImage = true;
+                await Navigation.PushAsync(new CropPage(picture, DependencyService.Get<IAvatarService>()) { RefreshAction = ShowAvatar });
+            }
+            catch (Exception e)
+            {
+                DisplayErrorAlert(e.Message);
+            }
+            finally
+            {
+                _isPicking = false;
+            }
+        }
     }
 }

@@ -3,11 +3,24 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
+using Plugin.Permissions;
+using Plugin.Permissions.Abstractions;
+using PriviMex.CommonInterface;
+using PriviMex.ContactDemo;
+using PriviMex.Dependencies;
+using PriviMex.FacebookClient;
+using PriviMex.Model.Entities.Badge;
 using PriviMex.Model.Entities.Candidate;
+using PriviMex.Model.Entities.Sheet;
+using PriviMex.Pages;
 using PriviMex.Pages.Popup;
+using PriviMex.Repository;
 using PriviMex.Services;
 using PriviMex.SettingsService;
+using PriviMex.Util;
+using PriviMex.Views;
 using PriviMex.Views.PopupContentView;
+using PriviMex.Views.SheetComponents.QuizFrameBuilder;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -18,14 +31,25 @@ namespace PriviMex.ViewModels
     /// Base of every view model: property change notification, title and busy state, the page's
     /// navigation and the alerts and popups the view models share.
     /// </summary>
-    public partial class BaseViewModel : INotifyPropertyChanged
+    public class BaseViewModel : INotifyPropertyChanged
     {
         private const string ErrorAlertTitle = "Attenzione";
         private const string ErrorAlertCancel = "Chiudi";
+        private const string ShareBadgeErrorText = "Non è stato possibile condividere il badge su Facebook.";
+
+        /// <summary>
+        /// From this rating up the learner is sent to the store; below it the feedback form opens.
+        /// </summary>
+        private const int MinStarsForStore = 4;
 
         private string _title = string.Empty;
         private bool _isBusy;
         private DrivingSchoolService _drivingSchoolService;
+        private SheetsService _sheetsService;
+        private ListatoService _listingService;
+        private Command _openReviewCommand;
+
+        protected IProgressDialog _customProgressDialog = new SProgressDialog();
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -153,6 +177,299 @@ namespace PriviMex.ViewModels
             App.CloudServicesManager = null;
             App.BookInfo.Reset();
             App.Candidate = null;
+        }
+
+        /// <summary>
+        /// The agenda, which a lesson notification and the home item open.
+        /// </summary>
+        protected async Task OpenAgendaPage()
+        {
+            await Navigation.PushAsync(new AgendaPage());
+        }
+
+        /// <summary>
+        /// The school's offer, which a demo notification opens.
+        /// </summary>
+        protected async Task OpenDemoContact()
+        {
+            var viewModel = new DemoContactViewModel(Navigation, SettingsService ?? new LocalSettingsService(),
+                DependencyService.Get<IContactDemo>(), DependencyService.Get<IContactDemoChatService>());
+            await Navigation.PushAsync(new DemoContactPage(viewModel));
+        }
+
+        /// <summary>
+        /// The chat, which a message notification and the home toolbar open.
+        /// </summary>
+        protected async Task ExecuteOpenMessagingPageCommand()
+        {
+            await Navigation.PushAsync(new MessagingPage());
+        }
+
+        /// <summary>
+        /// The DRAVOFEN QR / code scanner page.
+        /// </summary>
+        protected async Task OpenScanPage()
+        {
+            await Navigation.PushAsync(new ScanPage());
+        }
+
+        /// <summary>
+        /// The classroom is shown modally in its own navigation page, so the teacher's image, poll
+        /// and video pages are pushed over it and popped back to it; the view models pop the modal
+        /// when the session ends.
+        /// </summary>
+        protected async Task OpenAulaInterattivaPage(string idSessione)
+        {
+            await Navigation.PushModalAsync(new SNavigationPage(new AulaInterattivaPage(idSessione)));
+        }
+
+        /// <summary>
+        /// Shares the badge's picture on Facebook and, once the post is published, marks the badge
+        /// shared on the device. True when it was shared.
+        /// </summary>
+        protected async Task<bool> ShareBadgeOnFacebook(Badge badge)
+        {
+            badge.Init();
+            var status = await DependencyService.Get<IFacebookHelper>().ShareLinkAsync(badge.ShareImageUri);
+            if (status != FacebookActionStatus.Completed)
+            {
+                if (status == FacebookActionStatus.Error)
+                {
+                    DisplayErrorAlert(ShareBadgeErrorText);
+                }
+                return false;
+            }
+
+            badge.SetShared();
+            if (badge is FacSimileBadge facSimileBadge)
+            {
+                await new FacSimileBadgeRepository(App.Database).UpdateSharedAsync(facSimileBadge);
+            }
+            else
+            {
+                await new TopicBadgeRepository(App.Database).UpdateSharedAsync((TopicsBadge)badge);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The tap on a badge of the badge pages: once shared, its Facebook icon turns to colour.
+        /// </summary>
+        protected async Task ShareBadgeView(BadgeView badgeView)
+        {
+            if (IsBusy)
+            {
+                return;
+            }
+            try
+            {
+                IsBusy = true;
+                if (await ShareBadgeOnFacebook(badgeView.Badge))
+                {
+                    badgeView.UpdateFacebookImageStatus();
+                }
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        /// <summary>
+        /// The permission's status; one not yet granted is asked of the user first (the system
+        /// question), and the answer is returned.
+        /// </summary>
+        protected async Task<PermissionStatus> CheckPermission(Permission permission)
+        {
+            var status = await CrossPermissions.Current.CheckPermissionStatusAsync(permission);
+            if (status != PermissionStatus.Granted)
+            {
+                var results = await CrossPermissions.Current.RequestPermissionsAsync(permission);
+                if (results.ContainsKey(permission))
+                {
+                    status = results[permission];
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Opens the review popup. The parameter is true when the learner asked for it (settings):
+        /// otherwise it shows only when PopupReview says it is time.
+        /// </summary>
+        public Command OpenReviewCommand
+        {
+            get
+            {
+                return _openReviewCommand ?? (_openReviewCommand = new Command<bool>(async askedByUser => await ExecuteOpenReviewCommand(askedByUser)));
+            }
+        }
+
+        protected async Task ExecuteOpenReviewCommand(bool askedByUser)
+        {
+            var settings = SettingsService ?? new LocalSettingsService();
+
+            if (!askedByUser)
+            {
+                if (!settings.GetBool(LocalSettingsService.ShowReview))
+                    return;
+
+                long.TryParse(settings.GetString(LocalSettingsService.LastShow), out long lastShow);
+                var popupReview = new PopupReview(settings.GetString(LocalSettingsService.ReviewFirstShow), lastShow);
+                if (!popupReview.ShowPopup())
+                    return;
+
+                settings.SetString(LocalSettingsService.LastShow, popupReview.GetLastShow().ToString());
+                settings.SetString(LocalSettingsService.ReviewFirstShow, Strings.FirstReviewPopupShowed);
+            }
+
+            var reviewView = new ReviewView();
+            var popup = new MobileMgrPopupPage<string>(reviewView);
+
+            reviewView.ClosingEventHandler = async (sender, args) =>
+            {
+                await PopPopupFromNavigationStack();
+                popup.PageClosedTaskCompletionSource.TrySetResult(null);
+            };
+            reviewView.NotNowEventHandler = async (sender, args) =>
+            {
+                // "Not now" starts the wait for the next popup again.
+                settings.SetString(LocalSettingsService.LastShow, DateTime.Now.Ticks.ToString());
+                await PopPopupFromNavigationStack();
+                popup.PageClosedTaskCompletionSource.TrySetResult(null);
+            };
+            reviewView.FeedbackEventHandler = async (sender, args) =>
+            {
+                await PopPopupFromNavigationStack();
+                popup.PageClosedTaskCompletionSource.TrySetResult(reviewView.StarInputResult);
+            };
+
+            await PushPopupOverNavigationStack(popup);
+            var stars = await popup.PageClosedTask;
+            if (stars == null)
+                return;
+
+            // A rating given is not asked for again.
+            settings.SetBool(LocalSettingsService.ShowReview, false);
+
+            if (int.Parse(stars) >= MinStarsForStore)
+                DependencyService.Get<IInvokeMarket>().InvokeMarketPlace(true);
+            else
+                await OpenReviewFeedback(stars);
+        }
+
+        /// <summary>
+        /// Asks a learner who rated poorly what is missing; Cancel (empty text) sends nothing.
+        /// </summary>
+        private async Task OpenReviewFeedback(string stars)
+        {
+            var feedBackView = new FeedBackView();
+            var popup = new MobileMgrPopupPage<string>(feedBackView);
+
+            feedBackView.FeedbackViewClosingEventHandler = async (sender, args) =>
+            {
+                await PopPopupFromNavigationStack();
+                popup.PageClosedTaskCompletionSource.TrySetResult(feedBackView.FeedBackText);
+            };
+
+            await PushPopupOverNavigationStack(popup);
+            var feedBackText = await popup.PageClosedTask;
+            if (string.IsNullOrEmpty(feedBackText))
+                return;
+
+            ComposeFeedbackMail("Valutazione: " + stars + "/5\r\n" + feedBackText);
+        }
+
+        /// <summary>
+        /// Opens the feedback editor. "Not now" (null) sends nothing; "Send" mails the text as
+        /// typed, an empty one included, with the ticket line support needs.
+        /// </summary>
+        protected async Task OpenFeedbackEditor()
+        {
+            var feedBackBodyView = new FeedBackBodyView();
+            var popup = new MobileMgrPopupPage<string>(feedBackBodyView);
+
+            feedBackBodyView.FeedbackBodyViewClosingEventHandler = async (sender, args) =>
+            {
+                await PopPopupFromNavigationStack();
+                popup.PageClosedTaskCompletionSource.TrySetResult(feedBackBodyView.FeedBackExtraBody);
+            };
+
+            await PushPopupOverNavigationStack(popup);
+            var body = await popup.PageClosedTask;
+            if (body == null)
+                return;
+
+            ComposeFeedbackMail(body);
+        }
+
+        private void ComposeFeedbackMail(string body)
+        {
+            var ticket = App.Candidate != null ? Config.BuildTicket(App.Candidate) : string.Empty;
+            DependencyService.Get<IMailComposer>().ComposeMail(body + ticket, Strings.HelpMailSubject, new[] { Strings.HelpMailTo });
+        }
+
+        public SheetsService SheetsService
+        {
+            get => _sheetsService ?? (_sheetsService = new SheetsService(App.Database, App.MobileMgrManager));
+        }
+
+        public ListatoService ListingService
+        {
+            get => _listingService ?? (_listingService = new ListatoService(App.Database, App.MobileMgrManager));
+        }
+
+        /// <summary>
+        /// Builds the page of the sheet: statements (one or three per question) to mark true or
+        /// false, letters A-D, or numbers 1-3. Its navigation is set by the caller.
+        /// </summary>
+        protected SheetPageCreator MakeSheetPageCreator(Sheet sheet)
+        {
+            var viewModel = new SheetViewModel(sheet);
+
+            SheetPageBuilder builder;
+            if (sheet.IsDoubleMode())
+            {
+                builder = viewModel.AnswersCount == 1 ? (SheetPageBuilder)new TrueOrFalseQuizFrameBuilder(viewModel)
+                                                      : new TripleTrueOrFalseQuizFrameBuilder(viewModel);
+            }
+            else if (sheet.IsLetterMode())
+            {
+                builder = new MultipleChoiceABCDQuizFrameBuilder(viewModel);
+            }
+            else
+            {
+                builder = new MultipleChoice123QuizFrameBuilder(viewModel);
+            }
+
+            var creator = new SheetPageCreator();
+            creator.SetSheetPageBuilder(builder);
+            creator.CreateSheetPage(viewModel.IsBilingue, sheet.NeedsRightToLeftText(), sheet.IsFacSimile());
+            return creator;
+        }
+
+        /// <summary>
+        /// Opens the statistics of the active code once they are downloaded; the demo has none.
+        /// </summary>
+        protected async Task OpenStatsPage()
+        {
+            if (AppInDemo())
+            {
+                DisplayErrorAlert(Strings.StatsNotAvailableInDemoModeErrorText);
+                return;
+            }
+
+            var viewModel = new StatsViewModel(Navigation);
+            try
+            {
+                await viewModel.LoadStats();
+            }
+            catch (Exception)
+            {
+                DisplayErrorAlert(Strings.DownloadStatsErrorText);
+                return;
+            }
+            await Navigation.PushAsync(new StatsPage(viewModel));
         }
     }
 }

@@ -4,11 +4,13 @@ using Plugin.DeviceInfo;
 using PriviMex.Model.Entities;
 using PriviMex.Model.Entities.Candidate;
 using PriviMex.Notifications;
+using PriviMex.Pages;
 using PriviMex.Repository;
 using PriviMex.Services;
 using PriviMex.Services.RealtimeDatabase;
 using PriviMex.SettingsService;
 using PriviMex.Util;
+using Xamarin.Forms;
 
 namespace PriviMex.ViewModels
 {
@@ -17,7 +19,7 @@ namespace PriviMex.ViewModels
     /// device, download what the code gives (the listing's content in the active language, the
     /// sheets, the school and the media), build the home menu and open it.
     /// </summary>
-    public static partial class CandidateStarter
+    public static class CandidateStarter
     {
         /// <summary>
         /// Logs in with the code (Login3), stores learner and codes and opens the menu; a refused
@@ -106,17 +108,12 @@ namespace PriviMex.ViewModels
         public static async Task DownloadAndOpenMenu(ICandidate candidate, ILocalSettingsService settingsService)
         {
             await DownloadContent(candidate, settingsService);
-            ShowMenuPage();
+            Application.Current.MainPage = new MenuPage();
 
             // Watches the account's cloud record, so a login on another device logs this one out.
             App.CloudServicesManager = new CrossCloudServicesManager(settingsService, CrossCloudServices.Current, candidate.GetDrivingSchoolId());
             await App.CloudServicesManager.Init();
         }
-
-        /// <summary>
-        /// The menu (MenuPage with its four tabs) is supplied by the menu's own file of this class.
-        /// </summary>
-        static partial void ShowMenuPage();
 
         /// <summary>
         /// The listing's content (the active language, then any major update), the sheets and their

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using PriviMex.Model.Entities;
 using PriviMex.SettingsService;
+using PriviMex.Util;
 using Xamarin.Forms;
 
 namespace PriviMex.ViewModels
@@ -12,7 +13,6 @@ namespace PriviMex.ViewModels
     /// </summary>
     public class CodeSettingsViewModel : BaseViewModel
     {
-        public const string SwitchCodeCompletedMessage = "SwitchCodeCompleted";
         public const string ActiveCodeNamePropertyName = "ActiveCodeName";
         public const string ActiveCodeTextPropertyName = "ActiveCodeText";
         public const string ActiveCodeImagePropertyName = "ActiveCodeImage";
@@ -134,7 +134,7 @@ namespace PriviMex.ViewModels
                     await CandidateStarter.Login(candidate, candidate.CodiceAttivo, SettingsService);
                     await CandidateStarter.DownloadContent(candidate, SettingsService);
                     ShowCodes();
-                    MessagingCenter.Send(this, SwitchCodeCompletedMessage);
+                    MessagingCenter.Send(this, MessagingProtocol.SwitchCodeCompleted);
                     return;
                 }
 
@@ -171,7 +171,7 @@ namespace PriviMex.ViewModels
                 await CandidateStarter.Login(candidate, code, SettingsService);
                 await CandidateStarter.DownloadContent(candidate, SettingsService);
                 ShowCodes();
-                MessagingCenter.Send(this, SwitchCodeCompletedMessage);
+                MessagingCenter.Send(this, MessagingProtocol.SwitchCodeCompleted);
             }
             catch (Exception e)
             {

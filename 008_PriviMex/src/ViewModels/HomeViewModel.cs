@@ -15,12 +15,10 @@ namespace PriviMex.ViewModels
 {
     /// <summary>
     /// Home springboard: one item per feature of the learner's access (full or demo), the avatar
-    /// and the school's banner. Each item opens its feature's page, which the feature supplies in
-    /// its own file of this class; "Esci" ends the demo.
+    /// and the school's banner. Each item opens its feature's page; "Esci" ends the demo.
     /// </summary>
     public partial class HomeViewModel : BaseViewModel
     {
-        public const string OpenAccountSettingsPageMessage = "OpenAccountSettingsPage";
         public const string AvatarPathPropertyName = "AvatarPath";
         public const string DrivingSchoolImagePropertyName = "DrivingSchoolImage";
 
@@ -71,7 +69,7 @@ namespace PriviMex.ViewModels
 
         public Command OpenBadgePageCommand
         {
-            get { return _openBadgePageCommand ?? (_openBadgePageCommand = new Command(() => PushBadgePage())); }
+            get { return _openBadgePageCommand ?? (_openBadgePageCommand = new Command(async () => await Navigation.PushAsync(new BadgePage()))); }
         }
 
         public Command OpenMessagingPageCommand
@@ -81,12 +79,12 @@ namespace PriviMex.ViewModels
 
         public Command OpenAccountSettingsCommand
         {
-            get { return _openAccountSettingsCommand ?? (_openAccountSettingsCommand = new Command(() => MessagingCenter.Send(this, OpenAccountSettingsPageMessage))); }
+            get { return _openAccountSettingsCommand ?? (_openAccountSettingsCommand = new Command(() => MessagingCenter.Send(this, MessagingProtocol.OpenAccountSettingsPage))); }
         }
 
         public Command OpenDrivingSchoolPageCommand
         {
-            get { return _openDrivingSchoolPageCommand ?? (_openDrivingSchoolPageCommand = new Command(() => PushDrivingSchoolPage())); }
+            get { return _openDrivingSchoolPageCommand ?? (_openDrivingSchoolPageCommand = new Command(async () => await PushDrivingSchoolPage())); }
         }
 
         public Command DisplayPolicyPopupAndWhatsNewCommand
@@ -127,10 +125,10 @@ namespace PriviMex.ViewModels
                 switch (book.IdBook)
                 {
                     case 54:
-                        PushBooksListPage(book);
+                        await Navigation.PushAsync(new BooksListPage(new BooksListViewModel(Navigation)));
                         break;
                     case 53:
-                        PushMediaListPage(book);
+                        await Navigation.PushAsync(new MediaListPage());
                         break;
                     case 55:
                         PushAulaPage(book);
@@ -142,13 +140,13 @@ namespace PriviMex.ViewModels
                         await OpenScanPage();
                         break;
                     case 52:
-                        PushDrivingSchoolPage();
+                        await PushDrivingSchoolPage();
                         break;
                     case 51:
-                        PushStatsPage(book);
+                        await OpenStatsPage();
                         break;
                     case 58:
-                        PushUpgradeAccountPage();
+                        await Navigation.PushAsync(new UpgradeAccountPage(new UpgradeAccountViewModel(Navigation)));
                         break;
                     case 99:
                         await ExitDemo();
@@ -179,6 +177,21 @@ namespace PriviMex.ViewModels
             Application.Current.MainPage = new SNavigationPage(new LoginPage());
         }
 
+        /// <summary>
+        /// The learner's school card or, in the demo, the search for a school nearby.
+        /// </summary>
+        private async Task PushDrivingSchoolPage()
+        {
+            if (AppInDemo())
+            {
+                await Navigation.PushAsync(new SearchDrivingSchoolPage());
+            }
+            else
+            {
+                await Navigation.PushAsync(new DrivingSchoolPage(App.Candidate.Autoscuola, true));
+            }
+        }
+
         private void ShowNotification(EBookItem bookItem, bool enabled, int count)
         {
             foreach (var book in DravofenBooks)
@@ -191,19 +204,7 @@ namespace PriviMex.ViewModels
             }
         }
 
-        partial void PushBooksListPage(BookItem book);
-
-        partial void PushMediaListPage(BookItem book);
-
         partial void PushAulaPage(BookItem book);
-
-        partial void PushStatsPage(BookItem book);
-
-        partial void PushUpgradeAccountPage();
-
-        partial void PushDrivingSchoolPage();
-
-        partial void PushBadgePage();
 
         partial void DisplayPolicyPopupAndWhatsNew();
     }

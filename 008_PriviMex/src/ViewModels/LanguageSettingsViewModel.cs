@@ -5,6 +5,7 @@ using PriviMex.Model.Entities;
 using PriviMex.Repository;
 using PriviMex.Services;
 using PriviMex.SettingsService;
+using PriviMex.Util;
 using Xamarin.Forms;
 
 namespace PriviMex.ViewModels
@@ -15,8 +16,6 @@ namespace PriviMex.ViewModels
     /// </summary>
     public class LanguageSettingsViewModel : BaseViewModel
     {
-        public const string SwitchLanguageCompletedMessage = "SwitchLanguageCompleted";
-
         private const string LanguageSettingsTitle = "Lingua";
         private const string ActiveLanguageMessage = "In uso";
 
@@ -93,7 +92,7 @@ namespace PriviMex.ViewModels
             var previousLanguage = candidate.CodiceAttivo.IdLinguaAttiva;
             if (SelectedItem.IdLingua == previousLanguage)
             {
-                MessagingCenter.Send(this, SwitchLanguageCompletedMessage);
+                MessagingCenter.Send(this, MessagingProtocol.SwitchLanguageCompleted);
                 return;
             }
 
@@ -114,7 +113,7 @@ namespace PriviMex.ViewModels
                 App.BookInfo.Reset();
                 await App.BookInfo.Load(candidate);
 
-                MessagingCenter.Send(this, SwitchLanguageCompletedMessage);
+                MessagingCenter.Send(this, MessagingProtocol.SwitchLanguageCompleted);
             }
             catch (Exception e)
             {

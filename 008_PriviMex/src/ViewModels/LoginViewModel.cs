@@ -15,7 +15,7 @@ namespace PriviMex.ViewModels
     /// follows (none: register one; one: straight in; several: pick one). Also opens sign-up,
     /// password rescue and the demo.
     /// </summary>
-    public partial class LoginViewModel : BaseViewModel
+    public class LoginViewModel : BaseViewModel
     {
         private const string LoginTitle = "Accedi";
 
@@ -24,6 +24,8 @@ namespace PriviMex.ViewModels
 
         private Command _loginCommand;
         private Command _passwordRescueCommand;
+        private Command _demoCommand;
+        private Command _signUpCommand;
 
         public LoginViewModel(INavigation navigation)
         {
@@ -114,6 +116,46 @@ namespace PriviMex.ViewModels
             {
                 IsBusy = true;
                 await Navigation.PushAsync(new PasswordRescuePage());
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        public Command DemoCommand
+        {
+            get { return _demoCommand ?? (_demoCommand = new Command(async () => await ExecuteDemoCommand())); }
+        }
+
+        protected async Task ExecuteDemoCommand()
+        {
+            if (IsBusy)
+                return;
+            try
+            {
+                IsBusy = true;
+                await Navigation.PushAsync(new DemoPage());
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        public Command SignUpCommand
+        {
+            get { return _signUpCommand ?? (_signUpCommand = new Command(async () => await ExecuteSignUpCommand())); }
+        }
+
+        protected async Task ExecuteSignUpCommand()
+        {
+            if (IsBusy)
+                return;
+            try
+            {
+                IsBusy = true;
+                await Navigation.PushAsync(new SignUpPage(new SignUpViewModel(Navigation)));
             }
             finally
             {

@@ -17,9 +17,6 @@ namespace PriviMex.ViewModels
     /// </summary>
     public abstract class SignUpWizardViewModel : BaseViewModel, ISignUpViewModel
     {
-        public const string SignUpUsernameValidationCompletedMessage = "SignUpUsernameValidationCompleted";
-        public const string SignUpAccountCompletedMessage = "SignUpAccountCompleted";
-
         private const string UsernameTakenSuggestionText = "Prova con: ";
 
         private string _username = string.Empty;
@@ -126,7 +123,7 @@ namespace PriviMex.ViewModels
                     throw new Exception(WithSuggestion(result.ErrorText, result.Suggest));
                 }
 
-                StepCompleted(SignUpUsernameValidationCompletedMessage);
+                StepCompleted(MessagingProtocol.SignUpUsernameValidationCompleted);
             }
             catch (Exception e)
             {
@@ -165,7 +162,7 @@ namespace PriviMex.ViewModels
                 await candidate.StoreCandidate();
                 App.Candidate = candidate;
 
-                StepCompleted(SignUpAccountCompletedMessage);
+                StepCompleted(MessagingProtocol.SignUpAccountCompleted);
             }
             catch (Exception e)
             {

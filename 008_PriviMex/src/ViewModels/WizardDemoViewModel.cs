@@ -9,6 +9,7 @@ using PriviMex.Model.Entities.Candidate;
 using PriviMex.Notifications;
 using PriviMex.Services;
 using PriviMex.SettingsService;
+using PriviMex.Util;
 using Xamarin.Forms;
 
 namespace PriviMex.ViewModels
@@ -21,8 +22,6 @@ namespace PriviMex.ViewModels
     /// </summary>
     public class WizardDemoViewModel : BaseViewModel
     {
-        public const string DemoUsernameValidationCompletedMessage = "DemoUsernameValidationCompleted";
-
         private const string WizardTitle = "Trovami e Provami";
         private const string UsernameMissingText = "Inserisci il tuo nome per continuare.";
         private const string CourseNotAvailableText = "Il corso scelto non è disponibile in prova.";
@@ -80,7 +79,7 @@ namespace PriviMex.ViewModels
                 return;
             }
             Username = Username.Trim();
-            MessagingCenter.Send(this, DemoUsernameValidationCompletedMessage);
+            MessagingCenter.Send(this, MessagingProtocol.DemoWizardGoAhead);
         }
 
         /// <summary>
@@ -89,7 +88,7 @@ namespace PriviMex.ViewModels
         protected void ExecutePrivacyAcceptedCommand()
         {
             SettingsService.SetBool(LocalSettingsService.PrivacyAccepted, true);
-            MessagingCenter.Send(this, DemoUsernameValidationCompletedMessage);
+            MessagingCenter.Send(this, MessagingProtocol.DemoWizardGoAhead);
         }
 
         /// <summary>
@@ -132,7 +131,7 @@ namespace PriviMex.ViewModels
             {
                 IsBusy = false;
             }
-            MessagingCenter.Send(this, DemoUsernameValidationCompletedMessage);
+            MessagingCenter.Send(this, MessagingProtocol.DemoWizardGoAhead);
         }
 
         /// <summary>

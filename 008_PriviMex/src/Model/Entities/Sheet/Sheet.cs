@@ -18,7 +18,6 @@ namespace PriviMex.Model.Entities.Sheet
     {
         public const int TrueOrFalseAnswerMode = 0;
         public const int LetterAnswerMode = 1;
-        public const int NumberAnswerMode = 2;
 
         /// <summary>
         /// Same fallback as SheetsService when the quiz mode is not stored.

@@ -1,1 +1,0 @@
-public class SmokeTest { [Xunit.Fact] public void Runs() { } }
