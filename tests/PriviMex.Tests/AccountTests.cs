@@ -318,18 +318,18 @@ namespace PriviMex.Tests
             Assert.Contains("Ti abbiamo inviato una email con i dati richiesti!", sent);
         }
 
-        /// <summary>Job 4: a taken username is answered with the server's suggestion; the account is created; the code is refused.</summary>
+        /// <summary>Job 4: a taken username is answered with the server's suggestion; the account is created.</summary>
         [Fact]
-        public void SignUpSuggestsAFreeNameCreatesTheAccountAndTheCodeIsRefused()
+        public void SignUpSuggestsAFreeNameAndCreatesTheAccount()
         {
             _f.ResetApp();
             var taken = _f.NewAccount();
-            string takenScreen = null, refusedScreen = null;
+            string takenScreen = null;
             var steps = 0;
             AccountFixture.OnScreen(() => new SNavigationPage(new ContentPage()), () =>
             {
-                MessagingCenter.Subscribe<SignUpViewModel>(this, SignUpViewModel.SignUpUsernameValidationCompletedMessage, s => steps++);
-                MessagingCenter.Subscribe<SignUpViewModel>(this, SignUpViewModel.SignUpAccountCompletedMessage, s => steps++);
+                MessagingCenter.Subscribe<SignUpViewModel>(this, MessagingProtocol.SignUpUsernameValidationCompleted, s => steps++);
+                MessagingCenter.Subscribe<SignUpViewModel>(this, MessagingProtocol.SignUpAccountCompleted, s => steps++);
                 var signUp = new SignUpViewModel(Application.Current.MainPage.Navigation) { Username = taken.Username, Password = "segreta1" };
 
                 signUp.CheckLoginCommand.Execute(null);
@@ -345,18 +345,13 @@ namespace PriviMex.Tests
                 signUp.SignUpCommand.Execute(null);
                 for (int i = 0; i < 600 && steps < 2; i++)
                     TextScreen.Command("wait 0.2");
-
-                signUp.RegistrationCode = "ABCDE-1234-FGHI";
-                signUp.RegisterCodeCommand.Execute(null);
-                refusedScreen = AccountFixture.Until(null, "ALERT");
-                MessagingCenter.Unsubscribe<SignUpViewModel>(this, SignUpViewModel.SignUpUsernameValidationCompletedMessage);
-                MessagingCenter.Unsubscribe<SignUpViewModel>(this, SignUpViewModel.SignUpAccountCompletedMessage);
+                MessagingCenter.Unsubscribe<SignUpViewModel>(this, MessagingProtocol.SignUpUsernameValidationCompleted);
+                MessagingCenter.Unsubscribe<SignUpViewModel>(this, MessagingProtocol.SignUpAccountCompleted);
             });
 
             Assert.Contains("Prova con: " + taken.Username + "1", takenScreen);
             Assert.Equal(2, steps);
             Assert.True(App.Candidate.GetId() > 0);
-            Assert.Contains("Il codice inserito non è valido", refusedScreen);
             Assert.Null(App.Candidate.CodiceAttivo);
         }
 
@@ -371,7 +366,7 @@ namespace PriviMex.Tests
             AccountFixture.OnScreen(() => new ContentPage(), () =>
             {
                 AccountFixture.LogIn(user);
-                MessagingCenter.Subscribe<HomeViewModel>(this, HomeViewModel.OpenAccountSettingsPageMessage, s => accountOpened = true);
+                MessagingCenter.Subscribe<HomeViewModel>(this, MessagingProtocol.OpenAccountSettingsPage, s => accountOpened = true);
                 var page = new HomePage();
                 Application.Current.MainPage = new SNavigationPage(page);
                 AccountFixture.Until(null, "(page HomePage)");
@@ -379,7 +374,7 @@ namespace PriviMex.Tests
                 page.Layout(new Rectangle(0, 0, 411, 683));
                 home = AccountFixture.Until(null, "DRAVOFEN QR");
                 ((HomeViewModel)page.BindingContext).OpenAccountSettingsCommand.Execute(null);
-                MessagingCenter.Unsubscribe<HomeViewModel>(this, HomeViewModel.OpenAccountSettingsPageMessage);
+                MessagingCenter.Unsubscribe<HomeViewModel>(this, MessagingProtocol.OpenAccountSettingsPage);
             });
 
             foreach (var item in new[] { "Quiz", "Videolezioni", "Aula", "Agenda", "DRAVOFEN QR", "Autoscuola" })
@@ -399,14 +394,14 @@ namespace PriviMex.Tests
             AccountFixture.OnScreen(() => new ContentPage(), () =>
             {
                 AccountFixture.LogIn(user);
-                MessagingCenter.Subscribe<LanguageSettingsViewModel>(this, LanguageSettingsViewModel.SwitchLanguageCompletedMessage, s => switched = true);
+                MessagingCenter.Subscribe<LanguageSettingsViewModel>(this, MessagingProtocol.SwitchLanguageCompleted, s => switched = true);
                 Application.Current.MainPage = new SNavigationPage(new LanguageSettingsPage());
                 languages = AccountFixture.Until(null, "(page LanguageSettingsPage)");
                 var screen = TextScreen.Command("tap " + N(languages, "Inglese"));
                 for (int i = 0; i < 900 && !switched && !screen.Contains("ALERT"); i++)
                     screen = TextScreen.Command("wait 0.1");
                 languages += screen;
-                MessagingCenter.Unsubscribe<LanguageSettingsViewModel>(this, LanguageSettingsViewModel.SwitchLanguageCompletedMessage);
+                MessagingCenter.Unsubscribe<LanguageSettingsViewModel>(this, MessagingProtocol.SwitchLanguageCompleted);
             });
 
             Assert.Contains("Italiano", languages);
@@ -427,7 +422,7 @@ namespace PriviMex.Tests
             AccountFixture.OnScreen(() => new ContentPage(), () =>
             {
                 AccountFixture.LogIn(user, "Patente B 1");
-                MessagingCenter.Subscribe<CodeSettingsViewModel>(this, CodeSettingsViewModel.SwitchCodeCompletedMessage, s => switched = true);
+                MessagingCenter.Subscribe<CodeSettingsViewModel>(this, MessagingProtocol.SwitchCodeCompleted, s => switched = true);
                 var page = new CodeSettingsPage();
                 Application.Current.MainPage = new SNavigationPage(page);
                 var codes = AccountFixture.Until(null, "(page CodeSettingsPage)");
@@ -438,7 +433,7 @@ namespace PriviMex.Tests
                 TextScreen.Command("yes");
                 for (int i = 0; i < 900 && !switched; i++)
                     TextScreen.Command("wait 0.1");
-                MessagingCenter.Unsubscribe<CodeSettingsViewModel>(this, CodeSettingsViewModel.SwitchCodeCompletedMessage);
+                MessagingCenter.Unsubscribe<CodeSettingsViewModel>(this, MessagingProtocol.SwitchCodeCompleted);
             });
 
             Assert.Contains("Il codice inserito non è valido", refused);

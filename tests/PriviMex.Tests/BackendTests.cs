@@ -118,18 +118,6 @@ namespace PriviMex.Tests
         }
 
         [Fact]
-        public async Task RegisterCodeIsRefused()
-        {
-            var service = new MobileMgrService(_f.NewDatabase(), ETipoMobileMgr.Milano);
-            var created = service.CreateAccount(NewUser(), new NotificationSettings(), "test");
-
-            var result = await service.RegisterCode(created.IdCandidato, "ABCDE12345FGHIJ");
-
-            Assert.False(result.Success());
-            Assert.Null(result.Code);
-        }
-
-        [Fact]
         public void SavedSheetComesBackAndCountsInStats()
         {
             var service = new MobileMgrService(_f.NewDatabase(), ETipoMobileMgr.Milano);

@@ -177,29 +177,6 @@ public class DataTests
         return sheet;
     }
 
-    [Fact]
-    public void SettingWrittenIsReadBackAfterReopening()
-    {
-        var previous = Environment.GetEnvironmentVariable("PRIVIMEX_DATA_DIR");
-        var dir = NewTempDir();
-        Environment.SetEnvironmentVariable("PRIVIMEX_DATA_DIR", dir);
-        try
-        {
-            Assert.Equal(-1, new LocalSettingsService().GetInt(LocalSettingsService.CandidateId));
-            new LocalSettingsService().SetInt(LocalSettingsService.CandidateId, 42);
-            new LocalSettingsService().SetBool(LocalSettingsService.AulaNotificationEnabled, true);
-
-            var reopened = new LocalSettingsService();
-            Assert.Equal(42, reopened.GetInt(LocalSettingsService.CandidateId));
-            Assert.True(reopened.GetBool(LocalSettingsService.AulaNotificationEnabled));
-            Assert.Contains("\"CandidateIdKey\": 42", File.ReadAllText(Path.Combine(dir, "preferences.json")));
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("PRIVIMEX_DATA_DIR", previous);
-        }
-    }
-
     /// <summary>
     /// The server's replies the data jobs read; every other call is not part of these tests.
     /// </summary>

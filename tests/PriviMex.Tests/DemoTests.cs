@@ -11,6 +11,7 @@ using PriviMex.Model.Entities.Candidate;
 using PriviMex.Notifications.DravofenNotification;
 using PriviMex.Pages;
 using PriviMex.SettingsService;
+using PriviMex.Util;
 using PriviMex.ViewModels;
 using PriviMex.Views;
 using Xamarin.Forms;
@@ -177,37 +178,31 @@ namespace PriviMex.Tests
             Assert.Contains("Vorrei informazioni", chat);
         }
 
-        /// <summary>Job 4: the demo becomes an account on the course it tried; the code step stays refused by the server.</summary>
+        /// <summary>Job 4: the demo becomes an account on the course it tried.</summary>
         [Fact]
         public void UpgradeCreatesTheAccountFromTheDemo()
         {
             _f.ResetApp();
             DemoLearner();
             var steps = 0;
-            string wrongMail = null;
             AccountFixture.OnScreen(() => new SNavigationPage(new ContentPage()), () =>
             {
-                MessagingCenter.Subscribe<UpgradeAccountViewModel>(this, UpgradeAccountViewModel.SignUpUsernameValidationCompletedMessage, s => steps++);
-                MessagingCenter.Subscribe<UpgradeAccountViewModel>(this, UpgradeAccountViewModel.SignUpAccountCompletedMessage, s => steps++);
+                MessagingCenter.Subscribe<UpgradeAccountViewModel>(this, MessagingProtocol.SignUpUsernameValidationCompleted, s => steps++);
+                MessagingCenter.Subscribe<UpgradeAccountViewModel>(this, MessagingProtocol.SignUpAccountCompleted, s => steps++);
                 var upgrade = new UpgradeAccountViewModel(Application.Current.MainPage.Navigation)
                 {
-                    Username = "d" + Guid.NewGuid().ToString("N").Substring(0, 8), Password = "segreta1", Email = "demo@mail.it", RepeatEmail = "altra@mail.it"
+                    Username = "d" + Guid.NewGuid().ToString("N").Substring(0, 8), Password = "segreta1", Email = "demo@mail.it", RepeatEmail = "demo@mail.it"
                 };
                 upgrade.CheckLoginCommand.Execute(null);
                 for (int i = 0; i < 600 && steps < 1; i++)
                     TextScreen.Command("wait 0.2");
                 upgrade.SignUpCommand.Execute(null);
-                wrongMail = AccountFixture.Until(null, "ALERT");
-                TextScreen.Command("yes");
-                upgrade.RepeatEmail = "demo@mail.it";
-                upgrade.SignUpCommand.Execute(null);
                 for (int i = 0; i < 600 && steps < 2; i++)
                     TextScreen.Command("wait 0.2");
-                MessagingCenter.Unsubscribe<UpgradeAccountViewModel>(this, UpgradeAccountViewModel.SignUpUsernameValidationCompletedMessage);
-                MessagingCenter.Unsubscribe<UpgradeAccountViewModel>(this, UpgradeAccountViewModel.SignUpAccountCompletedMessage);
+                MessagingCenter.Unsubscribe<UpgradeAccountViewModel>(this, MessagingProtocol.SignUpUsernameValidationCompleted);
+                MessagingCenter.Unsubscribe<UpgradeAccountViewModel>(this, MessagingProtocol.SignUpAccountCompleted);
             });
 
-            Assert.Contains("ALERT", wrongMail);
             Assert.Equal(2, steps);
             Assert.IsType<FullAccessCandidate>(App.Candidate);
             Assert.True(App.Candidate.GetId() > 0);

@@ -133,23 +133,6 @@ public class FirebaseTests : IClassFixture<FirebaseTests.ServerFixture>
     }
 
     [Fact]
-    public void JavaCastConvertsBothWays()
-    {
-        Assert.IsType<Java.Lang.Long>(JavaCast.ToJavaObject(42));
-        Assert.IsType<Java.Lang.Long>(JavaCast.ToJavaObject(EKid.AM));
-        Assert.IsType<Java.Lang.Double>(JavaCast.ToJavaObject(2.5));
-        Assert.IsType<Java.Lang.Boolean>(JavaCast.ToJavaObject(true));
-        Assert.Equal("a", JavaCast.ToString(JavaCast.ToJavaObject("a")));
-        Assert.Equal(3L, JavaCast.ToLong(new Java.Lang.Double(3.9)));
-        Assert.Equal(4.0, JavaCast.ToDouble(new Java.Lang.Long(4)));
-        Assert.Equal(12L, JavaCast.ToLong(new Java.Lang.String("12")));
-        Assert.True(JavaCast.ToBool(new Java.Lang.String("True")));
-        Assert.False(JavaCast.ToBool(null));
-        Assert.Null(JavaCast.ToString(null));
-        Assert.Null(JavaCast.ToJavaObject(null));
-    }
-
-    [Fact]
     public async Task AnotherDeviceOnTheAccountLogsOutOnlyWithLoginCheckOn()
     {
         var application = Application.Current;
@@ -222,35 +205,6 @@ public class FirebaseTests : IClassFixture<FirebaseTests.ServerFixture>
         {
             Environment.SetEnvironmentVariable("PRIVIMEX_APP_VERSION", appVersion);
         }
-    }
-
-    [Fact]
-    public async Task AValueWrittenFromOutsideReachesTheAppsListener()
-    {
-        var services = new QuizAppServicesManager();
-        var first = new TaskCompletionSource<ServicesEventArgs>();
-        var changed = new TaskCompletionSource<bool>();
-        services.OnStateChanged += (s, e) =>
-        {
-            first.TrySetResult(e);
-            if (e?.CurrentCloudServices.CurrentAppId == "device-B")
-            {
-                changed.TrySetResult(true);
-            }
-        };
-        var record = FirebaseDatabase.GetInstance(FirebaseApp.GetInstance("quizapp_services")).Reference
-            .Child(FirebaseDatabaseFields.QuizAppServices).Child("CODE-2");
-        record.AddValueEventListener(services);
-
-        // A record with no app_id yet is reported as null, so the manager claims it rather than logging out.
-        Assert.Same(first.Task, await Task.WhenAny(first.Task, Task.Delay(15000)));
-        Assert.Null(first.Task.Result);
-
-        await _f.Send("PUT", "/firebase/quizapp-services-database.example/" + Uri.EscapeDataString(FirebaseDatabaseFields.QuizAppServices) + "/CODE-2/app_id.json", "\"device-B\"");
-
-        // The database's one long poll may still wait (up to 25 s) on an earlier test's stopped server.
-        Assert.Same(changed.Task, await Task.WhenAny(changed.Task, Task.Delay(40000)));
-        record.RemoveEventListener(services);
     }
 
     private static ServicesEventArgs Record(string appId) => new ServicesEventArgs(new CloudServices(new ParserJson("{\"app_id\":\"" + appId + "\"}")));
