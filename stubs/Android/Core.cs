@@ -215,7 +215,12 @@ namespace Android.Content
 
         /// <summary>Set by the device: starts activities the way the system does.</summary>
         public static Action<Context, Intent, int> ActivityStarter;
-        public virtual void StartActivity(Intent intent) { ActivityStarter?.Invoke(this, intent, -1); }
+        public virtual void StartActivity(Intent intent)
+        {
+            // An intent that names no activity of the app goes to the device's other apps.
+            if (intent.Component == null) Android.App.DeviceApps.Start(intent);
+            else ActivityStarter?.Invoke(this, intent, -1);
+        }
         public virtual Context ApplicationContext => Android.App.Application.Context;
 
         /// <summary>The application package name; the device may set it.</summary>
@@ -326,7 +331,8 @@ namespace Android.App
         {
             // A picture intent goes to the device's gallery or camera app, which answers with an activity result.
             if (PictureApps.Start(this, intent, requestCode)) return;
-            ActivityStarter?.Invoke(this, intent, requestCode);
+            if (intent.Component == null) DeviceApps.Start(intent);
+            else ActivityStarter?.Invoke(this, intent, requestCode);
         }
 
         /// <summary>Raised when the activity calls Finish, so the device can close it.</summary>

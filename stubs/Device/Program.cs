@@ -43,6 +43,8 @@ namespace PriviMex.Device
                 // The system clock delivers due alarms once a second.
                 UiThread.StartTimer(TimeSpan.FromSeconds(1), () => { AlarmManager.FireDue(DateTime.Now); return true; });
                 var launcher = FindLauncher(Assembly.Load("PriviMex"));
+                // Google Play services' push connection delivers this install's pushes while the app runs.
+                Firebase.Messaging.PushReceiver.Start(launcher);
                 UiThread.Post(() => Launch(new Intent(Application.Context, launcher)));
                 TextScreen.RunConsole(Console.In);
                 UiThread.Post(() =>
@@ -73,11 +75,6 @@ namespace PriviMex.Device
         /// <summary>Starts an activity as Android does: the one in front pauses and stops, the new one is created, started and resumed.</summary>
         static void Launch(Intent intent)
         {
-            if (intent.Component == null)
-            {
-                TextScreen.Notice("no activity for " + (intent.Action ?? "intent") + " " + intent.Data);
-                return;
-            }
             var front = activities.LastOrDefault();
             front?.PerformPause();
             // A single-top activity already in front gets the intent instead of a new instance.

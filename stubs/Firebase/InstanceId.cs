@@ -1,11 +1,12 @@
 // Stand-in for Firebase.Iid.FirebaseInstanceId (Xamarin.Firebase.Iid): the push registration token, a plain stand-in.
+// The push service stand-in delivers the pushes sent to it (Messaging.cs).
 // The token is made once per device and kept in the device's data folder ($PRIVIMEX_DATA_DIR or ~/.privimex-device/files).
 using System;
 using System.IO;
 
 namespace Firebase.Iid
 {
-    /// <summary>This install's push token; no message is ever pushed.</summary>
+    /// <summary>This install's push token.</summary>
     public class FirebaseInstanceId : Java.Lang.Object
     {
         static readonly Lazy<FirebaseInstanceId> instance = new Lazy<FirebaseInstanceId>(() => new FirebaseInstanceId());

@@ -16,7 +16,7 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>How long the UI must be quiet before the next typed command runs.</summary>
         public static TimeSpan Settle { get; set; } = TimeSpan.FromMilliseconds(400);
 
-        const string Help = "commands: s|screen, tap N, type N TEXT, toggle N, pick N INDEX, tab N, back, alert N [TEXT], yes, no,\n"
+        const string Help = "commands: s|screen, tap N, type N TEXT, toggle N, pick N INDEX, tab N, back, alert N [TEXT|HH:MM], yes, no,\n"
             + "          scan FILE, gallery FILE, notifications [tap ID], wait [SEC], quit, help";
 
         /// <summary>Reads commands line by line (typed or piped) and runs them on the UI thread until quit or end of input.</summary>
@@ -169,6 +169,7 @@ namespace Xamarin.Forms.Platform.Android
             var dialog = dialogs[0];
             var buttons = DialogButtons(dialog);
             if (number < 1 || number > buttons.Count) return "choose alert 1.." + buttons.Count;
+            if (dialog is TimeDialog && number == 1 && text != null && ParseTime(text) == null) return "not a time: " + text + " (alert 1 HH:MM, 00:00..23:59)";
             dialogs.RemoveAt(0);
             switch (dialog)
             {

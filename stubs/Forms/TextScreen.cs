@@ -93,6 +93,7 @@ namespace Xamarin.Forms.Platform.Android
             UiThread.Idle += OnIdle;
             GalleryPicture -= global::Android.App.PictureApps.Hand;
             GalleryPicture += global::Android.App.PictureApps.Hand;
+            global::Android.App.DeviceApps.Show = Notice;
             application.DescendantAdded -= OnDescendantAdded;
             application.DescendantAdded += OnDescendantAdded;
             Changed();
@@ -100,31 +101,58 @@ namespace Xamarin.Forms.Platform.Android
 
         static void OnDescendantAdded(object sender, ElementEventArgs e)
         {
-            if (e.Element is Picker picker)
+            HookPickers(e.Element);
+        }
+
+        /// <summary>The pickers and time pickers in an element open their dialog when focused (see OpenPicker).</summary>
+        static void HookPickers(Element element)
+        {
+            if (element is Picker || element is TimePicker)
             {
-                picker.FocusChangeRequested -= OpenPicker;
-                picker.FocusChangeRequested += OpenPicker;
+                ((VisualElement)element).FocusChangeRequested -= OpenPicker;
+                ((VisualElement)element).FocusChangeRequested += OpenPicker;
+            }
+            foreach (var child in ((IElementController)element).LogicalChildren)
+            {
+                HookPickers(child);
             }
         }
 
+        /// <summary>The dialog a focused time picker opens, answered with <c>alert 1 HH:MM</c>.</summary>
+        sealed class TimeDialog : PromptArguments
+        {
+            public TimeDialog(TimeSpan time) : base("Time", null, "OK", "Cancel", "HH:MM", initialValue: time.ToString(@"hh\:mm")) { }
+        }
+
+        /// <summary>A time typed as H:MM or HH:MM, or null.</summary>
+        static TimeSpan? ParseTime(string text)
+        {
+            return TimeSpan.TryParseExact(text ?? string.Empty, @"h\:mm", System.Globalization.CultureInfo.InvariantCulture, out var time) ? time : (TimeSpan?)null;
+        }
+
         /// <summary>
-        /// As Android's picker renderer does, a focus request (even on a hidden picker) opens the
-        /// picker's dialog; a choice sets the index, and closing the dialog takes the focus away.
+        /// As Android's picker renderers do, a focus request (even on a hidden picker) opens the
+        /// picker's dialog (a list, or a time dialog for a time picker); a choice sets the index or
+        /// the time, and closing the dialog takes the focus away.
         /// </summary>
         static void OpenPicker(object sender, VisualElement.FocusRequestArgs e)
         {
-            var picker = (Picker)sender;
+            var view = (VisualElement)sender;
             if (!e.Focus) return;
             e.Result = true;
-            picker.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
-            var dialog = new ActionSheetArguments(picker.Title, "Cancel", null, picker.Items.ToList());
-            dialog.Result.Task.ContinueWith(t => UiThread.Post(() =>
+            view.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            var picker = view as Picker;
+            var timePicker = view as TimePicker;
+            var sheet = picker == null ? null : new ActionSheetArguments(picker.Title, "Cancel", null, picker.Items.ToList());
+            var time = timePicker == null ? null : new TimeDialog(timePicker.Time);
+            (sheet?.Result ?? time.Result).Task.ContinueWith(t => UiThread.Post(() =>
             {
-                var index = picker.Items.IndexOf(t.Result);
+                var index = picker?.Items.IndexOf(t.Result) ?? -1;
                 if (index >= 0) picker.SelectedIndex = index;
-                picker.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+                if (timePicker != null && ParseTime(t.Result) is TimeSpan chosen) timePicker.SetValueFromRenderer(TimePicker.TimeProperty, chosen);
+                view.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
             }));
-            AddDialog(dialog);
+            AddDialog((object)sheet ?? time);
         }
 
         static void AddDialog(object dialog)
@@ -216,6 +244,8 @@ namespace Xamarin.Forms.Platform.Android
             {
                 // A renderer marks its page platform-enabled; until then Forms holds back the page's dialogs.
                 page.IsPlatformEnabled = true;
+                // A page set as MainPage raises no DescendantAdded for what it holds.
+                HookPickers(page);
                 page.SendAppearing();
                 // Laid out at the screen's size, as the platform does, so size-driven pages build their content.
                 page.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
@@ -332,7 +362,7 @@ namespace Xamarin.Forms.Platform.Android
             }
             foreach (var notice in notices)
             {
-                text.AppendLine(" (device: " + notice + ")");
+                text.AppendLine(" (device: " + notice.Replace("\n", "\n   ") + ")");
             }
             notices.Clear();
             text.AppendLine(line);
@@ -572,6 +602,10 @@ namespace Xamarin.Forms.Platform.Android
                 case ActionSheetArguments sheet:
                     text.AppendLine(" CHOOSE: " + sheet.Title);
                     text.AppendLine(" answer: " + string.Join("  ", DialogButtons(dialog).Select((b, i) => "alert " + (i + 1) + " = " + b)));
+                    break;
+                case TimeDialog time:
+                    text.AppendLine(" TIME: " + time.InitialValue);
+                    text.AppendLine(" answer: alert 1 HH:MM = OK   alert 2 = Cancel");
                     break;
                 case PromptArguments prompt:
                     text.AppendLine(" PROMPT: " + prompt.Title);

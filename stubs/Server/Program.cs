@@ -49,6 +49,8 @@ namespace PriviMex.StubServer
             var media = new Media(State);
             server.Register("api.quizservice.example", "/mobilemgrex.dll/soap/", soap.Handle);
             server.Register("check.quizservice.example", "/mobilemgr/mobilemgrex.dll/soap/", soap.Handle);
+            // The "Locale" endpoint's fixed address, reached through the proxy like every other host.
+            server.Register("10.0.0.109", "/mobilemgrex.dll/soap/", soap.Handle);
             server.Register("mobilemgr.quizserver.example", "/wwwcommon/", media.Handle);
             server.Register("auth.quizserver.example", "/", Tokens.Handle);
             server.Register("loopback", "/admin/account-code", mobileMgr.AdminAccountCode);
@@ -56,6 +58,7 @@ namespace PriviMex.StubServer
             FirebaseHandlers.Register(server, State, Tokens, dataDir);
             ClassroomHandlers.Register(server, State);
             ChatHandlers.Register(server, State, dataDir);
+            PushHandlers.Register(server);
             server.Start(port);
             return server;
         }

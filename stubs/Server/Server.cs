@@ -95,9 +95,6 @@ namespace PriviMex.StubServer
     /// </summary>
     public class Server
     {
-        /// <summary>The "Locale" endpoint's fixed address: never answered, never contacted.</summary>
-        public static readonly string[] RefusedHosts = { "10.0.0.109" };
-
         private readonly List<Tuple<string, string, Func<StubRequest, StubResponse>>> _routes = new List<Tuple<string, string, Func<StubRequest, StubResponse>>>();
         private readonly Certificates _certificates;
         private TcpListener _listener;
@@ -187,11 +184,6 @@ namespace PriviMex.StubServer
                 if (req.Method == "CONNECT")
                 {
                     var hostPort = parts[1].Split(':');
-                    if (IsRefused(hostPort[0]))
-                    {
-                        Write(stream, StubResponse.Text(403, "The stub server refuses " + hostPort[0]), false);
-                        return;
-                    }
                     var head = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection Established\r\n\r\n");
                     stream.Write(head, 0, head.Length);
                     stream.Flush();
@@ -244,12 +236,8 @@ namespace PriviMex.StubServer
             }
         }
 
-        private static bool IsRefused(string host) => RefusedHosts.Contains(host);
-
         private StubResponse Dispatch(StubRequest req)
         {
-            if (IsRefused(req.Host))
-                return StubResponse.Text(403, "The stub server refuses " + req.Host);
             Func<StubRequest, StubResponse> handler = null;
             int best = -1;
             lock (_routes)

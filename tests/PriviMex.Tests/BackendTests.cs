@@ -157,14 +157,5 @@ namespace PriviMex.Tests
             var lesson1 = stats["ErrData"].First(x => (int)x["x"] == 1);
             Assert.Equal(66, (int)lesson1["v"]);
         }
-
-        [Fact]
-        public void LocaleEndpointIsNeverContacted()
-        {
-            var service = new MobileMgrService(_f.NewDatabase(), ETipoMobileMgr.Locale);
-
-            var e = Assert.Throws<WebException>(() => service.GetInfoListati().GetAwaiter().GetResult());
-            Assert.Equal(HttpStatusCode.Forbidden, ((HttpWebResponse)e.Response).StatusCode);
-        }
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using System.Threading;
 using Android.App;
 using Android.Content;
 using PriviMex.Dependencies;
@@ -8,35 +11,31 @@ using PriviMex.Droid.Dependencies;
 using PriviMex.Droid.Notifications.DravofenNotification;
 using PriviMex.Droid.Notifications.LocalNotifications;
 using PriviMex.Notifications.DravofenNotification;
-using PriviMex.Pages;
-using PriviMex.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
 using static PriviMex.Tests.AccountFixture;
-using Application = Xamarin.Forms.Application;
 
 namespace PriviMex.Tests
 {
     /// <summary>
-    /// The settings tab of the menu, the reminder, review and feedback, and a tapped notification's
+    /// The settings tab of the menu, the reminder, review and feedback, and a tapped notification's or push's
     /// route, on the text screen of a signed-in learner.
     /// </summary>
     [Collection("App statics")]
     public class SettingsTests : IClassFixture<AccountFixture>
     {
         private readonly AccountFixture _f;
-        private readonly List<Intent> _started = new List<Intent>();
 
         public SettingsTests(AccountFixture f)
         {
             _f = f;
             _f.ResetApp();
-            // As MainActivity does; activities the app starts (mail, store) are recorded.
+            // As MainActivity does; a tapped notification's intent reaches the single-top activity's handler.
             DependencyService.Register<ILocalNotification, LocalNotificationsImplementation>();
             DependencyService.Register<IMailComposer, MailComposerImplementation>();
             DependencyService.Register<IInvokeMarket, InvokeMarketImplementation>();
-            Context.ActivityStarter = (from, intent, code) => _started.Add(intent);
+            Context.ActivityStarter = (from, intent, code) => new DravofenNotificationHandler().OnOpened(intent);
             typeof(App).GetProperty(nameof(App.NotificationManager)).SetValue(null, new SNotificationManager());
         }
 
@@ -74,9 +73,9 @@ namespace PriviMex.Tests
                 Assert.Empty(ReminderAlarms());
 
                 screen = TextScreen.Command("toggle " + N(screen, "Switch:"));
-                var settingsPage = (SettingsPage)((NavigationPage)((MenuPage)Application.Current.MainPage).CurrentPage).CurrentPage;
-                ((SettingsViewModel)settingsPage.BindingContext).ReminderTime = new TimeSpan(7, 30, 0);
-                screen = TextScreen.Command("s");
+                // The row opens the hidden time picker's dialog; the chosen time reaches the view model through the binding.
+                screen = TextScreen.Command("tap " + N(screen, "Ricordami di fare i quiz"));
+                screen = TextScreen.Command("alert 1 07:30");
                 Assert.Contains("Alle 07:30", screen);
                 var alarm = Assert.Single(ReminderAlarms());
                 Assert.Equal(AlarmManager.IntervalDay, alarm.IntervalMillis);
@@ -96,14 +95,12 @@ namespace PriviMex.Tests
                 var screen = SettingsTab();
                 screen = TextScreen.Command("tap " + N(screen, "Segnala un problema"));
                 screen = TextScreen.Command("tap " + N(screen, "[ NON ADESSO ]"));
-                Assert.Empty(_started);
+                Assert.DoesNotContain("mail app", screen);
 
                 screen = TextScreen.Command("tap " + N(screen, "Segnala un problema"));
-                screen = TextScreen.Command("tap " + N(screen, "[ INVIA ]"));
-                var mail = Assert.Single(_started);
-                Assert.Equal(Intent.ActionSend, mail.Action);
-                Assert.Equal(Util.Strings.HelpMailSubject, mail.GetStringExtra(Intent.ExtraSubject));
-                Assert.StartsWith("\r\nTicketNumber: ", mail.GetStringExtra(Intent.ExtraText));
+                screen = Until("tap " + N(screen, "[ INVIA ]"), "mail app");
+                Assert.Contains("mail app: to " + Util.Strings.HelpMailTo + ", subject \"" + Util.Strings.HelpMailSubject + "\"", screen);
+                Assert.Contains("   TicketNumber: ", screen);
             });
         }
 
@@ -117,9 +114,9 @@ namespace PriviMex.Tests
                 var fifthStar = screen.Split('\n').Where(l => l.Contains("ic_star_empty.png")).ElementAt(4);
                 screen = TextScreen.Command("tap " + N(fifthStar, "ic_star_empty.png"));
                 Assert.Contains("Eccezionale", screen);
-                TextScreen.Command("tap " + N(screen, "[ VALUTA ]"));
-                var store = Assert.Single(_started);
-                Assert.StartsWith("market://details?id=", store.Data.ToString());
+                // No store app on the device: the store's web page opens in the browser.
+                screen = Until("tap " + N(screen, "[ VALUTA ]"), "browser");
+                Assert.Contains("browser: http://play.google.com/store/apps/details?id=" + Android.App.Application.Context.PackageName, screen);
             });
         }
 
@@ -129,7 +126,6 @@ namespace PriviMex.Tests
         /// </summary>
         [Theory]
         [InlineData("guida", "true", ENotificationType.AGENDA_GUIDE, "AgendaPage")]
-        [InlineData(DravofenNotificationHandler.NotificationTypeExtra, "MESSENGER", ENotificationType.MESSENGER, "MessagingPage")]
         [InlineData(DravofenNotificationHandler.NotificationTypeExtra, "DEMO_CHAT", ENotificationType.DEMO_CHAT, "DemoContactPage")]
         public void Tapped_notification_opens_its_page_on_the_home_tab(string extra, string value, ENotificationType type, string page)
         {
@@ -142,6 +138,30 @@ namespace PriviMex.Tests
                 var screen = Until(null, page);
                 Assert.Contains("(1) Home*", screen);
                 Assert.Equal(ENotificationType.NONE, App.NotificationManager.CurrentNotificationType);
+            });
+        }
+
+        [Fact]
+        public void Chat_push_to_the_stored_token_tapped_in_the_notification_list_opens_the_chat()
+        {
+            OnScreen(() => new ContentPage(), () =>
+            {
+                SettingsTab();
+                // As the device does: its push connection delivers this install's pushes.
+                Firebase.Messaging.PushReceiver.Start(typeof(Droid.MainActivity));
+                var push = "{\"token\":\"" + Notifications.FirebasePushNotification.CrossFirebasePushNotification.Current.Token
+                    + "\",\"title\":\"Autoscuola\",\"text\":\"Nuovo messaggio\",\"data\":{\"notificationType\":\"MESSENGER\"}}";
+                // The push service knows the token once the device has asked for its pushes.
+                for (int i = 0; ; i++)
+                {
+                    try { using (var web = new WebClient { Proxy = null }) web.UploadString("http://127.0.0.1:" + _f.Server.Port + "/admin/push", push); break; }
+                    catch (WebException) when (i < 150) { Thread.Sleep(200); }
+                }
+                var list = TextScreen.Command("notifications");
+                for (int i = 0; i < 50 && !list.Contains("Autoscuola: Nuovo messaggio"); i++)
+                    list = TextScreen.Command("notifications");
+                var screen = Until("notifications tap " + Regex.Match(list, @"#(\d+) Autoscuola").Groups[1].Value, "MessagingPage");
+                Assert.Contains("(1) Home*", screen);
             });
         }
     }
