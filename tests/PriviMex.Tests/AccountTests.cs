@@ -94,16 +94,25 @@ namespace PriviMex.Tests
             Assert.True(new MobileMgrService(new SDatabase(Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".db3")), ETipoMobileMgr.Milano)
                 .CreateAccount(user, new NotificationSettings(), "test").Success());
             for (int i = 0; i < withCodes; i++)
-            {
-                var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + Server.Port + "/admin/account-code");
-                request.Proxy = null;
-                request.Method = "POST";
-                var body = Encoding.UTF8.GetBytes("{\"user\":\"" + user.Username + "\",\"kid\":6,\"name\":\"Patente B " + (i + 1) + "\"}");
-                using (var s = request.GetRequestStream())
-                    s.Write(body, 0, body.Length);
-                request.GetResponse().Dispose();
-            }
+                Send("POST", "/admin/account-code", "{\"user\":\"" + user.Username + "\",\"kid\":6,\"name\":\"Patente B " + (i + 1) + "\"}");
             return user;
+        }
+
+        /// <summary>A call straight to the server's loopback port (admin calls, the stub database), as curl sends it.</summary>
+        public string Send(string method, string path, string body = null)
+        {
+            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + Server.Port + path);
+            request.Proxy = null;
+            request.Method = method;
+            if (body != null)
+            {
+                var bytes = Encoding.UTF8.GetBytes(body);
+                using (var s = request.GetRequestStream())
+                    s.Write(bytes, 0, bytes.Length);
+            }
+            using (var response = request.GetResponse())
+            using (var reader = new StreamReader(response.GetResponseStream()))
+                return reader.ReadToEnd();
         }
 
         /// <summary>Runs the body on a UI thread of its own with the text screen attached to an app showing the page.</summary>
@@ -411,13 +420,17 @@ namespace PriviMex.Tests
                 new DomandaRepository(App.Database).GetFromLinguaAndListatoAsync(5001, 2, App.Candidate.CodiceAttivo.Listato.Id).Result.Text);
         }
 
-        /// <summary>Job 7: a new code is refused with the server's message; the account's other code becomes the active one.</summary>
+        /// <summary>
+        /// Job 7: a new code is refused with the server's message; the account's other code becomes the active one, and a
+        /// login with it on another device (its app id written to the code's cloud record) logs this one out.
+        /// </summary>
         [Fact]
         public void CodesRefuseANewCodeAndSwitchToTheOtherOne()
         {
             _f.ResetApp();
             var user = _f.NewAccount(withCodes: 2);
-            string refused = null, switchAsked = null;
+            new LocalSettingsService().SetString(LocalSettingsService.AppId, "device-A");
+            string refused = null, switchAsked = null, loggedOut = null;
             var switched = false;
             AccountFixture.OnScreen(() => new ContentPage(), () =>
             {
@@ -434,14 +447,24 @@ namespace PriviMex.Tests
                 for (int i = 0; i < 900 && !switched; i++)
                     TextScreen.Command("wait 0.1");
                 MessagingCenter.Unsubscribe<CodeSettingsViewModel>(this, MessagingProtocol.SwitchCodeCompleted);
+                Assert.Equal("Patente B 2", App.Candidate.CodiceAttivo.NomeCd);
+                Assert.Equal("Patente B 1", Assert.Single(App.Candidate.AltriCodici).NomeCd);
+                Assert.Equal(App.Candidate.CodiceAttivo.IdCodice, new LocalSettingsService().GetInt(LocalSettingsService.CodeId));
+
+                var record = "/firebase/quizapp-services-database.example/" + Uri.EscapeDataString(FirebaseDatabaseFields.QuizAppServices)
+                    + "/" + App.Candidate.CodiceAttivo.StringaCodice + "/app_id.json";
+                Assert.Equal("\"device-A\"", _f.Send("GET", record));
+                ((AccountFixture.Config)App.RemoteConfig).LoginCheck = true;
+                _f.Send("PUT", record, "\"device-B\"");
+                loggedOut = AccountFixture.Until(null, "ALERT");
+                AccountFixture.Until("yes", "LoginPage");
+                ((AccountFixture.Config)App.RemoteConfig).LoginCheck = false;
             });
 
             Assert.Contains("Il codice inserito non è valido", refused);
             Assert.Contains("Vuoi fare i quiz del codice Patente B 2?", switchAsked);
             Assert.True(switched);
-            Assert.Equal("Patente B 2", App.Candidate.CodiceAttivo.NomeCd);
-            Assert.Equal("Patente B 1", Assert.Single(App.Candidate.AltriCodici).NomeCd);
-            Assert.Equal(App.Candidate.CodiceAttivo.IdCodice, new LocalSettingsService().GetInt(LocalSettingsService.CodeId));
+            Assert.Contains("E' stato eseguito l'accesso da un altro dispositivo", loggedOut);
         }
 
         /// <summary>Job 8: results sync answers with the app's message; disconnecting resets the device and shows the login.</summary>

@@ -109,8 +109,16 @@ namespace PriviMex.ViewModels
         {
             await DownloadContent(candidate, settingsService);
             Application.Current.MainPage = new MenuPage();
+            await StartCloudServices(candidate, settingsService);
+        }
 
-            // Watches the account's cloud record, so a login on another device logs this one out.
+        /// <summary>
+        /// Watches the cloud record of the active code, so a login with it on another device logs
+        /// this one out; the services that watched an earlier code are dismissed first.
+        /// </summary>
+        public static async Task StartCloudServices(ICandidate candidate, ILocalSettingsService settingsService)
+        {
+            App.CloudServicesManager?.DismissCloudServices();
             App.CloudServicesManager = new CrossCloudServicesManager(settingsService, CrossCloudServices.Current, candidate.GetDrivingSchoolId());
             await App.CloudServicesManager.Init();
         }

@@ -133,6 +133,7 @@ namespace PriviMex.ViewModels
                 {
                     await CandidateStarter.Login(candidate, candidate.CodiceAttivo, SettingsService);
                     await CandidateStarter.DownloadContent(candidate, SettingsService);
+                    await CandidateStarter.StartCloudServices(candidate, SettingsService);
                     ShowCodes();
                     MessagingCenter.Send(this, MessagingProtocol.SwitchCodeCompleted);
                     return;
@@ -152,8 +153,8 @@ namespace PriviMex.ViewModels
         }
 
         /// <summary>
-        /// Logs in with the other code (Login3), which becomes the active one, and downloads its
-        /// content; the menu then goes back home.
+        /// Logs in with the other code (Login3), which becomes the active one, downloads its
+        /// content and watches its cloud record; the menu then goes back home.
         /// </summary>
         protected async Task ExecuteStartOtherCodeCommand(Codice code)
         {
@@ -170,6 +171,7 @@ namespace PriviMex.ViewModels
                 var candidate = App.Candidate;
                 await CandidateStarter.Login(candidate, code, SettingsService);
                 await CandidateStarter.DownloadContent(candidate, SettingsService);
+                await CandidateStarter.StartCloudServices(candidate, SettingsService);
                 ShowCodes();
                 MessagingCenter.Send(this, MessagingProtocol.SwitchCodeCompleted);
             }

@@ -65,8 +65,9 @@ namespace PriviMex.Droid.Services
                 _servicesReference.RemoveEventListener(this);
             }
 
-            _servicesReference = ServicesNode(codiceAttivo);
-            _servicesReference.AddValueEventListener(this);
+            // Without a code there is no record to watch.
+            _servicesReference = string.IsNullOrEmpty(codiceAttivo) ? null : ServicesNode(codiceAttivo);
+            _servicesReference?.AddValueEventListener(this);
         }
 
         public void Disconnect()
