@@ -47,30 +47,28 @@ namespace PriviMex.Tests
         }
 
         /// <summary>A REST call to the stub database, as curl sends it.</summary>
-        private string Rest(string method, string path, string body = null)
+        private string Rest(string method, string path, string body = null) => _f.Send(method, "/firebase/" + GeoDb + "/" + path + ".json", body);
+
+        /// <summary>The node once the app's queued database writes have reached it or it is still unchanged after ten seconds.</summary>
+        private string RestOnce(string path, bool present)
         {
-            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + _f.Server.Port + "/firebase/" + GeoDb + "/" + path + ".json");
-            request.Proxy = null;
-            request.Method = method;
-            if (body != null)
-            {
-                var bytes = Encoding.UTF8.GetBytes(body);
-                using (var stream = request.GetRequestStream())
-                    stream.Write(bytes, 0, bytes.Length);
-            }
-            using (var response = request.GetResponse())
-            using (var reader = new StreamReader(response.GetResponseStream()))
-                return reader.ReadToEnd();
+            for (int i = 0; i < 100 && (Rest("GET", path) == "null") == present; i++)
+                TextScreen.Command("wait 0.1");
+            return Rest("GET", path);
         }
 
-        /// <summary>Job 1: an empty name and a missing consent stop the wizard; then the position is published and the demo content downloaded for a demo learner.</summary>
+        /// <summary>
+        /// Job 1: an empty name and a missing consent stop the wizard; then the position is published and the demo content
+        /// downloaded for a demo learner. The next start takes the stored demo learner up again without a server login and
+        /// publishes the position again; Esci removes it.
+        /// </summary>
         [Fact]
         public void WizardChecksNameAndConsentThenStartsTheDemo()
         {
             _f.ResetApp();
             var settings = new LocalSettingsService();
             settings.SetString(LocalSettingsService.AppId, "demo-wizard-app");
-            string emptyName = null, consentOff = null, privacy = null;
+            string emptyName = null, consentOff = null, privacy = null, resumed = null, published = null, exit = null;
             AccountFixture.OnScreen(() => new SNavigationPage(new LoginPage()), () =>
             {
                 var screen = AccountFixture.Until(null, "(page LoginPage)");
@@ -88,14 +86,28 @@ namespace PriviMex.Tests
                 screen = TextScreen.Command("tap " + N(screen, "Abilita localizzazione"));
                 for (int i = 0; i < 900 && !App.BookInfo.Loaded && !screen.Contains("ALERT"); i++)
                     screen = TextScreen.Command("wait 0.1");
+                Assert.IsType<DemoCandidate>(App.Candidate);
+                Assert.True(App.BookInfo.Loaded);
+
+                Rest("DELETE", "apps/demo-wizard-app");
+                Application.Current.MainPage = new StartPage();
+                resumed = AccountFixture.Until(null, "tabs: (1) Home*");
+                published = RestOnce("apps/demo-wizard-app/info/username", true);
+                var home = ((NavigationPage)((MenuPage)Application.Current.MainPage).CurrentPage).CurrentPage;
+                home.Layout(new Rectangle(0, 0, 411, 683));
+                screen = AccountFixture.Until(null, "Esci");
+                TextScreen.Command("tap " + N(screen, "Esci"));
+                exit = AccountFixture.Until("yes", "LoginPage");
+                Assert.Equal("null", RestOnce("apps/demo-wizard-app", false));
             });
 
             Assert.Contains("Inserisci il tuo nome", emptyName);
             Assert.Contains("(page WizardDemoPage)", consentOff);
             Assert.DoesNotContain("Abilita localizzazione", consentOff);
             Assert.True(settings.GetBool(LocalSettingsService.PrivacyAccepted));
-            Assert.IsType<DemoCandidate>(App.Candidate);
-            Assert.True(App.BookInfo.Loaded);
+            Assert.Contains("tabs: (1) Home*", resumed);
+            Assert.Equal("\"Giulia\"", published);
+            Assert.Contains("(page LoginPage)", exit);
         }
 
         /// <summary>A demo learner trying the AB course, as the wizard leaves it.</summary>
@@ -159,8 +171,7 @@ namespace PriviMex.Tests
                     Username = "Giulia", Kid = (int)EKid.AB, Coordinates = new GeoCoordinate.SGeoCoordinate(45.4642, 9.19),
                     NotificationSettings = new Notifications.NotificationSettings()
                 });
-                for (int i = 0; i < 100 && Rest("GET", "apps/" + appId + "/info/username") == "null"; i++)
-                    TextScreen.Command("wait 0.1");
+                RestOnce("apps/" + appId + "/info/username", true);
                 Rest("PUT", "apps/" + appId + "/contact", "{\"id\":1}");
                 offer = AccountFixture.Until(null, "Vuoi essere contattato?");
                 var screen = AccountFixture.Until("tap " + N(offer, "[ Sì ]"), "Scrivi per primo");
@@ -178,12 +189,14 @@ namespace PriviMex.Tests
             Assert.Contains("Vorrei informazioni", chat);
         }
 
-        /// <summary>Job 4: the demo becomes an account on the course it tried.</summary>
+        /// <summary>Job 4: the demo becomes an account on the course it tried; the demo's published position goes.</summary>
         [Fact]
         public void UpgradeCreatesTheAccountFromTheDemo()
         {
             _f.ResetApp();
             DemoLearner();
+            new LocalSettingsService().SetString(LocalSettingsService.AppId, "demo-upgrade-app");
+            Rest("PUT", "apps/demo-upgrade-app/info", "{\"username\":\"Giulia\"}");
             var steps = 0;
             AccountFixture.OnScreen(() => new SNavigationPage(new ContentPage()), () =>
             {
@@ -201,6 +214,7 @@ namespace PriviMex.Tests
                     TextScreen.Command("wait 0.2");
                 MessagingCenter.Unsubscribe<UpgradeAccountViewModel>(this, MessagingProtocol.SignUpUsernameValidationCompleted);
                 MessagingCenter.Unsubscribe<UpgradeAccountViewModel>(this, MessagingProtocol.SignUpAccountCompleted);
+                Assert.Equal("null", RestOnce("apps/demo-upgrade-app", false));
             });
 
             Assert.Equal(2, steps);

@@ -58,6 +58,15 @@ namespace PriviMex.Droid
         }
 
         /// <summary>
+        /// Back in front: a demo learner's position is published again once its interval has passed.
+        /// </summary>
+        protected override async void OnResume()
+        {
+            base.OnResume();
+            await ViewModels.WizardDemoViewModel.TrackPositionAgain(new SettingsService.LocalSettingsService());
+        }
+
+        /// <summary>
         /// A notification tapped while the app is in front reaches the running app.
         /// </summary>
         protected override void OnNewIntent(Intent intent)

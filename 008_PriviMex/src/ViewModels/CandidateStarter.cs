@@ -110,6 +110,7 @@ namespace PriviMex.ViewModels
             await DownloadContent(candidate, settingsService);
             Application.Current.MainPage = new MenuPage();
             await StartCloudServices(candidate, settingsService);
+            await WizardDemoViewModel.TrackPositionAgain(settingsService);
         }
 
         /// <summary>

@@ -164,7 +164,8 @@ namespace PriviMex.ViewModels
         }
 
         /// <summary>
-        /// Leaves the demo for the login screen; the demo's downloaded quizzes stay on the device.
+        /// Leaves the demo for the login screen; the demo's downloaded quizzes stay on the device,
+        /// its published position goes.
         /// </summary>
         private async Task ExitDemo()
         {
@@ -173,6 +174,7 @@ namespace PriviMex.ViewModels
                 return;
             }
 
+            await WizardDemoViewModel.RemovePosition(SettingsService);
             await ResetApp(App.Candidate, false);
             Application.Current.MainPage = new SNavigationPage(new LoginPage());
         }

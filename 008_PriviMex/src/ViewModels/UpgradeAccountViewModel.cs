@@ -1,4 +1,5 @@
 using PriviMex.Model.Entities;
+using PriviMex.Util;
 using Xamarin.Forms;
 
 namespace PriviMex.ViewModels
@@ -17,8 +18,15 @@ namespace PriviMex.ViewModels
 
         protected override Listato Listing => App.Candidate?.Listato;
 
-        protected override void StepCompleted(string message)
+        /// <summary>
+        /// Once the account is created the learner is no longer a demo one: the published position goes.
+        /// </summary>
+        protected override async void StepCompleted(string message)
         {
+            if (message == MessagingProtocol.SignUpAccountCompleted)
+            {
+                await WizardDemoViewModel.RemovePosition(SettingsService);
+            }
             MessagingCenter.Send(this, message);
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
+using PriviMex.ContactDemo;
 using PriviMex.GeoLocation;
 using PriviMex.GeoLocationDatabase;
 using PriviMex.Logger;
@@ -110,17 +111,9 @@ namespace PriviMex.ViewModels
                     status = results[permission];
                 }
 
-                if (status == PermissionStatus.Granted && Geolocator.IsGeolocationEnabled)
+                if (status == PermissionStatus.Granted)
                 {
-                    var position = await new Geolocator(SettingsService, 50d).GetPositionAsync(30);
-                    await DependencyService.Get<IGeolocatorService>().TrackPosition(new GeolocationEntry
-                    {
-                        Username = Username,
-                        Kid = (int)_kid,
-                        Coordinates = position,
-                        Date = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
-                        NotificationSettings = await NotificationSettings.CreateAsync(SettingsService, true)
-                    });
+                    await PublishPosition(SettingsService, Username, (int)_kid);
                 }
             }
             catch (Exception e)
@@ -153,7 +146,7 @@ namespace PriviMex.ViewModels
                     throw new Exception(CourseNotAvailableText);
                 }
 
-                var candidate = new DemoCandidate(App.Database, App.MobileMgrManager) { Listato = listato };
+                var candidate = new DemoCandidate(App.Database, App.MobileMgrManager, Username) { Listato = listato };
                 await candidate.StartWithoutCode();
                 await candidate.StoreCandidate();
                 await candidate.StoreCodes();
@@ -169,6 +162,64 @@ namespace PriviMex.ViewModels
             finally
             {
                 IsBusy = false;
+            }
+        }
+
+        /// <summary>
+        /// A demo learner's position is published again when the app starts or comes back to the
+        /// front, once the Remote Config interval has passed since the last publication; the
+        /// permission is not asked for again.
+        /// </summary>
+        public static async Task TrackPositionAgain(ILocalSettingsService settingsService)
+        {
+            try
+            {
+                if (App.Candidate is DemoCandidate candidate
+                    && await DependencyService.Get<IGeolocatorService>().CanMakeRequest(App.RemoteConfig.GetGeolocationTrackingInterval())
+                    && await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Location) == PermissionStatus.Granted)
+                {
+                    await PublishPosition(settingsService, candidate.GetUsername(), candidate.Listato?.Kid ?? 0);
+                }
+            }
+            catch (Exception e)
+            {
+                SLogger.Log(e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Leaving the demo (Esci or the upgrade to an account) takes the published position off
+        /// the geolocation database.
+        /// </summary>
+        public static async Task RemovePosition(ILocalSettingsService settingsService)
+        {
+            try
+            {
+                await DependencyService.Get<IContactDemo>().RemoveEntry(await NotificationSettings.CreateAsync(settingsService, true));
+            }
+            catch (Exception e)
+            {
+                SLogger.Log(e.Message);
+            }
+        }
+
+        /// <summary>
+        /// With location on, the position is published to the geolocation database, where nearby
+        /// schools find the learner.
+        /// </summary>
+        private static async Task PublishPosition(ILocalSettingsService settingsService, string username, int kid)
+        {
+            if (Geolocator.IsGeolocationEnabled)
+            {
+                var position = await new Geolocator(settingsService, 50d).GetPositionAsync(30);
+                await DependencyService.Get<IGeolocatorService>().TrackPosition(new GeolocationEntry
+                {
+                    Username = username,
+                    Kid = kid,
+                    Coordinates = position,
+                    Date = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                    NotificationSettings = await NotificationSettings.CreateAsync(settingsService, true)
+                });
             }
         }
     }

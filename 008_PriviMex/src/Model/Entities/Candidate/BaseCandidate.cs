@@ -34,7 +34,7 @@ namespace PriviMex.Model.Entities.Candidate
         private readonly ILocalSettingsService _settingsService;
 
         private int _id;
-        private string _username;
+        protected string _username;
         private string _password;
         private string _mail;
         private int _drivingSchoolId;
@@ -70,7 +70,8 @@ namespace PriviMex.Model.Entities.Candidate
 
         /// <summary>
         /// Takes up a stored learner and code, then logs in with them so the server can refuse
-        /// or refresh them; a refused login throws with the server's text.
+        /// or refresh them; a refused login throws with the server's text. A demo learner has no
+        /// account to log in with and resumes as the wizard started it.
         /// </summary>
         public async Task Start(Candidato candidate, Codice code, NotificationSettings notificationSettings)
         {
@@ -84,6 +85,10 @@ namespace PriviMex.Model.Entities.Candidate
             CodiceAttivo = code;
             await AlignListing(CodiceAttivo);
             Listato = CodiceAttivo.Listato;
+            if (IsDemoMode())
+            {
+                return;
+            }
 
             var result = await Login(CodiceAttivo, notificationSettings);
             if (!result.Success())

@@ -9,8 +9,12 @@ namespace PriviMex.Model.Entities.Candidate
     /// </summary>
     public class DemoCandidate : BaseCandidate
     {
-        public DemoCandidate(SDatabase db, IMobileMgrService mobileMgrService) : base(db, mobileMgrService)
+        /// <summary>
+        /// The wizard's learner keeps the name typed there, stored with the demo learner.
+        /// </summary>
+        public DemoCandidate(SDatabase db, IMobileMgrService mobileMgrService, string username = null) : base(db, mobileMgrService)
         {
+            _username = username;
         }
 
         public override bool HasDravofenBooks()
