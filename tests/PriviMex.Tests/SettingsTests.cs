@@ -89,6 +89,28 @@ namespace PriviMex.Tests
         }
 
         [Fact]
+        public void Reminder_switch_shows_off_when_the_app_resumes_with_notifications_refused()
+        {
+            OnScreen(() => new ContentPage(), () =>
+            {
+                var screen = SettingsTab();
+                if (screen.Contains("Switch: off"))
+                    screen = TextScreen.Command("toggle " + N(screen, "Switch:"));
+                NotificationManager.Enabled = false;
+                try
+                {
+                    new Droid.MainActivity().PerformResume();
+                    screen = Until(null, "Switch: off");
+                }
+                finally
+                {
+                    NotificationManager.Enabled = true;
+                }
+                Assert.Contains("Switch: off", screen);
+            });
+        }
+
+        [Fact]
         public void Feedback_mails_even_an_empty_text_and_not_now_mails_nothing()
         {
             OnScreen(() => new ContentPage(), () =>

@@ -58,11 +58,13 @@ namespace PriviMex.Droid
         }
 
         /// <summary>
-        /// Back in front: a demo learner's position is published again once its interval has passed.
+        /// Back in front: the reminder switch follows whether the device lets the app notify, and
+        /// a demo learner's position is published again once its interval has passed.
         /// </summary>
         protected override async void OnResume()
         {
             base.OnResume();
+            await new DravofenNotificationHandler().UpdateReminderSwitch();
             await ViewModels.WizardDemoViewModel.TrackPositionAgain(new SettingsService.LocalSettingsService());
         }
 
