@@ -9,6 +9,7 @@ using PriviMex.Droid.Notifications.DravofenNotification;
 using PriviMex.Droid.Notifications.LocalNotifications;
 using PriviMex.Notifications.DravofenNotification;
 using PriviMex.Pages;
+using PriviMex.SettingsService;
 using PriviMex.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -82,9 +83,19 @@ namespace PriviMex.Tests
                 Assert.Equal(AlarmManager.IntervalDay, alarm.IntervalMillis);
                 Assert.Equal("07:30", alarm.TriggerAt.ToString("HH:mm"));
 
-                // The device's clock reaches the alarm: the reminder shows in the notification list.
+                // The device's clock reaches the alarm: the reminder shows in the notification list with the text kept for it.
+                var text = new LocalSettingsService().GetString(LocalSettingsService.CurrentReminderText);
+                Assert.NotEmpty(text);
                 AlarmManager.Fire(alarm);
-                Assert.Contains(NotificationManager.Shown, n => n.Value.Title == "PriviMex" && n.Value.Text.Contains(", facciamo un quiz?"));
+                Assert.Contains(NotificationManager.Shown, n => n.Value.Title == "PriviMex" && n.Value.Text == text);
+
+                // After a reboot the job rebuilds the reminder with the same text.
+                new AlarmBootReceiver().OnReceive(Android.App.Application.Context, new Intent(Intent.ActionBootCompleted));
+                var job = Android.App.Job.JobScheduler.Run(Android.App.Job.JobScheduler.Pending.Single(j => j.Id == 69000));
+                for (int i = 0; i < 100 && job.FinishedNeedsReschedule == null; i++)
+                    TextScreen.Command("wait 0.1");
+                AlarmManager.Fire(ReminderAlarms().Last());
+                Assert.Contains(NotificationManager.Shown, n => n.Value.Title == "DRAVOFEN QuizApp" && n.Value.Text == text);
             });
         }
 
