@@ -186,11 +186,12 @@ namespace PriviMex.Tests
             Assert.Equal(tomorrow.AddMinutes(60), events.First(e => e.Start == tomorrow).End);
             Assert.Equal(calendar.ExternalID, new LocalSettingsService().GetString(LocalSettingsService.CalendarToSaveId));
 
-            // The school cancels a lesson: its reminder goes with it.
+            // The school cancels a lesson: its reminder and the event in the calendar the lessons were saved to go with it.
             _f.Send("DELETE", "/firebase/agenda-guide-database.example/autoscuole/21/prenotazioni/prenotate/504.json", null);
             await Until(() => agenda.Reservations.Sum(g => g.Count) == 2);
             Assert.DoesNotContain(tomorrow.AddHours(4), Alarms());
             Assert.Contains(tomorrow.AddHours(-1), Alarms());
+            await Until(() => CrossCalendars.Current.GetEventsAsync(calendar, DateTime.Today.AddDays(-30), DateTime.Today.AddDays(90)).Result.Count(e => e.Name == "Guida pratica") == 3);
 
             agenda.Dispose();
         }

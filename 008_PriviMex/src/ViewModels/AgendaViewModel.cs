@@ -9,6 +9,7 @@ using Plugin.Calendars.Abstractions;
 using PriviMex.AgendaDatabase;
 using PriviMex.AgendaGuide;
 using PriviMex.Dependencies;
+using PriviMex.Logger;
 using PriviMex.Model.Entities;
 using PriviMex.Pages;
 using PriviMex.RealtimeDatabase;
@@ -156,7 +157,7 @@ namespace PriviMex.ViewModels
 
         private void OnAgendaChanged(object source, AgendaEventArgs e)
         {
-            Device.BeginInvokeOnMainThread(() =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 _agenda = e?.Agenda;
                 _lessons = _agenda == null ? new List<AgendaReservation>() : _agenda.Reservations.Select(reservation => new AgendaReservation(reservation)).ToList();
@@ -165,7 +166,30 @@ namespace PriviMex.ViewModels
                     _agenda.BuildAgendaNotifications(DependencyService.Get<ILocalNotification>());
                 }
                 ShowAgenda();
+                await SyncSavedCalendar();
             });
+        }
+
+        /// <summary>
+        /// Once the learner saved the lessons to a calendar, the changed and new lessons are
+        /// written to that same calendar.
+        /// </summary>
+        private async Task SyncSavedCalendar()
+        {
+            var calendarId = SettingsService.GetString(LocalSettingsService.CalendarToSaveId);
+            if (_agenda == null || _agenda.Reservations.Count == 0 || string.IsNullOrEmpty(calendarId))
+                return;
+
+            try
+            {
+                var calendar = await _agenda.GetCalendarById(calendarId);
+                if (calendar != null)
+                    await _agenda.SyncEventsWithCalendar(calendar);
+            }
+            catch (Exception ex)
+            {
+                SLogger.Log(ex.Message);
+            }
         }
 
         /// <summary>
