@@ -103,7 +103,8 @@ namespace PriviMex.ViewModels
         }
 
         /// <summary>
-        /// Downloads the content of the active code and opens the menu with it.
+        /// Downloads the content of the active code and opens the menu with it; the cloud services
+        /// watch the code, and a demo learner's position is published again when it is due.
         /// </summary>
         public static async Task DownloadAndOpenMenu(ICandidate candidate, ILocalSettingsService settingsService)
         {

@@ -233,7 +233,8 @@ namespace PriviMex.ViewModels
                 try
                 {
                     AlarmTime time = new AlarmTime(SettingsService.GetString("AlarmValue"));
-                    // A new text each time the reminder is scheduled, kept for the alarm service and job that rebuild it after a reboot.
+                    // A new text each time the reminder is scheduled, kept for the alarm service and
+                    // job that rebuild the reminder after a reboot.
                     SettingsService.SetString("CurrentReminderText", Util.Reminder.NewReminder(App.Candidate.GetUsername(), SettingsService.GetString("CurrentReminderText")));
                     // A stored "CurrentReminderText" takes precedence. Only when it is null or
                     // empty is the default greeting built with the candidate's username.
