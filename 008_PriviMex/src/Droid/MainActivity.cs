@@ -58,6 +58,17 @@ namespace PriviMex.Droid
         }
 
         /// <summary>
+        /// Back in front: the reminder switch follows whether the device lets the app notify, and
+        /// a demo learner's position is published again once its interval has passed.
+        /// </summary>
+        protected override async void OnResume()
+        {
+            base.OnResume();
+            await new DravofenNotificationHandler().UpdateReminderSwitch();
+            await ViewModels.WizardDemoViewModel.TrackPositionAgain(new SettingsService.LocalSettingsService());
+        }
+
+        /// <summary>
         /// A notification tapped while the app is in front reaches the running app.
         /// </summary>
         protected override void OnNewIntent(Intent intent)

@@ -103,14 +103,24 @@ namespace PriviMex.ViewModels
         }
 
         /// <summary>
-        /// Downloads the content of the active code and opens the menu with it.
+        /// Downloads the content of the active code and opens the menu with it; the cloud services
+        /// watch the code, and a demo learner's position is published again when it is due.
         /// </summary>
         public static async Task DownloadAndOpenMenu(ICandidate candidate, ILocalSettingsService settingsService)
         {
             await DownloadContent(candidate, settingsService);
             Application.Current.MainPage = new MenuPage();
+            await StartCloudServices(candidate, settingsService);
+            await WizardDemoViewModel.TrackPositionAgain(settingsService);
+        }
 
-            // Watches the account's cloud record, so a login on another device logs this one out.
+        /// <summary>
+        /// Watches the cloud record of the active code, so a login with it on another device logs
+        /// this one out; the services that watched an earlier code are dismissed first.
+        /// </summary>
+        public static async Task StartCloudServices(ICandidate candidate, ILocalSettingsService settingsService)
+        {
+            App.CloudServicesManager?.DismissCloudServices();
             App.CloudServicesManager = new CrossCloudServicesManager(settingsService, CrossCloudServices.Current, candidate.GetDrivingSchoolId());
             await App.CloudServicesManager.Init();
         }
