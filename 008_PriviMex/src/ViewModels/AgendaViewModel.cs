@@ -4,19 +4,13 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using CultureInfo = System.Globalization.CultureInfo;
-using Newtonsoft.Json.Linq;
 using Plugin.Calendars.Abstractions;
 using PriviMex.AgendaDatabase;
 using PriviMex.AgendaGuide;
 using PriviMex.Dependencies;
 using PriviMex.Model.Entities;
-using PriviMex.Pages;
-using PriviMex.RealtimeDatabase;
-using PriviMex.RealtimeDatabase.Interface;
 using PriviMex.SettingsService;
 using PriviMex.Util;
-using PriviMex.Views.PopupContentView;
-using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 
 namespace PriviMex.ViewModels
@@ -33,7 +27,6 @@ namespace PriviMex.ViewModels
         private List<AgendaReservation> _lessons = new List<AgendaReservation>();
         private List<AgendaReservation> _meetings = new List<AgendaReservation>();
         private List<AulaRoom> _rooms = new List<AulaRoom>();
-        private double _deltaTime;
         private bool _connected;
 
         public AgendaViewModel(INavigation navigation, ILocalSettingsService settingsService)
@@ -246,16 +239,23 @@ namespace PriviMex.ViewModels
             _connected = false;
             CrossAgenda.Current.OnAgendaChanged -= OnAgendaChanged;
             CrossAgenda.Current.Disconnect();
-            DisconnectMeetings();
         }
 
+        /// <summary>
+        /// The agenda only reads the rooms once; the session a joined room follows belongs to its
+        /// page, which is pushed over the agenda and disconnects it when it leaves.
+        /// </summary>
         private async void ConnectMeetings()
         {
             try
             {
-                CrossSessionManager.Current.OnSessionRooms += OnSessionRooms;
-                _deltaTime = await CrossSessionManager.Current.Authenticate();
-                await CrossSessionManager.Current.HasInvitedToRoom(App.Candidate.IdMultisede);
+                var rooms = await LoadAulaRooms();
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    _rooms = rooms.ListaAulaRoom;
+                    _meetings = _rooms.Select(room => new AgendaReservation(room)).ToList();
+                    ShowAgenda();
+                });
             }
             catch (Exception ex)
             {
@@ -264,80 +264,16 @@ namespace PriviMex.ViewModels
         }
 
         /// <summary>
-        /// The agenda only reads the rooms once; the session a joined room follows belongs to its
-        /// page, which is pushed over the agenda and disconnects it when it leaves.
-        /// </summary>
-        private void DisconnectMeetings()
-        {
-            CrossSessionManager.Current.OnSessionRooms -= OnSessionRooms;
-        }
-
-        private void OnSessionRooms(object source, SessioneRoomsEventArgs e)
-        {
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                _rooms = e.Rooms == null ? new List<AulaRoom>() : new SAulaRoomList(e.Rooms).ListaAulaRoom;
-                _meetings = _rooms.Select(room => new AgendaReservation(room)).ToList();
-                ShowAgenda();
-            });
-        }
-
-        /// <summary>
         /// The cell hands over the meeting as it shows it; the room with its meeting id is looked
-        /// up by session. A running meeting in its time window is joined, otherwise the user
-        /// answers the invite.
+        /// up by session and joined or answered.
         /// </summary>
         private async void OpenInviteStatus(AulaRoom room)
         {
             var aulaRoom = _rooms.FirstOrDefault(r => r.AulaSessionId == room.AulaSessionId);
-            if (aulaRoom == null)
-                return;
-
-            if (aulaRoom.IsStarted() && aulaRoom.IsInRange(_deltaTime))
+            if (aulaRoom != null && await AnswerOrJoinMeeting(aulaRoom))
             {
-                await JoinMeeting(aulaRoom);
-                return;
-            }
-
-            var inviteStatusView = new InviteStatusView(aulaRoom);
-            var popup = new PopupPage { Content = inviteStatusView };
-            inviteStatusView.SelectedInviteStatusEventHandler = async (s, e) =>
-            {
-                await PopPopupFromNavigationStack();
-                if (inviteStatusView.NewStatus == -1)
-                    return;
-
-                CrossSessionManager.Current.SendInviteStatus(App.Candidate.GetId(), inviteStatusView.NewStatus, aulaRoom.AulaSessionId);
-                aulaRoom.UpdateInviteStatus(inviteStatusView.NewStatus);
                 _meetings = _rooms.Select(r => new AgendaReservation(r)).ToList();
                 ShowAgenda();
-            };
-            await PushPopupOverNavigationStack(popup);
-        }
-
-        /// <summary>
-        /// Asks the classroom provider to join the meeting as attendee and opens its room page.
-        /// </summary>
-        internal async Task JoinMeeting(AulaRoom aulaRoom)
-        {
-            try
-            {
-                IsBusy = true;
-                var bbbManager = new BBBManager(aulaRoom.Id, App.Candidate.GetUsername(), App.Candidate.GetId().ToString());
-                JObject json = await bbbManager.RequestMeeting();
-                var meeting = json == null ? new BBBMeeting() : bbbManager.BuildMeetingFromJson(new ParserJson(json));
-                if (!meeting.IsValid())
-                {
-                    DisplayErrorAlert("Non è possibile entrare nella lezione: " + (json?["response"]?["message"] ?? "nessuna risposta dal server"));
-                    return;
-                }
-
-                var roomUrl = meeting.GetUrl(aulaRoom.Id, App.AulaHttpController.Value.CounterRedirect++);
-                await Navigation.PushModalAsync(new AulaWebPage(aulaRoom.AulaSessionId, roomUrl));
-            }
-            finally
-            {
-                IsBusy = false;
             }
         }
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using PriviMex.CommonInterface;
@@ -14,6 +15,8 @@ using PriviMex.Model.Entities.Candidate;
 using PriviMex.Model.Entities.Sheet;
 using PriviMex.Pages;
 using PriviMex.Pages.Popup;
+using PriviMex.RealtimeDatabase;
+using PriviMex.RealtimeDatabase.Interface;
 using PriviMex.Repository;
 using PriviMex.Services;
 using PriviMex.SettingsService;
@@ -221,6 +224,136 @@ namespace PriviMex.ViewModels
         protected async Task OpenAulaInterattivaPage(string idSessione)
         {
             await Navigation.PushModalAsync(new SNavigationPage(new AulaInterattivaPage(idSessione)));
+        }
+
+        /// <summary>
+        /// Seconds the device clock is ahead of the classroom's token server, from the last
+        /// LoadAulaRooms; a lesson's time window is checked with it.
+        /// </summary>
+        protected double AulaDeltaTime { get; private set; }
+
+        /// <summary>
+        /// The classroom lessons of the learner's school that invite the learner, read once.
+        /// </summary>
+        protected async Task<SAulaRoomList> LoadAulaRooms()
+        {
+            var rooms = new List<AulaRoom>();
+            SessioneRoomsEventHandler onRooms = (source, e) => rooms = e.Rooms ?? rooms;
+            CrossSessionManager.Current.OnSessionRooms += onRooms;
+            try
+            {
+                AulaDeltaTime = await CrossSessionManager.Current.Authenticate();
+                await CrossSessionManager.Current.HasInvitedToRoom(App.Candidate.IdMultisede);
+            }
+            finally
+            {
+                CrossSessionManager.Current.OnSessionRooms -= onRooms;
+            }
+            return new SAulaRoomList(rooms);
+        }
+
+        /// <summary>
+        /// A lesson tapped in the agenda or on the home's Aula cards: a running one in its time
+        /// window is joined, otherwise the learner answers the invite. True when an answer was sent.
+        /// </summary>
+        protected async Task<bool> AnswerOrJoinMeeting(AulaRoom aulaRoom)
+        {
+            if (aulaRoom.IsStarted() && aulaRoom.IsInRange(AulaDeltaTime))
+            {
+                await JoinMeeting(aulaRoom);
+                return false;
+            }
+
+            var inviteStatusView = new InviteStatusView(aulaRoom);
+            await ShowPopupUntilClosed(new PopupPage { Content = inviteStatusView }, closing => inviteStatusView.SelectedInviteStatusEventHandler = closing);
+            var newStatus = inviteStatusView.NewStatus;
+            if (newStatus == -1)
+                return false;
+
+            // The "IN AUTOSCUOLA" answer asks for a seat at the school.
+            var checking = newStatus == (int)EMeetingResponse.Aula;
+            if (checking)
+                await PushPopupOverNavigationStack(new PopupPage { Content = new SCheckingView() });
+            CrossSessionManager.Current.SendInviteStatus(App.Candidate.GetId(), newStatus, aulaRoom.AulaSessionId);
+            aulaRoom.UpdateInviteStatus(newStatus);
+            if (checking)
+                await PopPopupFromNavigationStack();
+            return true;
+        }
+
+        /// <summary>
+        /// Once the DRAVOFEN Meet terms are accepted, asks the classroom provider to join the
+        /// meeting as attendee (Annulla on the connection popup stops it) and opens its room page.
+        /// </summary>
+        protected async Task JoinMeeting(AulaRoom aulaRoom)
+        {
+            if (!await AcceptAulaDisclaimer())
+                return;
+
+            var connectionView = new SConnectionView();
+            connectionView.SConnectionViewClosingEventHandler = async (s, e) => await PopPopupFromNavigationStack();
+            try
+            {
+                IsBusy = true;
+                var bbbManager = new BBBManager(aulaRoom.Id, App.Candidate.GetUsername(), App.Candidate.GetId().ToString());
+                JObject json;
+                await PushPopupOverNavigationStack(new PopupPage { Content = connectionView });
+                try
+                {
+                    json = await bbbManager.RequestMeeting();
+                }
+                finally
+                {
+                    if (!connectionView.Dismiss)
+                        await PopPopupFromNavigationStack();
+                }
+                if (connectionView.Dismiss)
+                    return;
+
+                var meeting = json == null ? new BBBMeeting() : bbbManager.BuildMeetingFromJson(new ParserJson(json));
+                if (!meeting.IsValid())
+                {
+                    DisplayErrorAlert("Non è possibile entrare nella lezione: " + (json?["response"]?["message"] ?? "nessuna risposta dal server"));
+                    return;
+                }
+
+                var roomUrl = meeting.GetUrl(aulaRoom.Id, App.AulaHttpController.Value.CounterRedirect++);
+                await Navigation.PushModalAsync(new AulaWebPage(aulaRoom.AulaSessionId, roomUrl));
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        /// <summary>
+        /// The DRAVOFEN Meet terms, until the learner accepts them; the answer is stored.
+        /// </summary>
+        private async Task<bool> AcceptAulaDisclaimer()
+        {
+            var settings = SettingsService ?? new LocalSettingsService();
+            if (settings.GetBool(LocalSettingsService.ShowAulaWebDisclaimer))
+                return true;
+
+            var disclaimerView = new AulaDisclaimerView();
+            await ShowPopupUntilClosed(new AulaDisclaimerPopupPage<bool>(disclaimerView), closing => disclaimerView.DisclaimerAcceptedEventHandler = closing);
+            settings.SetBool(LocalSettingsService.ShowAulaWebDisclaimer, disclaimerView.DisclaimerAccepted);
+            return disclaimerView.DisclaimerAccepted;
+        }
+
+        /// <summary>
+        /// Shows the popup until its view raises the closing event it is handed.
+        /// </summary>
+        protected async Task ShowPopupUntilClosed(PopupPage popup, Action<EventHandler> setClosingHandler)
+        {
+            var closed = new TaskCompletionSource<bool>();
+            setClosingHandler(async (s, e) =>
+            {
+                await PopPopupFromNavigationStack();
+                closed.TrySetResult(true);
+            });
+            await PushPopupOverNavigationStack(popup);
+            await closed.Task;
         }
 
         /// <summary>

@@ -1,14 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
+using PriviMex.Dependencies;
 using PriviMex.Enum;
 using PriviMex.Pages;
+using PriviMex.Pages.Popup;
 using PriviMex.Services;
 using PriviMex.SettingsService;
 using PriviMex.Util;
 using PriviMex.Util.HomeNotification;
 using PriviMex.Views;
 using PriviMex.Views.Item;
+using PriviMex.Views.PopupContentView;
 using Xamarin.Forms;
 
 namespace PriviMex.ViewModels
@@ -17,7 +21,7 @@ namespace PriviMex.ViewModels
     /// Home springboard: one item per feature of the learner's access (full or demo), the avatar
     /// and the school's banner. Each item opens its feature's page; "Esci" ends the demo.
     /// </summary>
-    public partial class HomeViewModel : BaseViewModel
+    public class HomeViewModel : BaseViewModel
     {
         public const string AvatarPathPropertyName = "AvatarPath";
         public const string DrivingSchoolImagePropertyName = "DrivingSchoolImage";
@@ -26,6 +30,8 @@ namespace PriviMex.ViewModels
         private const string DefaultAvatarImage = "ic_account.png";
         private const string ExitAlertTitle = "Esci";
         private const string ExitAlertText = "Vuoi uscire dalla modalità demo?";
+        private const string NoAulaRoomsText = "Non ci sono lezioni in programma.";
+        private const int WaitingRefreshMilliseconds = 5000;
 
         private string _avatarPath = string.Empty;
         private string _drivingSchoolImage = string.Empty;
@@ -36,6 +42,7 @@ namespace PriviMex.ViewModels
         private Command _openAccountSettingsCommand;
         private Command _openDrivingSchoolPageCommand;
         private Command _displayPolicyPopupAndWhatsNewCommand;
+        private bool _displayingPolicyPopups;
 
         public HomeViewModel(INavigation navigation, ILocalSettingsService settingsService)
         {
@@ -131,7 +138,7 @@ namespace PriviMex.ViewModels
                         await Navigation.PushAsync(new MediaListPage());
                         break;
                     case 55:
-                        PushAulaPage(book);
+                        await PushAulaPage();
                         break;
                     case 56:
                         await OpenAgendaPage();
@@ -204,8 +211,95 @@ namespace PriviMex.ViewModels
             }
         }
 
-        partial void PushAulaPage(BookItem book);
+        /// <summary>
+        /// The learner's classroom lessons: one under way in its time window is joined, one about
+        /// to start is waited for, otherwise the coming ones are shown as cards.
+        /// </summary>
+        private async Task PushAulaPage()
+        {
+            var rooms = await LoadAulaRooms();
+            var started = rooms.ConnectToMeetingStartedFromList(AulaDeltaTime);
+            var starting = rooms.ConnectToMeetingNotStartedFromList(AulaDeltaTime);
+            var coming = rooms.ListaAulaRoom.Where(room => !room.IsTerminated() && room.StartTime >= DateTime.Today).OrderBy(room => room.StartTime).ToList();
+            if (started != null)
+            {
+                await JoinMeeting(started);
+            }
+            else if (starting != null)
+            {
+                await WaitAndJoinMeeting(starting);
+            }
+            else if (coming.Count == 0)
+            {
+                await Application.Current.MainPage.DisplayAlert(Strings.AulaInterattivaTitle, NoAulaRoomsText, "Chiudi");
+            }
+            else
+            {
+                var cards = new StackLayout();
+                foreach (var room in coming)
+                {
+                    var card = new AulaRoomCardView(room);
+                    card.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(async () => await AnswerOrJoinMeeting(room)) });
+                    cards.Children.Add(card);
+                }
+                await Navigation.PushAsync(new ContentPage { Title = Strings.AulaInterattivaTitle, Content = new ScrollView { Content = cards } });
+            }
+        }
 
-        partial void DisplayPolicyPopupAndWhatsNew();
+        /// <summary>
+        /// The waiting popup counts down to the lesson's start until the teacher starts a lesson of
+        /// the learner's, which is then joined; Annulla stops waiting.
+        /// </summary>
+        private async Task WaitAndJoinMeeting(AulaRoom room)
+        {
+            var waitingView = new SWaitingView(room.StartTime);
+            waitingView.SWaitingViewClosingEventHandler = async (s, e) => await PopPopupFromNavigationStack();
+            await PushPopupOverNavigationStack(new WaitingPopupPage<bool>(waitingView));
+            AulaRoom started = null;
+            while (started == null && !waitingView.Dismiss)
+            {
+                await Task.Delay(WaitingRefreshMilliseconds);
+                started = (await LoadAulaRooms()).ConnectToMeetingStartedFromList(AulaDeltaTime);
+            }
+            if (waitingView.Dismiss)
+                return;
+
+            waitingView.StopUpdate();
+            await PopPopupFromNavigationStack();
+            await JoinMeeting(started);
+        }
+
+        /// <summary>
+        /// On each appearing of the home: the privacy notice update, the demo's welcome note and
+        /// what's new in this version, each until its key is stored, one after the other.
+        /// </summary>
+        private async void DisplayPolicyPopupAndWhatsNew()
+        {
+            if (_displayingPolicyPopups)
+                return;
+
+            _displayingPolicyPopups = true;
+            if (!SettingsService.GetBool(LocalSettingsService.PrivacyAccepted))
+            {
+                var privacyView = new SPrivacyView();
+                await ShowPopupUntilClosed(new MobileMgrPopupPage<bool>(privacyView), closing => privacyView.SPrivacyViewClosingEventHandler = closing);
+                SettingsService.SetBool(LocalSettingsService.PrivacyAccepted, true);
+            }
+            if (AppInDemo() && !SettingsService.GetBool(LocalSettingsService.InfoDemoAccepted))
+            {
+                var infoDemoView = new SInfoDemoView();
+                await ShowPopupUntilClosed(new MobileMgrPopupPage<bool>(infoDemoView), closing => infoDemoView.SPrivacyViewClosingEventHandler = closing);
+                SettingsService.SetBool(LocalSettingsService.InfoDemoAccepted, true);
+            }
+            var whatsNewVersion = Config.VERSION_FOR_DISPLAY_WHATS_NEW.ToString();
+            if (SettingsService.GetString(LocalSettingsService.WhatsNewVersion) != whatsNewVersion)
+            {
+                var bottomSheet = DependencyService.Get<IBottomSheet>();
+                bottomSheet.SetContent(WhatsNew.Items());
+                bottomSheet.Show();
+                SettingsService.SetString(LocalSettingsService.WhatsNewVersion, whatsNewVersion);
+            }
+            _displayingPolicyPopups = false;
+        }
     }
 }
