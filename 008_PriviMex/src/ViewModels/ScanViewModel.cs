@@ -6,10 +6,12 @@ using PriviMex.AuthDravofenDatabase;
 using PriviMex.Dependencies;
 using PriviMex.Exceptions;
 using PriviMex.Pages;
+using PriviMex.Pages.Popup;
 using PriviMex.RealtimeDatabase;
 using PriviMex.SettingsService;
 using PriviMex.Util;
 using PriviMex.Util.QrCode;
+using PriviMex.Views.PopupContentView;
 using Xamarin.Forms;
 using ZXing.Net.Mobile.Forms;
 
@@ -197,6 +199,7 @@ namespace PriviMex.ViewModels
             {
                 if (!codiceSessione.VersioneAula.VersioneMajorMaggiore(Config.versioneAppAutenticazione))
                 {
+                    await ShowAuthInstruction();
                     _customProgressDialog.Show("Attendi", "Autenticazione in corso...");
                     await PerformAuthentication(codiceSessione);
                     await _customProgressDialog.Hide();
@@ -211,6 +214,19 @@ namespace PriviMex.ViewModels
             {
                 throw new SQrCodeException("Codice non valido.");
             }
+        }
+
+        /// <summary>
+        /// How the simulator connection works, until the learner ticks "Non mostrare più".
+        /// </summary>
+        async Task ShowAuthInstruction()
+        {
+            if (SettingsService.GetBool(LocalSettingsService.DontShowAuthInstructionAgain))
+                return;
+
+            var instructionView = new AuthInstructionView();
+            await ShowPopupUntilClosed(new AulaDisclaimerPopupPage<bool>(instructionView), closing => instructionView.InstructionEventHandler = closing);
+            SettingsService.SetBool(LocalSettingsService.DontShowAuthInstructionAgain, instructionView.DontShowInstructionAgain);
         }
 
         async Task PerformAuthentication(CodiceSessione codiceSessione)
