@@ -10,6 +10,7 @@ using PriviMex.RealtimeDatabase.Interface;
 using PriviMex.RealtimeDatabase.Model;
 using PriviMex.Services;
 using PriviMex.SettingsService;
+using PriviMex.Util;
 using Xamarin.Forms;
 
 namespace PriviMex.ViewModels
@@ -25,6 +26,7 @@ namespace PriviMex.ViewModels
         private bool _subscribeDone;
         private bool _disposed;
         private bool _audioMuto;
+        private long _posizioneFrame;
 
         /// <summary>
         /// The page shown over the waiting page: Waiting (none), Image, Question or LoadingVideo.
@@ -200,6 +202,7 @@ namespace PriviMex.ViewModels
                 bool lowResolution = !SettingsService.GetBool(LocalSettingsService.VideoResolution);
                 var url = MediaService.GetDravofenMPG((int)session.IdRisorsa, App.Candidate.CodiceAttivo.IdListato, lowResolution, true).Path;
                 _audioMuto = video.AudioMuto;
+                _posizioneFrame = 0;
                 await Navigation.PushAsync(new AulaVideoPlayerPage(url, video.AudioMuto) { BindingContext = this });
                 CurrentPage = EStatoAulaInterattiva.LoadingVideo;
                 DependencyService.Get<IVideoWidgetView>().InitializeVideoviewAula(url, video.AudioMuto, SettingsService.GetBool(LocalSettingsService.CardboardIsEnabled));
@@ -211,11 +214,18 @@ namespace PriviMex.ViewModels
             }
             if (session.Stato == EStatoAulaInterattiva.PlayVideo)
             {
+                // The teacher moved the playing video.
+                if (video.PosizioneFrame != _posizioneFrame)
+                {
+                    MessagingCenter.Send<SessioneViewModel, int>(this, MessagingProtocol.SeekVideo, (int)video.PosizioneFrame);
+                }
                 MessagingCenter.Send<SessioneViewModel, int>(this, "resumeVideo", (int)video.PosizioneFrame);
+                _posizioneFrame = video.PosizioneFrame;
             }
             else if (session.Stato == EStatoAulaInterattiva.PauseVideo)
             {
                 MessagingCenter.Send<SessioneViewModel, int>(this, "pauseVideo", (int)video.PosizioneFrame);
+                _posizioneFrame = video.PosizioneFrame;
             }
         }
 
