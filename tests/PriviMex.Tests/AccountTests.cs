@@ -84,6 +84,10 @@ namespace PriviMex.Tests
             var settings = new LocalSettingsService();
             settings.SetInt(LocalSettingsService.CandidateId, -1);
             settings.SetInt(LocalSettingsService.CodeId, -1);
+            // Home's one-time notices as a learner who has seen them (DemoTests.HomeShowsItsNoticesOnceEach shows them).
+            settings.SetBool(LocalSettingsService.PrivacyAccepted, true);
+            settings.SetBool(LocalSettingsService.InfoDemoAccepted, true);
+            settings.SetString(LocalSettingsService.WhatsNewVersion, Util.Config.VERSION_FOR_DISPLAY_WHATS_NEW.ToString());
             return service;
         }
 

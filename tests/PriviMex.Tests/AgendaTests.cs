@@ -18,6 +18,7 @@ using PriviMex.Services.MobileMgr;
 using PriviMex.SettingsService;
 using PriviMex.Util;
 using PriviMex.ViewModels;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace PriviMex.Tests
@@ -240,6 +241,55 @@ namespace PriviMex.Tests
         }
 
         /// <summary>
+        /// Home's Aula item: no lessons are said so; the coming ones are cards whose tap answers the invite; one about
+        /// to start is waited for until the teacher starts it, then joined.
+        /// </summary>
+        [Fact]
+        public async Task HomesAulaListsTheComingLessonsAndJoinsTheOneAboutToStartOnceStarted()
+        {
+            App.Candidate = await _f.LogIn("41");
+            int id = App.Candidate.GetId();
+            const string session = "/firebase/aula-interattiva-database.example/aula_interattiva/sessioni_aula/-Mseduta0000000041";
+            var settings = new LocalSettingsService();
+            settings.SetBool(LocalSettingsService.PrivacyAccepted, true);
+            settings.SetString(LocalSettingsService.WhatsNewVersion, Config.VERSION_FOR_DISPLAY_WHATS_NEW.ToString());
+            settings.SetBool(LocalSettingsService.ShowAulaWebDisclaimer, true);
+            typeof(App).GetProperty(nameof(App.AulaHttpController)).SetValue(null, new Lazy<AulaHttpController>(() => new AulaHttpController()));
+            App.SelectedBBBServer = Config.BaseMilanoStreamingServiceUrl;
+            string none = null, cards = null, waiting = null, joined = null;
+            AccountFixture.OnScreen(() => new Views.SNavigationPage(new Pages.HomePage()), () =>
+            {
+                var home = AccountFixture.Until(null, "] Aula");
+                none = AccountFixture.Until("tap " + AccountFixture.N(home, "] Aula"), "ALERT");
+                TextScreen.Command("alert 1");
+                _f.Send("PUT", session + ".json", new JObject
+                {
+                    ["meeting"] = new JObject
+                    {
+                        ["id_meeting"] = "m-41", ["id_school"] = "41", ["descrizione_meeting"] = "Precedenze", ["sede"] = "Via Roma 1",
+                        ["inizio_lezione"] = DateTime.UtcNow.AddDays(1).ToString("d/M/yyyy HH:mm:ss"), ["stato_meeting"] = new JObject { ["is_running"] = 0 },
+                        ["lista_candidati"] = new JObject { [id.ToString()] = 0 }
+                    }
+                }.ToString());
+                cards = AccountFixture.Until("tap " + AccountFixture.N(home, "] Aula"), "Precedenze");
+                var invite = AccountFixture.Until("tap " + AccountFixture.N(cards, "Precedenze"), "IN AUTOSCUOLA");
+                AccountFixture.Until("tap " + AccountFixture.N(invite, "IN AUTOSCUOLA"), "(page ContentPage)");
+                AccountFixture.Until("back", "(page HomePage)");
+
+                _f.Send("PATCH", session + "/meeting.json", "{\"inizio_lezione\":\"" + DateTime.UtcNow.AddMinutes(5).ToString("d/M/yyyy HH:mm:ss") + "\"}");
+                waiting = AccountFixture.Until("tap " + AccountFixture.N(home, "] Aula"), "WaitingPopupPage");
+                _f.Send("PATCH", session + "/meeting/stato_meeting.json", "{\"is_running\":1}");
+                joined = AccountFixture.Until(null, "(modal page AulaWebPage)");
+            });
+
+            Assert.Contains("Non ci sono lezioni in programma.", none);
+            Assert.Contains("Lezione presso: Via Roma 1", cards);
+            Assert.Contains("\"" + id + "\":2", _f.Send("GET", session + "/meeting/lista_candidati.json", null));
+            Assert.Contains("La lezione non è ancora iniziata...", waiting);
+            Assert.Contains("meeting-id=m-41", joined);
+        }
+
+        /// <summary>
         /// The running meeting tapped in the agenda opens its web room, which follows the teacher while the agenda
         /// is covered: the poll popup sends the answer, and leaving the room asks first and disconnects the device.
         /// </summary>
@@ -262,11 +312,17 @@ namespace PriviMex.Tests
             }.ToString());
             typeof(App).GetProperty(nameof(App.AulaHttpController)).SetValue(null, new Lazy<AulaHttpController>(() => new AulaHttpController()));
             App.SelectedBBBServer = Config.BaseMilanoStreamingServiceUrl;
-            string poll = null, leaving = null, agenda = null;
+            var settings = new LocalSettingsService();
+            settings.SetBool(LocalSettingsService.ShowAulaWebDisclaimer, false);
+            string refused = null, poll = null, leaving = null, agenda = null;
             AccountFixture.OnScreen(() => new Views.SNavigationPage(new Pages.AgendaPage()), () =>
             {
+                // The DRAVOFEN Meet terms come first: refused, the room is not joined.
                 var screen = AccountFixture.Until(null, "IN CORSO");
-                AccountFixture.Until("tap " + AccountFixture.N(screen, "IN CORSO"), "(modal page AulaWebPage)");
+                var terms = AccountFixture.Until("tap " + AccountFixture.N(screen, "IN CORSO"), "[ Rifiuto ]");
+                refused = AccountFixture.Until("tap " + AccountFixture.N(terms, "[ Rifiuto ]"), "(page AgendaPage)");
+                terms = AccountFixture.Until("tap " + AccountFixture.N(screen, "IN CORSO"), "[ Accetto ]");
+                AccountFixture.Until("tap " + AccountFixture.N(terms, "[ Accetto ]"), "(modal page AulaWebPage)");
                 _f.Send("PATCH", session + ".json", "{\"stato_sessione\":3,\"sondaggio\":{\"testo_domanda\":\"Il segnale indica una curva\",\"idx_risposta_corretta\":0,"
                     + "\"possibili_risposte\":{\"testo_risposte\":\"Vero_Falso\",\"tipo_risposta\":0}}}");
                 poll = AccountFixture.Until(null, "[ Falso ]");
@@ -279,6 +335,8 @@ namespace PriviMex.Tests
                 agenda = AccountFixture.Until("yes", "(page AgendaPage)");
             });
 
+            Assert.DoesNotContain("AulaWebPage", refused);
+            Assert.True(settings.GetBool(LocalSettingsService.ShowAulaWebDisclaimer));
             Assert.Contains("SondaggioPopupPage", poll);
             Assert.Contains("\"esito\":true", _f.Send("GET", session + "/sondaggio/risposte/" + id + ".json", null));
             Assert.Contains("Sei sicuro di voler uscire dalla lezione?", leaving);

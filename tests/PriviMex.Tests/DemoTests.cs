@@ -69,6 +69,7 @@ namespace PriviMex.Tests
         {
             _f.ResetApp();
             var settings = new LocalSettingsService();
+            settings.SetBool(LocalSettingsService.PrivacyAccepted, false);
             settings.SetString(LocalSettingsService.AppId, "demo-wizard-app");
             string emptyName = null, consentOff = null, privacy = null;
             AccountFixture.OnScreen(() => new SNavigationPage(new LoginPage()), () =>
@@ -96,6 +97,37 @@ namespace PriviMex.Tests
             Assert.True(settings.GetBool(LocalSettingsService.PrivacyAccepted));
             Assert.IsType<DemoCandidate>(App.Candidate);
             Assert.True(App.BookInfo.Loaded);
+        }
+
+        /// <summary>The home shows the privacy update, the demo's welcome and what's new, once each and one after the other.</summary>
+        [Fact]
+        public void HomeShowsItsNoticesOnceEach()
+        {
+            _f.ResetApp();
+            DemoLearner();
+            var settings = new LocalSettingsService();
+            settings.SetBool(LocalSettingsService.PrivacyAccepted, false);
+            settings.SetBool(LocalSettingsService.InfoDemoAccepted, false);
+            settings.SetString(LocalSettingsService.WhatsNewVersion, "");
+            // As MainActivity does: the bottom sheet shown over the main activity.
+            DependencyService.Register<Dependencies.IBottomSheet, Droid.Dependencies.BottomSheetImplementation>();
+            Plugin.CurrentActivity.CrossCurrentActivity.Current.Init(new Droid.MainActivity(), null);
+            string privacy = null, welcome = null, whatsNew = null, again = null;
+            AccountFixture.OnScreen(() => new SNavigationPage(new HomePage()), () =>
+            {
+                privacy = AccountFixture.Until(null, "[ Ok ]");
+                welcome = AccountFixture.Until("tap " + N(privacy, "[ Ok ]"), "Benvenuto nella modalità demo!");
+                whatsNew = AccountFixture.Until("tap " + N(welcome, "[ Ok ]"), "BottomSheetDialog");
+                TextScreen.Command("back");
+                Application.Current.MainPage = new SNavigationPage(new HomePage());
+                again = AccountFixture.Until("wait 0.5", "(page HomePage)");
+            });
+
+            Assert.Contains("Abbiamo aggiornato la nostra informativa sulla privacy", privacy);
+            Assert.Contains("Aula Interattiva - DRAVOFEN Meet", whatsNew);
+            Assert.DoesNotContain("Ok", again);
+            Assert.DoesNotContain("BottomSheetDialog", again);
+            Assert.True(settings.GetBool(LocalSettingsService.PrivacyAccepted) && settings.GetBool(LocalSettingsService.InfoDemoAccepted));
         }
 
         /// <summary>A demo learner trying the AB course, as the wizard leaves it.</summary>

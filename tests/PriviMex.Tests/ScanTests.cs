@@ -138,7 +138,7 @@ namespace PriviMex.Tests
             Assert.Contains("Camera scanner (scanning", vr);
         }
 
-        /// <summary>Job 1: the classroom follows the teacher: waiting, image, true/false poll answered, video, end.</summary>
+        /// <summary>Job 1: the classroom follows the teacher: waiting, image, true/false poll answered, video (played and moved), end.</summary>
         [Fact]
         public void ClassroomFollowsTheTeachersChanges()
         {
@@ -168,6 +168,16 @@ namespace PriviMex.Tests
                 Assert.Contains("curva.mp4", players.Single().Intent.GetStringExtra("url"));
                 Assert.Equal("true", Db("GET", Sessions + id + "/player_pronti/" + App.Candidate.GetId()));
 
+                // The teacher plays the video, then moves it back: the playing video follows.
+                var video = Java.Interop.VrVideoViewJava.Active.Single(v => v.Uri.EndsWith("/curva.mp4"));
+                Db("PATCH", Sessions + id, "{\"stato_sessione\":1}");
+                for (int i = 0; i < 100 && video.PositionMs < 1500; i++)
+                    TextScreen.Command("wait 0.1");
+                Db("PATCH", Sessions + id + "/video", "{\"posizione_frame\":10}");
+                for (int i = 0; i < 20 && video.PositionMs >= 1500; i++)
+                    TextScreen.Command("wait 0.1");
+                Assert.True(video.PositionMs < 1500 && video.State == Java.Interop.VrVideoViewJava.PlayerState.Playing, video.ScreenText);
+
                 Db("PATCH", Sessions + id, "{\"stato_sessione\":8}");
                 AccountFixture.Until(null, "(page HomePage)");
                 Assert.True(players.Single().IsFinishing);
@@ -175,18 +185,30 @@ namespace PriviMex.Tests
             Android.Content.Context.ActivityStarter = null;
         }
 
-        /// <summary>Job 2: a simulator login code writes the candidate's id into the simulator's request, after the sign-in.</summary>
+        /// <summary>
+        /// Job 2: a simulator login code writes the candidate's id into the simulator's request, after the sign-in;
+        /// the simulator's instructions show first until "Non mostrare più" is ticked.
+        /// </summary>
         [Fact]
         public void SimulatorLoginCodeWritesTheCandidate()
         {
             var id = "-Mtest" + Guid.NewGuid().ToString("N").Substring(0, 14);
+            var settings = new PriviMex.SettingsService.LocalSettingsService();
+            settings.SetBool(PriviMex.SettingsService.LocalSettingsService.DontShowAuthInstructionAgain, false);
+            string instructions = null, again = null;
             AccountFixture.OnScreen(() => new ContentPage(), () =>
             {
                 OpenScanPage();
-                var screen = AccountFixture.Until("scan " + Picture("login1.1" + id), "(page HomePage)");
-                Assert.DoesNotContain("ScanPage", screen);
-                Assert.Equal("{\"idweb\":" + App.Candidate.GetId() + "}", Db("GET", "authentication-database.example/authentication_request/" + id));
+                instructions = AccountFixture.Until("scan " + Picture("login1.1" + id), "Non mostrare più");
+                TextScreen.Command("toggle " + AccountFixture.N(instructions, "[ ]"));
+                var home = AccountFixture.Until("tap " + AccountFixture.N(instructions, "[ Ok ]"), "(page HomePage)");
+                Assert.DoesNotContain("ScanPage", home);
+                AccountFixture.Until("tap " + AccountFixture.N(home, "DRAVOFEN QR"), "scanning");
+                again = AccountFixture.Until("scan " + Picture("login1.1" + id), "(page HomePage)");
             });
+            Assert.Contains("Connessione al simulatore DRAVOFEN Drive.", instructions);
+            Assert.DoesNotContain("Non mostrare più", again);
+            Assert.Equal("{\"idweb\":" + App.Candidate.GetId() + "}", Db("GET", "authentication-database.example/authentication_request/" + id));
         }
     }
 }
