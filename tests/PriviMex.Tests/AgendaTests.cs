@@ -280,6 +280,9 @@ namespace PriviMex.Tests
                 waiting = AccountFixture.Until("tap " + AccountFixture.N(home, "] Aula"), "WaitingPopupPage");
                 _f.Send("PATCH", session + "/meeting/stato_meeting.json", "{\"is_running\":1}");
                 joined = AccountFixture.Until(null, "(modal page AulaWebPage)");
+                // Leaving the room disconnects the device from the classroom.
+                AccountFixture.Until("tap " + AccountFixture.N(joined, "Esci"), "ALERT");
+                AccountFixture.Until("yes", "(page HomePage)");
             });
 
             Assert.Contains("Non ci sono lezioni in programma.", none);

@@ -27,9 +27,9 @@ namespace PriviMex.Tests
         public PictureTests(AccountFixture f)
         {
             _f = f;
-            _f.ResetApp();
             // The device's files (pictures, avatar) go to the fixture's folder.
             Environment.SetEnvironmentVariable("PRIVIMEX_DATA_DIR", Path.Combine(_f.Dir, "device"));
+            _f.ResetApp();
             // As MainActivity does.
             DependencyService.Register<IAvatarService, AvatarService>();
             DependencyService.Register<IMultimedia, MultimediaImplementation>();
