@@ -342,7 +342,8 @@ namespace PriviMex.ViewModels
         }
 
         /// <summary>
-        /// Shows the popup until its view raises the closing event it is handed.
+        /// Shows the popup until its view raises the closing event it is handed, or until the
+        /// popup goes (the back button), which leaves the view's answer as it was.
         /// </summary>
         protected async Task ShowPopupUntilClosed(PopupPage popup, Action<EventHandler> setClosingHandler)
         {
@@ -352,6 +353,7 @@ namespace PriviMex.ViewModels
                 await PopPopupFromNavigationStack();
                 closed.TrySetResult(true);
             });
+            popup.Disappearing += (s, e) => closed.TrySetResult(true);
             await PushPopupOverNavigationStack(popup);
             await closed.Task;
         }
