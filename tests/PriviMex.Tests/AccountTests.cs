@@ -102,10 +102,12 @@ namespace PriviMex.Tests
             return user;
         }
 
+        public string Send(string method, string path, string body = null) => Send(Server, method, path, body);
+
         /// <summary>A call straight to the server's loopback port (admin calls, the stub database), as curl sends it.</summary>
-        public string Send(string method, string path, string body = null)
+        public static string Send(StubServer.Server server, string method, string path, string body = null)
         {
-            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + Server.Port + path);
+            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + server.Port + path);
             request.Proxy = null;
             request.Method = method;
             if (body != null)

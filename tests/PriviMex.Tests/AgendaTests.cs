@@ -69,21 +69,7 @@ namespace PriviMex.Tests
         }
 
         /// <summary>A write from outside, as curl sends it.</summary>
-        public string Send(string method, string path, string body)
-        {
-            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + Server.Port + path);
-            request.Proxy = null;
-            request.Method = method;
-            if (body != null)
-            {
-                var bytes = Encoding.UTF8.GetBytes(body);
-                using (var s = request.GetRequestStream())
-                    s.Write(bytes, 0, bytes.Length);
-            }
-            using (var response = request.GetResponse())
-            using (var reader = new StreamReader(response.GetResponseStream()))
-                return reader.ReadToEnd();
-        }
+        public string Send(string method, string path, string body) => AccountFixture.Send(Server, method, path, body);
 
         public void Dispose()
         {

@@ -37,15 +37,7 @@ namespace PriviMex.Tests
         /// <summary>The test's own setup call: the admin API gives the account a code (the app never can).</summary>
         public JObject GiveCode(string user)
         {
-            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + Server.Port + "/admin/account-code");
-            request.Proxy = null;
-            request.Method = "POST";
-            var body = Encoding.UTF8.GetBytes("{\"user\":\"" + user + "\",\"kid\":6}");
-            using (var s = request.GetRequestStream())
-                s.Write(body, 0, body.Length);
-            using (var response = request.GetResponse())
-            using (var reader = new StreamReader(response.GetResponseStream()))
-                return JObject.Parse(reader.ReadToEnd());
+            return JObject.Parse(AccountFixture.Send(Server, "POST", "/admin/account-code", "{\"user\":\"" + user + "\",\"kid\":6}"));
         }
 
         public void Dispose()

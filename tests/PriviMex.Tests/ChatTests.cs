@@ -32,18 +32,7 @@ namespace PriviMex.Tests
 
         private JToken Admin(string call, string body)
         {
-            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + _f.Server.Port + "/admin/" + call);
-            request.Proxy = null;
-            if (body != null)
-            {
-                request.Method = "POST";
-                var bytes = Encoding.UTF8.GetBytes(body);
-                using (var s = request.GetRequestStream())
-                    s.Write(bytes, 0, bytes.Length);
-            }
-            using (var response = request.GetResponse())
-            using (var reader = new StreamReader(response.GetResponseStream()))
-                return JToken.Parse(reader.ReadToEnd());
+            return JToken.Parse(_f.Send(body == null ? "GET" : "POST", "/admin/" + call, body));
         }
 
         /// <summary>A logged-in candidate of the chat school with the chat page open; runs the body, then leaves it.</summary>

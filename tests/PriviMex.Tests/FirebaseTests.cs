@@ -51,22 +51,7 @@ public class FirebaseTests : IClassFixture<FirebaseTests.ServerFixture>
         }
 
         /// <summary>A request straight to the server's REST calls, as curl sends them.</summary>
-        public async Task Send(string method, string path, string body)
-        {
-            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + _server.Port + path);
-            request.Proxy = null;
-            request.Method = method;
-            request.ContentType = "application/json";
-            var bytes = Encoding.UTF8.GetBytes(body);
-            using (var stream = await request.GetRequestStreamAsync())
-            {
-                stream.Write(bytes, 0, bytes.Length);
-            }
-            using (var response = (HttpWebResponse)await request.GetResponseAsync())
-            {
-                Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-            }
-        }
+        public void Send(string method, string path, string body) => PriviMex.Tests.AccountFixture.Send(_server, method, path, body);
 
         public void Dispose()
         {
@@ -180,7 +165,7 @@ public class FirebaseTests : IClassFixture<FirebaseTests.ServerFixture>
         Environment.SetEnvironmentVariable("PRIVIMEX_APP_VERSION", "2.1.0");
         try
         {
-            await _f.Send("PATCH", "/remoteconfig",
+            _f.Send("PATCH", "/remoteconfig",
                 "{\"server_maintenance_enabled\":\"true\",\"force_update_required\":\"true\",\"force_update_current_version\":\"2.2.0\"," +
                 "\"login_check\":\"false\",\"demo_video_max_count\":\"7\",\"quiz_min_version_required\":\"2.3\"}");
             var remoteConfig = new RemoteConfigImplementation();
@@ -196,7 +181,7 @@ public class FirebaseTests : IClassFixture<FirebaseTests.ServerFixture>
             Assert.Equal(7, remoteConfig.GetDemoVideoMaxCount());
             Assert.Equal(23, remoteConfig.GetQuizMinVersionRequired());
 
-            await _f.Send("PATCH", "/remoteconfig", "{\"force_update_current_version\":\"2.1.0\"}");
+            _f.Send("PATCH", "/remoteconfig", "{\"force_update_current_version\":\"2.1.0\"}");
             await remoteConfig.FetchData();
 
             Assert.False(remoteConfig.ForceUpdateEnabled());

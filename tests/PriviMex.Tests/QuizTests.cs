@@ -111,13 +111,7 @@ namespace PriviMex.Tests
 
         private void GiveCode(string user, int ripete, int school)
         {
-            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + Server.Port + "/admin/account-code");
-            request.Proxy = null;
-            request.Method = "POST";
-            var body = Encoding.UTF8.GetBytes("{\"user\":\"" + user + "\",\"kid\":6,\"ripete\":" + ripete + (school > 0 ? ",\"school\":" + school : "") + "}");
-            using (var s = request.GetRequestStream())
-                s.Write(body, 0, body.Length);
-            request.GetResponse().Dispose();
+            AccountFixture.Send(Server, "POST", "/admin/account-code", "{\"user\":\"" + user + "\",\"kid\":6,\"ripete\":" + ripete + (school > 0 ? ",\"school\":" + school : "") + "}");
         }
 
         public void Dispose()

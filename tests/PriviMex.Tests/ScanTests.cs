@@ -39,21 +39,7 @@ namespace PriviMex.Tests
         }
 
         /// <summary>The teacher's (or simulator's) read or write in the stub database, as curl sends it.</summary>
-        private string Db(string method, string path, string json = null)
-        {
-            var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + _f.Server.Port + "/firebase/" + path + ".json");
-            request.Proxy = null;
-            request.Method = method;
-            if (json != null)
-            {
-                var bytes = Encoding.UTF8.GetBytes(json);
-                using (var s = request.GetRequestStream())
-                    s.Write(bytes, 0, bytes.Length);
-            }
-            using (var response = request.GetResponse())
-            using (var reader = new StreamReader(response.GetResponseStream()))
-                return reader.ReadToEnd();
-        }
+        private string Db(string method, string path, string json = null) => _f.Send(method, "/firebase/" + path + ".json", json);
 
         [Fact]
         public void InvalidAndTooNewClassroomCodesGetTheAppsMessage()
