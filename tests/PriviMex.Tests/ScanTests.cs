@@ -173,7 +173,8 @@ namespace PriviMex.Tests
 
         /// <summary>
         /// Job 2: a simulator login code writes the candidate's id into the simulator's request, after the sign-in;
-        /// the simulator's instructions show first until "Non mostrare più" is ticked.
+        /// the simulator's instructions show first (the back key closes them and the sign-in goes on) until "Non mostrare
+        /// più" is ticked.
         /// </summary>
         [Fact]
         public void SimulatorLoginCodeWritesTheCandidate()
@@ -185,9 +186,12 @@ namespace PriviMex.Tests
             AccountFixture.OnScreen(() => new ContentPage(), () =>
             {
                 OpenScanPage();
+                AccountFixture.Until("scan " + Picture("login1.1" + id), "Non mostrare più");
+                var home = AccountFixture.Until("back", "(page HomePage)");
+                AccountFixture.Until("tap " + AccountFixture.N(home, "DRAVOFEN QR"), "scanning");
                 instructions = AccountFixture.Until("scan " + Picture("login1.1" + id), "Non mostrare più");
                 TextScreen.Command("toggle " + AccountFixture.N(instructions, "[ ]"));
-                var home = AccountFixture.Until("tap " + AccountFixture.N(instructions, "[ Ok ]"), "(page HomePage)");
+                home = AccountFixture.Until("tap " + AccountFixture.N(instructions, "[ Ok ]"), "(page HomePage)");
                 Assert.DoesNotContain("ScanPage", home);
                 AccountFixture.Until("tap " + AccountFixture.N(home, "DRAVOFEN QR"), "scanning");
                 again = AccountFixture.Until("scan " + Picture("login1.1" + id), "(page HomePage)");
