@@ -499,20 +499,11 @@ namespace PriviMex.ViewModels
         private async Task OpenReviewFeedback(string stars)
         {
             var feedBackView = new FeedBackView();
-            var popup = new MobileMgrPopupPage<string>(feedBackView);
-
-            feedBackView.FeedbackViewClosingEventHandler = async (sender, args) =>
-            {
-                await PopPopupFromNavigationStack();
-                popup.PageClosedTaskCompletionSource.TrySetResult(feedBackView.FeedBackText);
-            };
-
-            await PushPopupOverNavigationStack(popup);
-            var feedBackText = await popup.PageClosedTask;
-            if (string.IsNullOrEmpty(feedBackText))
+            await ShowPopupUntilClosed(new MobileMgrPopupPage<string>(feedBackView), closing => feedBackView.FeedbackViewClosingEventHandler = closing);
+            if (string.IsNullOrEmpty(feedBackView.FeedBackText))
                 return;
 
-            ComposeFeedbackMail("Valutazione: " + stars + "/5\r\n" + feedBackText);
+            ComposeFeedbackMail("Valutazione: " + stars + "/5\r\n" + feedBackView.FeedBackText);
         }
 
         /// <summary>
@@ -522,20 +513,11 @@ namespace PriviMex.ViewModels
         protected async Task OpenFeedbackEditor()
         {
             var feedBackBodyView = new FeedBackBodyView();
-            var popup = new MobileMgrPopupPage<string>(feedBackBodyView);
-
-            feedBackBodyView.FeedbackBodyViewClosingEventHandler = async (sender, args) =>
-            {
-                await PopPopupFromNavigationStack();
-                popup.PageClosedTaskCompletionSource.TrySetResult(feedBackBodyView.FeedBackExtraBody);
-            };
-
-            await PushPopupOverNavigationStack(popup);
-            var body = await popup.PageClosedTask;
-            if (body == null)
+            await ShowPopupUntilClosed(new MobileMgrPopupPage<string>(feedBackBodyView), closing => feedBackBodyView.FeedbackBodyViewClosingEventHandler = closing);
+            if (feedBackBodyView.FeedBackExtraBody == null)
                 return;
 
-            ComposeFeedbackMail(body);
+            ComposeFeedbackMail(feedBackBodyView.FeedBackExtraBody);
         }
 
         private void ComposeFeedbackMail(string body)
