@@ -31,6 +31,8 @@ namespace PriviMex.Droid.AgendaDatabase
         private DatabaseReference _databaseReference;
         private DatabaseReference _agendaReference;
         private Query searchQuery;
+        private DatabaseReference _capabilitiesReference;
+        private IValueEventListener _capabilitiesListener;
         private Agenda _agenda;
         private FirebaseAuth _auth;
         private FirebaseDatabase _database;
@@ -95,6 +97,11 @@ namespace PriviMex.Droid.AgendaDatabase
                 if (searchQuery != null)
                 {
                     searchQuery.RemoveEventListener(this);
+                }
+
+                if (_capabilitiesReference != null && _capabilitiesListener != null)
+                {
+                    _capabilitiesReference.RemoveEventListener(_capabilitiesListener);
                 }
 
                 if (_auth != null)
@@ -185,9 +192,11 @@ namespace PriviMex.Droid.AgendaDatabase
         public void GetCapabilities()
         {
             var capabilitiesRef = _databaseReference.Child("autoscuole").Child(_multisedeId).Child("capabilities");
-            // This listener stays attached, so every later capabilities change rebuilds them and
-            // runs the instructors, vehicles and agenda chain again.
-            capabilitiesRef.AddValueEventListener(new CapabilitiesValueEventListener(this));
+            // This listener stays attached until Disconnect, so every later capabilities change
+            // rebuilds them and runs the instructors, vehicles and agenda chain again.
+            _capabilitiesReference = capabilitiesRef;
+            _capabilitiesListener = new CapabilitiesValueEventListener(this);
+            capabilitiesRef.AddValueEventListener(_capabilitiesListener);
         }
 
         public void SendAgendaOpened(string utcDateTime)
