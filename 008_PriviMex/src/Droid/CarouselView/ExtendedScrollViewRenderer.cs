@@ -28,7 +28,7 @@ namespace PriviMex.Droid.CarouselView
 
             // Unhook from the old element before hooking the new one, so a reused renderer does
             // not stack keyboard handlers.
-            if (e.OldElement != null && Element != null)
+            if (e.OldElement != null)
             {
                 keyboardService.VisibilityChanged -= KeyboardService_VisibilityChanged;
             }
