@@ -33,9 +33,9 @@ namespace PriviMex.Droid.Dependencies
             if ((int)Android.OS.Build.VERSION.SdkInt >= 20)
             {
                 var powerManager = Android.App.Application.Context.GetSystemService("power") as Android.OS.PowerManager;
-                // Power-save mode returns true straight away, without reading the animator scale.
+                // Power-save mode returns false straight away, without reading the animator scale.
                 if (null != powerManager && powerManager.IsPowerSaveMode)
-                    return true;
+                    return false;
                 else
                     return Android.Provider.Settings.Global.GetFloat(Android.App.Application.Context.ContentResolver, Android.Provider.Settings.Global.AnimatorDurationScale, 1f) != 0f;
             }
