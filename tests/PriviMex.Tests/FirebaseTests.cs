@@ -185,6 +185,13 @@ public class FirebaseTests : IClassFixture<FirebaseTests.ServerFixture>
             await remoteConfig.FetchData();
 
             Assert.False(remoteConfig.ForceUpdateEnabled());
+
+            // 2.10.0 is newer than 2.9.10, though its digits read as a smaller number.
+            Environment.SetEnvironmentVariable("PRIVIMEX_APP_VERSION", "2.10.0");
+            _f.Send("PATCH", "/remoteconfig", "{\"force_update_current_version\":\"2.9.10\"}");
+            await remoteConfig.FetchData();
+
+            Assert.False(remoteConfig.ForceUpdateEnabled());
         }
         finally
         {

@@ -67,12 +67,28 @@ namespace PriviMex.Droid.Dependencies
         public bool ForceUpdateEnabled()
         {
             var forceUpdateRequired = _firebaseRemoteConfig.GetBoolean("force_update_required");
-            // Versions compare by stripping dots, e.g. "1.2.3" becomes 123. Segments of different
-            // width can misorder, and non-numeric text throws FormatException.
-            var forceUpdateCurrentVersion = int.Parse(_firebaseRemoteConfig.GetString("force_update_current_version").Replace(".", string.Empty));
-            var currentAppVersion = int.Parse(Plugin.DeviceInfo.CrossDeviceInfo.Current.AppVersion.Replace(".", string.Empty));
+            // Versions compare segment by segment, missing segments counting as 0; non-numeric
+            // text throws FormatException.
+            var forceUpdateCurrentVersion = _firebaseRemoteConfig.GetString("force_update_current_version");
+            var currentAppVersion = Plugin.DeviceInfo.CrossDeviceInfo.Current.AppVersion;
 
-            return forceUpdateRequired && currentAppVersion < forceUpdateCurrentVersion;
+            return forceUpdateRequired && CompareVersions(currentAppVersion, forceUpdateCurrentVersion) < 0;
+        }
+
+        private static int CompareVersions(string a, string b)
+        {
+            var x = a.Split('.');
+            var y = b.Split('.');
+            for (int i = 0; i < Math.Max(x.Length, y.Length); i++)
+            {
+                var p = i < x.Length ? int.Parse(x[i]) : 0;
+                var q = i < y.Length ? int.Parse(y[i]) : 0;
+                if (p != q)
+                {
+                    return p.CompareTo(q);
+                }
+            }
+            return 0;
         }
          
        
@@ -179,7 +195,7 @@ namespace PriviMex.Droid.Dependencies
 
         public int GetAgendaMinVersionRequired()
         {
-            // Same dot-stripping conversion as the force-update check; e.g. "2.10" yields 210.
+            // Dot-stripping conversion; e.g. "2.10" yields 210.
             return int.Parse(_firebaseRemoteConfig.GetString("agenda_min_version_required").Replace(".", string.Empty));
         }
 
