@@ -24,6 +24,7 @@ namespace PriviMex.Droid.GeoLocationDatabase
         public event ContactDemoMessageEventHandler OnNewContactDemoMessage;
         
         private bool authenticated;
+        private Task _pendingAuthentication;
 
         private readonly FirebaseApp _secondFirebaseApp;
 
@@ -52,21 +53,37 @@ namespace PriviMex.Droid.GeoLocationDatabase
         public async Task Authenticate()
         {
             if (authenticated)
+            {
+                if (_pendingAuthentication != null)
+                    await _pendingAuthentication;
                 return;
+            }
 
-            // The flag is set before the awaits, so a second call made while sign-in is still
-            // pending returns at once without waiting for it.
+            // The flag is set before the awaits; a second call made while sign-in is still
+            // pending waits for it.
             authenticated = true;
+            TaskCompletionSource<bool> pending = new TaskCompletionSource<bool>();
+            _pendingAuthentication = pending.Task;
 
-            //Token di autenticazione
-            string token = await FirebaseTokenRegistration.GetGeolocationToken();
+            try
+            {
+                //Token di autenticazione
+                string token = await FirebaseTokenRegistration.GetGeolocationToken();
 
-            //Autentico
-            _auth = FirebaseAuth.GetInstance(_secondFirebaseApp);
-            await _auth.SignInWithCustomTokenAsync(token);
+                //Autentico
+                _auth = FirebaseAuth.GetInstance(_secondFirebaseApp);
+                await _auth.SignInWithCustomTokenAsync(token);
 
-            ///Instanzio il database
-            _database = FirebaseDatabase.GetInstance(_secondFirebaseApp);
+                ///Instanzio il database
+                _database = FirebaseDatabase.GetInstance(_secondFirebaseApp);
+                pending.SetResult(true);
+            }
+            catch (Exception e)
+            {
+                authenticated = false;
+                pending.SetException(e);
+                throw;
+            }
         }
 
         public void Disconnect()
