@@ -35,6 +35,10 @@ namespace PriviMex.Tests
                 AlarmManager.FireDue(DateTime.Now);
                 var reminder = Assert.Single(NotificationManager.Shown, n => n.Key == 471100000).Value;
                 Assert.StartsWith("Ti ricordiamo la guida di oggi", reminder.Text);
+                // A lesson on 1 January, booked in the year before: the day-before reminder is set too.
+                var newYear = new DateTime(DateTime.Now.Year + 1, 1, 1, 10, 0, 0);
+                new LocalNotificationsImplementation().BuildAgendaNotification(new SAlarmManager(newYear, "Agenda", string.Empty, 4712));
+                Assert.Contains(AlarmManager.Scheduled, a => Math.Abs((a.TriggerAt - newYear.AddDays(-1)).TotalMinutes) < 1);
 
                 Assert.Equal(ENotificationType.AGENDA_GUIDE, new DravofenNotificationHandler().OnOpened(reminder.ContentIntent.Intent));
                 LogIn(_f.NewAccount(1));

@@ -440,9 +440,9 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
                 strMinuti = "0" + alarmManager.DataOraPromemoria.Minute.ToString();
 
             alarmManager.ReminderDelay = -24;
-            // Comparing DayOfYear only fails across a year end: a lesson on 1 January booked on 31
-            // December gets no reminder the day before.
-            if (alarmManager.DataOraPromemoria.DayOfYear > DateTime.Now.DayOfYear)
+            // Comparing whole dates holds across a year end: a lesson on 1 January booked on 31
+            // December gets a reminder the day before.
+            if (alarmManager.DataOraPromemoria.Date > DateTime.Now.Date)
             {
                 alarmManager.Body = "Ti ricordiamo la guida di domani alle " + alarmManager.DataOraPromemoria.Hour + ":" + strMinuti;
                 AddNewAlarm(alarmManager, BuildIntent(alarmManager, AGENDA_GUIDE_CHANNEL), false);
