@@ -23,12 +23,13 @@ namespace PriviMex.Droid.Renderers
 
             if (Control != null)
             {
-                // Assigning replaces every other paint flag, such as antialiasing, instead of
-                // adding underline to them.
-                Control.PaintFlags = PaintFlags.UnderlineText;
+                // Combining keeps every other paint flag, such as antialiasing, and
+                // adds underline to them.
+                Control.PaintFlags |= PaintFlags.UnderlineText;
                 // Reapplies the Forms text colour to the native control after the paint flags
                 // change.
-                Control.SetTextColor(Element.TextColor.ToAndroid());
+                if (!Element.TextColor.IsDefault)
+                    Control.SetTextColor(Element.TextColor.ToAndroid());
             }
         }
     }
