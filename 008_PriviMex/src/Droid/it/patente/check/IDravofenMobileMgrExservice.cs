@@ -73,7 +73,7 @@ namespace PriviMex.Droid.it.patente.check {
         private bool useDefaultCredentialsSetExplicitly;
         
         public IDravofenMobileMgrExservice() {
-            this.Url = "http://check.quizservice.example/mobilemgr/mobilemgrex.dll/soap/IDravofenMobileMgrEx";
+            this.Url = "https://check.quizservice.example/mobilemgr/mobilemgrex.dll/soap/IDravofenMobileMgrEx";
             if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
                 this.UseDefaultCredentials = true;
                 this.useDefaultCredentialsSetExplicitly = false;
