@@ -40,8 +40,7 @@ namespace PriviMex.Tests
         public AccountFixture()
         {
             Server = StartServer(Path.Combine(Dir, "server"));
-            // As the start does: the server's CA in Mono's trust store and the proxy settings (HTTPS token service, Firebase).
-            System.Diagnostics.Process.Start("cert-sync", "--quiet --user " + new StubServer.Certificates(Path.Combine(Dir, "server")).CaPath).WaitForExit();
+            // As the start does: the proxy settings (HTTPS service and token service, Firebase).
             _savedProxies = _proxies.Select(Environment.GetEnvironmentVariable).ToArray();
             foreach (var name in _proxies)
                 Environment.SetEnvironmentVariable(name, "http://127.0.0.1:" + Server.Port);
@@ -62,6 +61,8 @@ namespace PriviMex.Tests
         public static StubServer.Server StartServer(string dir)
         {
             var server = StubServer.Program.Start(0, dir);
+            // As the start does: the server's CA in Mono's trust store, for the hosts answered over HTTPS.
+            System.Diagnostics.Process.Start("cert-sync", "--quiet --user " + new StubServer.Certificates(dir).CaPath).WaitForExit();
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.Port);
             var users = (System.Collections.IDictionary)typeof(Firebase.Auth.FirebaseAuth)
                 .GetField("instances", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);

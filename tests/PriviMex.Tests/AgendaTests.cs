@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -38,8 +37,6 @@ namespace PriviMex.Tests
         {
             _saved = _env.Select(Environment.GetEnvironmentVariable).ToArray();
             Server = AccountFixture.StartServer(Path.Combine(Dir, "server"));
-            // HTTPS (the token service) is answered with the server's CA, added to Mono's trust store as the start does.
-            Process.Start("cert-sync", "--quiet --user " + new StubServer.Certificates(Path.Combine(Dir, "server")).CaPath).WaitForExit();
             Environment.SetEnvironmentVariable("PRIVIMEX_DATA_DIR", Path.Combine(Dir, "device"));
             Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Server.Port);
             Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + Server.Port);

@@ -70,7 +70,7 @@ namespace PriviMex.Droid.it.patente.mobilemgr
 
         public IDravofenMobileMgrExservice()
         {
-            this.Url = "http://api.quizservice.example/mobilemgrex.dll/soap/IDravofenMobileMgrEx";
+            this.Url = "https://api.quizservice.example/mobilemgrex.dll/soap/IDravofenMobileMgrEx";
             if ((this.IsLocalFileSystemWebService(this.Url) == true))
             {
                 this.UseDefaultCredentials = true;
