@@ -140,9 +140,9 @@ namespace PriviMex.Model.Entities
 			if (listing.LastVerData > 0)    // check base version
 			{
 				// if base version is larger than local version, we have to download all languages
-				if (VerData <= listing.LastVerData)
+				if (VerData < listing.LastVerData)
 				{
-					// Base version at or above the local one forces a full reload, flagged by
+					// Base version above the local one forces a full reload, flagged by
 					// MajorUpdate; MajorUpdate is never cleared here.
 					Aggiorna = 1;
 					MajorUpdate = true;
