@@ -90,6 +90,7 @@ namespace PriviMex.Pages
         private void AulaWebPage_dismissEvent(object sender, EventArgs e)
         {
             // When the external browser view closes, the view model resets its subscription.
+            DependencyService.Get<IInvokeSafariVC>().dismissEvent -= AulaWebPage_dismissEvent;
             ViewModel.ResetSubscription();
         }
 
