@@ -62,15 +62,14 @@ namespace PriviMex.Pages
                     Content = drivingSchoolImage
                 };
 
-                if (string.IsNullOrEmpty(selectedItem.LogoUrl))
+                if (string.IsNullOrEmpty(selectedItem.LogoUrl) || !Uri.TryCreate(selectedItem.LogoUrl, UriKind.Absolute, out var logoUri))
                 {
                     drivingSchoolImage.Source = MediaService.ResolveOSImagePath("no_image.png");
                 }
                 else
                 {
-                    // new Uri throws on a malformed, non-empty LogoUrl; only null or empty falls
-                    // back to the placeholder.
-                    drivingSchoolImage.Source = ImageSource.FromUri(new Uri(selectedItem.LogoUrl));
+                    // A null, empty, relative or malformed LogoUrl falls back to the placeholder.
+                    drivingSchoolImage.Source = ImageSource.FromUri(logoUri);
                 }
 
                 var tableView = new TableView
