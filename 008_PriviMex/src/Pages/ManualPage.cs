@@ -20,8 +20,8 @@ namespace PriviMex.Pages
             Title = ManualePageTitle;
             WebView webView = new WebView();
 
-            var htmlSource = new HtmlWebViewSource();
-            // Pages are joined in list order with no separator; the first += starts from the null
+            var htmlSource = new HtmlWebViewSource { Html = string.Empty };
+            // Pages are joined in list order with no separator; the first += starts from the empty
             // initial Html.
             foreach (Content content in manual.Pages)
             {
