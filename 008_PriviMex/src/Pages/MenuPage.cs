@@ -209,10 +209,9 @@ namespace PriviMex.Pages
 
 			accountSettingsNavigationPage.Appearing += (s, a) =>
 			{
-				// This uses the same message and subscriber as the language page's refresh
-				// subscription; Unsubscribe on Disappearing removes every handler for that pair,
-				// including the one made at build time.
-				MessagingCenter.Subscribe<CodeSettingsViewModel>(this, "SwitchCodeCompleted", (sender) =>
+				// This uses the same message as the language page's refresh subscription but its own
+				// subscriber, so Unsubscribe on Disappearing leaves the one made at build time.
+				MessagingCenter.Subscribe<CodeSettingsViewModel>(accountSettingsNavigationPage, "SwitchCodeCompleted", (sender) =>
 				{
 					Device.BeginInvokeOnMainThread(() =>
 					{
@@ -231,7 +230,7 @@ namespace PriviMex.Pages
 
 			accountSettingsNavigationPage.Disappearing += async (s, a) =>
 			{
-				MessagingCenter.Unsubscribe<CodeSettingsViewModel>(this, "SwitchCodeCompleted");
+				MessagingCenter.Unsubscribe<CodeSettingsViewModel>(accountSettingsNavigationPage, "SwitchCodeCompleted");
 				await accountSettingsNavigationPage.PopToRootAsync();
 			};
 
