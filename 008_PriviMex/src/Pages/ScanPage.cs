@@ -62,14 +62,19 @@ namespace PriviMex.Pages
             if (e.Info.Height > e.Info.Width)
             {
                 // Half-size of the guide from the difference of the sides; e.g. 1080x1920 gives
-                // (1920-1080)/1.5 = 560, so corners sit 560 px from the centre. A square surface
-                // gives 0 and all four brackets meet at the centre.
+                // (1920-1080)/1.5 = 560, limited below to 530 so the corners stay on the surface.
+                // A square surface gives 0 and all four brackets meet at the centre.
                 PlaceholderSize = (int)((e.Info.Height - e.Info.Width) / 1.5);
             }
             else
             {
                 PlaceholderSize = (int)((e.Info.Width - e.Info.Height) / 1.5);
             }
+
+            // Keep the guide within half the short side, less the bracket thickness.
+            var maxSize = (rows < cols ? rows : cols) - 10;
+            if (PlaceholderSize > maxSize)
+                PlaceholderSize = maxSize;
 
             int BoundsX, BoundsY;
 
