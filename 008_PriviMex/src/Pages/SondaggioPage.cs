@@ -211,17 +211,20 @@ namespace PriviMex.Pages
 
         private void UpdateSondaggioPage()
         {
+            // A new poll replaces the parsed texts and the answer labels.
+            questionParser =
+                new QuestionParser(ViewModel.Sondaggio.TestoDomanda, ViewModel.Sondaggio.Opzioni.TestoRisposte);
+
             var answerIndex = ViewModel.Sondaggio.GetSentAnswerIndex();
             var correctIndex = (int)ViewModel.Sondaggio.CorrectAnswerIndex;
+
+            trueButton.SetFromButtonInfo(new SButtonInfo { Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, 0), WidthRequest = 150 });
+            falseButton.SetFromButtonInfo(new SButtonInfo { Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, 1), WidthRequest = 150 });
 
             var buttonQuestionManager = new ButtonQuestionManager(ViewModel.Stato, answerIndex, correctIndex);
 
             trueButton.SetFromButtonInfo(buttonQuestionManager.GetTrueButtonInfo());
             falseButton.SetFromButtonInfo(buttonQuestionManager.GetFalseButtonInfo());
-
-            // A new poll replaces the parsed texts. The answer labels are set only in OnAppearing.
-            questionParser =
-                new QuestionParser(ViewModel.Sondaggio.TestoDomanda, ViewModel.Sondaggio.Opzioni.TestoRisposte);
 
             imageAndTextArea.QuestionText.Text = questionParser.GetQuestionText();
             imageAndTextArea.QuestionTextTraduction.Text = questionParser.GetQuestionTextTra(ViewModel.LinguaAttiva);
@@ -271,9 +274,8 @@ namespace PriviMex.Pages
         {
             try
             {
-                // The cut offset comes from entry 0 but is applied to the entry of the chosen
-                // language.
-                int n = _questionsArray[0].IndexOf(':') + 1;
+                // The cut offset comes from the entry of the chosen language and is applied to it.
+                int n = _questionsArray[lingua].IndexOf(':') + 1;
                 return _questionsArray[lingua].Substring(n).Trim();
             }
             catch
@@ -286,8 +288,9 @@ namespace PriviMex.Pages
         {
             try
             {
-                int n = _questionsArray[0].IndexOf(':') + 1;
-                // The answers entry is cut by the question's prefix offset and then split on '_'.
+                int n = _questionsArray[lingua].IndexOf(':') + 1;
+                // The answers entry is cut by the prefix offset of the same language's question and
+                // then split on '_'.
                 // pos 0 is the true answer and pos 1 the false one.
                 return _answersArray[lingua].Substring(n).Split('_')[pos];
             }
