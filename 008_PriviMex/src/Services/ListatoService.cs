@@ -79,9 +79,10 @@ namespace PriviMex.Services
             var jsonDatas = new string[languagesNeedingUpdate.Count];
             foreach (var lingua in languagesNeedingUpdate)
             {
-                // The result's Error field is not checked here, so a failed call passes its Json
-                // on unchanged.
+                // Any non-zero error code from the service is raised as a connectivity failure, and
+                // nothing is saved.
                 jsonMessageResult = _mobileMgrService.UpdData2(candidate.GetId(), candidate.CodiceAttivo.IdCodice, lingua);
+                if (jsonMessageResult.Error != 0) throw new ConnectivityException();
                 jsonDatas[jsonIndex] = jsonMessageResult.Json;
                 jsonIndex++;
             }
