@@ -44,7 +44,7 @@ namespace PriviMex.Util
             {
                 return deviceDateTime.AddSeconds(-seconds);
             }
-            return deviceDateTime.AddSeconds(seconds);
+            return deviceDateTime.AddSeconds(-seconds);
         }
     }
 }
