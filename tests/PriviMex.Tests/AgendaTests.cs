@@ -301,7 +301,7 @@ namespace PriviMex.Tests
             App.SelectedBBBServer = Config.BaseMilanoStreamingServiceUrl;
             var settings = new LocalSettingsService();
             settings.SetBool(LocalSettingsService.ShowAulaWebDisclaimer, false);
-            string refused = null, poll = null, leaving = null, agenda = null;
+            string refused = null, poll = null, answered = null, leaving = null, agenda = null;
             AccountFixture.OnScreen(() => new Views.SNavigationPage(new Pages.AgendaPage()), () =>
             {
                 // The DRAVOFEN Meet terms come first: refused, the room is not joined.
@@ -313,7 +313,7 @@ namespace PriviMex.Tests
                 _f.Send("PATCH", session + ".json", "{\"stato_sessione\":3,\"sondaggio\":{\"testo_domanda\":\"Il segnale indica una curva\",\"idx_risposta_corretta\":0,"
                     + "\"possibili_risposte\":{\"testo_risposte\":\"Vero_Falso\",\"tipo_risposta\":0}}}");
                 poll = AccountFixture.Until(null, "[ Falso ]");
-                AccountFixture.Until("tap " + AccountFixture.N(poll, "[ Vero ]"), "(disabled)");
+                answered = AccountFixture.Until("tap " + AccountFixture.N(poll, "[ Vero ]"), "[ Falso ] (disabled)");
                 _f.Send("PATCH", session + ".json", "{\"stato_sessione\":0}");
                 screen = AccountFixture.Until(null, "Esci");
                 leaving = AccountFixture.Until("tap " + AccountFixture.N(screen, "Esci"), "ALERT");
@@ -325,6 +325,9 @@ namespace PriviMex.Tests
             Assert.DoesNotContain("AulaWebPage", refused);
             Assert.True(settings.GetBool(LocalSettingsService.ShowAulaWebDisclaimer));
             Assert.Contains("SondaggioPopupPage", poll);
+            // The answer given, neither button takes a second one.
+            Assert.Contains("[ Vero ] (disabled)", answered);
+            Assert.Contains("[ Falso ] (disabled)", answered);
             Assert.Contains("\"esito\":true", _f.Send("GET", session + "/sondaggio/risposte/" + id + ".json", null));
             Assert.Contains("Sei sicuro di voler uscire dalla lezione?", leaving);
             Assert.DoesNotContain("AulaWebPage", agenda);

@@ -47,7 +47,7 @@ namespace PriviMex.Util
                         if (_rispostaData > -1)
                         {
                             _buttonsInfo[_rispostaData].SetToAnswerButton();
-                            _buttonsInfo[InvertAnw(_rispostaData)].InitialStatus();
+                            _buttonsInfo[InvertAnw(_rispostaData)].SetToNotAnswerButton();
                         }
 
                         break;
