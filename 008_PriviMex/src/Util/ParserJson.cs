@@ -62,6 +62,8 @@ namespace PriviMex.Util
 
         public string GetKey()
         {
+            if (string.IsNullOrEmpty(_jsonData.Path) && _jsonData.Count == 1)
+                return ((JProperty)_jsonData.First).Name;
             return _jsonData.Path;
         }
 
