@@ -121,7 +121,7 @@ namespace PriviMex.ViewModels
             try
             {
                 DismissCloudServices();
-                await Application.Current.MainPage.DisplayAlert(ForceDisconnectAccountAlertTitle, ForceDisconnectAccountAlertText, "Chiudi");
+                await Device.InvokeOnMainThreadAsync(() => Application.Current.MainPage.DisplayAlert(ForceDisconnectAccountAlertTitle, ForceDisconnectAccountAlertText, "Chiudi"));
                 IsBusy = true;
                 ResetApp(App.Candidate, true);
                 // The root page is replaced on the main thread because this can start from a cloud
