@@ -217,6 +217,8 @@ namespace PriviMex.ViewModels
             }
             catch
             {
+                _contactDemoService.OnContactDemoReady -= ContactDemoService_OnContactDemoReady;
+                IsRunning = false;
                 
             }
             finally
@@ -335,13 +337,20 @@ namespace PriviMex.ViewModels
                 // kept in local settings.
                 DemoContactHasAnswer = contactDemoIdAnswered == _contactDemoId;
 
-                DrivingSchool = await DrivingSchoolService.UpdateDrivingSchoolSkin(_contactDemoId);                
-
-                Title = DrivingSchool.Nome;
-
-                if (DemoContactHasAnswer)
+                try
                 {
-                    await InitChat();
+                    DrivingSchool = await DrivingSchoolService.UpdateDrivingSchoolSkin(_contactDemoId);
+
+                    Title = DrivingSchool?.Nome;
+
+                    if (DemoContactHasAnswer)
+                    {
+                        await InitChat();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    SLogger.Log(ex.StackTrace);
                 }
             }
             else
