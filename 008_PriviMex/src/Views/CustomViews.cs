@@ -266,10 +266,10 @@ namespace PriviMex.Views
 
         public const string SelectedPropertyName = "Selected";
         /// <summary>
-        /// OneWay is the default binding mode, so a tap changes Selected on this card but does not
-        /// push the value back to a source bound with the default mode.
+        /// TwoWay is the default binding mode, so a tap changes Selected on this card and also
+        /// pushes the value back to a source bound with the default mode.
         /// </summary>
-        public static readonly BindableProperty SelectedProperty = BindableProperty.Create(SelectedPropertyName, typeof(bool), typeof(SListViewSelectableCard), default(bool), BindingMode.OneWay, null, null, null, null, null);
+        public static readonly BindableProperty SelectedProperty = BindableProperty.Create(SelectedPropertyName, typeof(bool), typeof(SListViewSelectableCard), default(bool), BindingMode.TwoWay, null, null, null, null, null);
 
         public string IconPath { get => (string)GetValue(IconPathProperty); set => SetValue(IconPathProperty, value); }
 
