@@ -10,7 +10,7 @@ namespace PriviMex.Views
         /// The default is false, so text starts left-aligned.
         /// </summary>
         public static readonly BindableProperty IsRightToLeftProperty =
-            BindableProperty.Create("IsRightToLeft", typeof(bool), typeof(RTLLabel), false, BindingMode.OneWay);
+            BindableProperty.Create("IsRightToLeft", typeof(bool), typeof(RTLLabel), false, BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) => ((RTLLabel)bindable).HorizontalTextAlignment = ((bool)newValue) ? TextAlignment.End : TextAlignment.Start);
 
         public bool IsRightToLeft
         {
