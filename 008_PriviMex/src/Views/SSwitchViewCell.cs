@@ -52,6 +52,7 @@ namespace PriviMex.Views
             // Set before the PropertyChanged handler is attached, so this first value does not
             // reach the label through it.
             Detail = detail;
+            _detailLabel.Text = Detail;
 
             var stackLayout1 = new StackLayout
             {
