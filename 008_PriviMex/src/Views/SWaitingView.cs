@@ -165,7 +165,7 @@ namespace PriviMex.Views
         {
             // Remaining time against the device clock; zero or negative means the start time has
             // passed, so the "any moment" text is shown.
-            TimeSpan más = startMeetingDatetime.Subtract(DateTime.Now);
+            TimeSpan más = startMeetingDatetime.ToLocalTime().Subtract(DateTime.Now);
             // ToLocalTime treats an Unspecified kind as UTC, so an input already in local time is
             // shifted by the UTC offset.
             var localTime = startMeetingDatetime.ToLocalTime();
