@@ -249,18 +249,21 @@ namespace PriviMex.Pages.Popup
         }
 
         /// <summary>
-        /// Restyles the buttons from the new poll's sent and correct indices, then replaces the
-        /// question and translation texts. Translation visibility is left as the user set it.
+        /// Replaces the parsed texts and the answer labels, restyles the buttons from the new poll's
+        /// sent and correct indices, then replaces the question and translation texts. Translation
+        /// visibility is left as the user set it.
         /// </summary>
         void UpdateSondaggioPage()
         {
+            questionParser = new QuestionParser(ViewModel.Sondaggio.TestoDomanda, ViewModel.Sondaggio.Opzioni.TestoRisposte);
+
             var sentIndex = ViewModel.Sondaggio.GetSentAnswerIndex();
             int currentCorrectIndex = (int)ViewModel.Sondaggio.CorrectAnswerIndex;
+            trueButton.SetFromButtonInfo(new SButtonInfo { Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, (int)AnswerTextIndex.TrueAnswer), WidthRequest = 150 });
+            falseButton.SetFromButtonInfo(new SButtonInfo { Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, (int)AnswerTextIndex.FalseAnswer), WidthRequest = 150 });
             var buttonSub = new ButtonQuestionManager((EStatoAulaInterattiva)ViewModel.Stato, sentIndex, currentCorrectIndex);
             trueButton.SetFromButtonInfo(buttonSub.GetTrueButtonInfo());
             falseButton.SetFromButtonInfo(buttonSub.GetFalseButtonInfo());
-
-            questionParser = new QuestionParser(ViewModel.Sondaggio.TestoDomanda, ViewModel.Sondaggio.Opzioni.TestoRisposte);
 
             imageAndTextArea.QuestionText.Text = questionParser.GetQuestionText();
             imageAndTextArea.QuestionTextTraduction.Text = questionParser.GetQuestionTextTra(ViewModel.LinguaAttiva);
