@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using PriviMex.Data;
+using PriviMex.Exceptions;
 using PriviMex.GeoCoordinate;
 using PriviMex.Model.Entities;
 using PriviMex.Model.Entities.Badge;
@@ -28,7 +29,7 @@ public class DataTests
     private const int ListingId = 5;
     private const int CodeId = 7;
 
-    private const string InfoListatiJson = "{\"_listati\":[{\"IDListato\":5,\"Nome\":\"Patente AB\",\"Kid\":6,\"VerData\":VER,\"LastVerData\":0,\"Lingue\":[0]}]}";
+    private const string InfoListatiJson = "{\"_listati\":[{\"IDListato\":5,\"Nome\":\"Patente AB\",\"Kid\":6,\"VerData\":VER,\"LastVerData\":BASE,\"Lingue\":[0]}]}";
 
     private const string UpdData2Json = "{\"_lez\":[{\"id\":LEZ,\"lez\":1,\"descr\":\"Segnali\",\"icon\":\"/lez.png\"}],\"_topics\":[{\"arg\":3,\"descr\":\"Segnali di pericolo\"}]," +
         "\"_list\":[{\"qst\":900,\"d2\":\"Il segnale raffigurato\",\"arg\":3,\"asws\":[" +
@@ -88,6 +89,11 @@ public class DataTests
         server.LessonId = 102;
         var listatoService = new ListatoService(db, server);
         await listatoService.GetInfoListati();
+        // A download the service answers with an error stores nothing.
+        server.UpdDataError = 1;
+        await Assert.ThrowsAsync<ConnectivityException>(() => listatoService.UpdateListato(candidate, false));
+        Assert.NotNull(await lessons.GetFromListatoAndIdDravofenAsync(ListingId, 101));
+        server.UpdDataError = 0;
         await listatoService.UpdateListato(candidate, false);
 
         Assert.Null(await lessons.GetFromListatoAndIdDravofenAsync(ListingId, 101));
@@ -95,6 +101,11 @@ public class DataTests
         Assert.Single(await lessons.GetListFromListatoAsync(ListingId));
         Assert.Equal(3, (await listatoService.GetListatoById(ListingId)).VerData);
         Assert.Equal(new[] { 0 }, (await listatoService.GetListatoByKid(6)).Lingue);
+
+        // The listing's base version now the one downloaded: nothing is flagged for download again.
+        server.BaseVersion = 3;
+        await listatoService.GetInfoListati();
+        Assert.Equal(0, (await new LinguaRepository(db).GetFromListatoAsync(0, ListingId)).Aggiorna);
     }
 
     [Fact]
@@ -183,12 +194,14 @@ public class DataTests
     private class FakeServer : IMobileMgrService
     {
         public int ListingVersion;
+        public int BaseVersion;
         public int LessonId;
+        public int UpdDataError;
 
         public Task<JsonMessageResult> GetInfoListati() =>
-            Task.FromResult(new JsonMessageResult { Json = InfoListatiJson.Replace("VER", ListingVersion.ToString()) });
+            Task.FromResult(new JsonMessageResult { Json = InfoListatiJson.Replace("VER", ListingVersion.ToString()).Replace("BASE", BaseVersion.ToString()) });
         public JsonMessageResult UpdData2(int candidateId, int activeCodeId, int languageId) =>
-            new JsonMessageResult { Json = UpdData2Json.Replace("LEZ", LessonId.ToString()) };
+            new JsonMessageResult { Json = UpdData2Json.Replace("LEZ", LessonId.ToString()), Error = UpdDataError };
         public JsonMessageResult UpdSchede2(int candidateId, int codeId, int language, string appVersion) =>
             new JsonMessageResult { Json = UpdSchede2Json };
 
