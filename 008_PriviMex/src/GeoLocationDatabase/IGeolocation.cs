@@ -23,7 +23,7 @@ namespace PriviMex.GeoLocationDatabase
 
         void SetLocation(GeolocationEntry entry);
 
-        void SetInterestedIn(GeoLocationInterestedInEntry glniie);
+        void SetInterestedIn(GeoLocationInterestedInEntry entry);
 
         void SearchContactDemo(NotificationSettings ns);
 

@@ -114,14 +114,14 @@ namespace PriviMex.Droid.GeoLocationDatabase
         /// Only the branch that matches the answer is written; an earlier value under the other
         /// branch is left in place.
         /// </summary>
-        public void SetInterestedIn(GeoLocationInterestedInEntry glniie)
+        public void SetInterestedIn(GeoLocationInterestedInEntry entry)
         {
             _database.Reference
                 .Child("customers")
-                .Child(glniie.DrivingSchoolId.ToString())
-                .Child(glniie.NotificationSettings.AppId)
-                .Child(glniie.Interested ? "interested" : "refused")
-                .SetValue(JavaCast.ToJavaObject(glniie.Date.ToString()));
+                .Child(entry.DrivingSchoolId.ToString())
+                .Child(entry.NotificationSettings.AppId)
+                .Child(entry.Interested ? "interested" : "refused")
+                .SetValue(JavaCast.ToJavaObject(entry.Date.ToString()));
         }
         
         public void SetLocation(GeolocationEntry entry)
