@@ -110,12 +110,11 @@ namespace PriviMex.Droid
                 }
             });
 
-            MessagingCenter.Subscribe<SessioneViewModel, int>(this, "muteAudio", (s, muteAudio) =>
+            MessagingCenter.Subscribe<SessioneViewModel, int>(this, "muteAudio", (s, volume) =>
             {
                 if (VrVideoView != null)
                 {
-                    // The received int is used directly as the volume.
-                    VrVideoView.SetVolume(muteAudio);
+                    VrVideoView.SetVolume(volume);
                 }
             });
 
@@ -219,16 +218,16 @@ namespace PriviMex.Droid
                     activity.VrVideoView.PauseVideo();
                 }
             }
-            public override void OnLoadError(string p0)
+            public override void OnLoadError(string errorMessage)
             {
-                base.OnLoadError(p0);
+                base.OnLoadError(errorMessage);
                 activity.progressDialog.Dismiss();
 
                 Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(activity);
                 Dialog dialog = null;
 
                 alert.SetTitle("Attenzione");
-                alert.SetMessage(p0);
+                alert.SetMessage(errorMessage);
                 alert.SetNeutralButton("Ok", (senderAlert, args) =>
                 {
                     dialog.Dispose();
