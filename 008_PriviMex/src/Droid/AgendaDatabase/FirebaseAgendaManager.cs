@@ -49,13 +49,13 @@ namespace PriviMex.Droid.AgendaDatabase
         {
             _agenda = new Agenda(CrossCalendars.Current, new LocalSettingsService());
 
-            FirebaseOptions builder = new FirebaseOptions.Builder()
+            FirebaseOptions options = new FirebaseOptions.Builder()
                .SetApplicationId("YOUR_AGENDA_FIREBASE_APP_ID")
                .SetApiKey("YOUR_AGENDA_FIREBASE_API_KEY")
                .SetDatabaseUrl("https://agenda-guide-database.example")
                .Build();
 
-            FirebaseApp.InitializeApp(Plugin.CurrentActivity.CrossCurrentActivity.Current.AppContext, builder, "agenda_guide");
+            FirebaseApp.InitializeApp(Plugin.CurrentActivity.CrossCurrentActivity.Current.AppContext, options, "agenda_guide");
             _secondFirebaseApp = FirebaseApp.GetInstance("agenda_guide");
         }
 

@@ -27,13 +27,13 @@ namespace PriviMex.Droid.AuthDravofenDatabase
 
         public FirebaseAuthDravofenManager()
         {
-			FirebaseOptions builder = new FirebaseOptions.Builder()
+			FirebaseOptions options = new FirebaseOptions.Builder()
 				.SetApplicationId("YOUR_AUTH_FIREBASE_APP_ID")
 				.SetApiKey("YOUR_AUTH_FIREBASE_API_KEY")
 				.SetDatabaseUrl("https://authentication-database.example/")
 				.Build();
 
-            FirebaseApp.InitializeApp(Plugin.CurrentActivity.CrossCurrentActivity.Current.AppContext, builder, "authentication");
+            FirebaseApp.InitializeApp(Plugin.CurrentActivity.CrossCurrentActivity.Current.AppContext, options, "authentication");
 			// Fetched by the same name it was registered under just above.
 			_secondFirebaseApp = Firebase.FirebaseApp.GetInstance("authentication");
 

@@ -37,7 +37,7 @@ namespace PriviMex.Droid.RealtimeDatabase
 
         public FirebaseSessioneManager()
         {
-            FirebaseOptions builder = new FirebaseOptions.Builder()
+            FirebaseOptions options = new FirebaseOptions.Builder()
                 .SetApplicationId("YOUR_AULA_FIREBASE_APP_ID")
                 .SetApiKey("YOUR_AULA_FIREBASE_API_KEY")
                 .SetDatabaseUrl("https://aula-interattiva-database.example")
@@ -50,7 +50,7 @@ namespace PriviMex.Droid.RealtimeDatabase
             }
             catch (Java.Lang.IllegalStateException)
             {
-                _secondFirebaseApp = FirebaseApp.InitializeApp(Plugin.CurrentActivity.CrossCurrentActivity.Current.AppContext, builder, AppName);
+                _secondFirebaseApp = FirebaseApp.InitializeApp(Plugin.CurrentActivity.CrossCurrentActivity.Current.AppContext, options, AppName);
             }
         }
 

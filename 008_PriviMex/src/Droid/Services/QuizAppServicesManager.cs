@@ -29,7 +29,7 @@ namespace PriviMex.Droid.Services
 
         public QuizAppServicesManager()
         {
-            FirebaseOptions builder = new FirebaseOptions.Builder()
+            FirebaseOptions options = new FirebaseOptions.Builder()
                 .SetApplicationId("YOUR_SERVICES_FIREBASE_APP_ID")
                 .SetApiKey("YOUR_SERVICES_FIREBASE_API_KEY")
                 .SetDatabaseUrl("https://quizapp-services-database.example")
@@ -41,7 +41,7 @@ namespace PriviMex.Droid.Services
             }
             catch (Java.Lang.IllegalStateException)
             {
-                _secondFirebaseApp = FirebaseApp.InitializeApp(Plugin.CurrentActivity.CrossCurrentActivity.Current.AppContext, builder, AppName);
+                _secondFirebaseApp = FirebaseApp.InitializeApp(Plugin.CurrentActivity.CrossCurrentActivity.Current.AppContext, options, AppName);
             }
         }
 
