@@ -10,6 +10,7 @@ using Java.Lang;
 using Java.Util;
 using PriviMex.Dependencies;
 using PriviMex.SettingsService;
+using PriviMex.Util;
 using PriviMex.Util.Alarm;
 using System;
 using System.Threading.Tasks;
@@ -48,12 +49,12 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
         public void CancelReminder(int idPromemoria)
         {
             Intent intent;
-            if (idPromemoria == 78000)
+            if (idPromemoria == Config.QUIZ_REMINDER)
             {
                 intent = new Intent(Application.Context, typeof(AlarmNotificationBroadcastReceiver));
                 // The extras are not used to match alarms, but the receiver class and request code
                 // must equal those used in AddNewAlarm, or Cancel matches nothing.
-                intent.PutExtra(AlarmNotificationBroadcastReceiver.NOTIFICATION_ID, 78000);
+                intent.PutExtra(AlarmNotificationBroadcastReceiver.NOTIFICATION_ID, Config.QUIZ_REMINDER);
 
                 if ((int)Build.VERSION.SdkInt >= 26)
                 {
@@ -73,7 +74,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
 
             // CancelCurrent also cancels the matching PendingIntent, so it is removed from the
             // system as well as from the alarm.
-            PendingIntent pendingIntent = idPromemoria == 78000 ? PendingIntent.GetBroadcast(Application.Context, 78000, intent, PendingIntentFlags.UpdateCurrent)
+            PendingIntent pendingIntent = idPromemoria == Config.QUIZ_REMINDER ? PendingIntent.GetBroadcast(Application.Context, Config.QUIZ_REMINDER, intent, PendingIntentFlags.UpdateCurrent)
                 : PendingIntent.GetBroadcast(Application.Context, idPromemoria, intent, PendingIntentFlags.CancelCurrent);
 
             // Only this ID is cancelled; for a lesson, the reminder one day before and the one an
@@ -141,7 +142,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
             foreach (string id in Xamarin.Essentials.Preferences.Get(AGENDA_REMINDER_IDS, string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 CancelAgendaReminder(int.Parse(id));
-                CancelAgendaReminder(int.Parse(id) * 100000);
+                CancelAgendaReminder(int.Parse(id) * Config.CONSTANT_FOR_SECOND_REMINDER);
             }
             Xamarin.Essentials.Preferences.Set(AGENDA_REMINDER_IDS, string.Empty);
         }
@@ -170,7 +171,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
             var notification = (Notification)intent.GetParcelableExtra(NOTIFICATION);
             // Falls back to the daily reminder ID 78000, so notifications posted without an ID
             // replace one another.
-            var notificationId = intent.GetIntExtra(NOTIFICATION_ID, 78000);
+            var notificationId = intent.GetIntExtra(NOTIFICATION_ID, Config.QUIZ_REMINDER);
             if ((int)Build.VERSION.SdkInt >= 26)
             {
                 var ChannelNotification = (NotificationChannel)intent.GetParcelableExtra(CHANNEL);
@@ -374,7 +375,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
             // daily reminder always reuses 78000.
             PendingIntent pendingIntent =
                 channelNotification == AGENDA_GUIDE_CHANNEL ? PendingIntent.GetActivity(Application.Context, alarmManager.IdPromemoria, mainIntent, PendingIntentFlags.UpdateCurrent) 
-                : PendingIntent.GetActivity(Application.Context, 78000, mainIntent, PendingIntentFlags.CancelCurrent);
+                : PendingIntent.GetActivity(Application.Context, Config.QUIZ_REMINDER, mainIntent, PendingIntentFlags.CancelCurrent);
 
             if ((int)Build.VERSION.SdkInt >= 26)
             {
@@ -470,7 +471,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
             else if (alarmManager.ReminderDelay == -24) //postume dell'agenda guide
                 return alarmManager.IdPromemoria;
             else //reminder IdPromemoria * 100000
-                return alarmManager.IdPromemoria * 100000;
+                return alarmManager.IdPromemoria * Config.CONSTANT_FOR_SECOND_REMINDER;
         }
 
         private static Intent BuildIntent(SAlarmManager alarmManager, string notificationChannel)
@@ -492,7 +493,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
                 alarmIntent = new Intent(Application.Context, typeof(AlarmNotificationBroadcastReceiver));
                 // The daily reminder always uses ID 78000, so a new one replaces the one already
                 // shown.
-                alarmIntent.PutExtra(AlarmNotificationBroadcastReceiver.NOTIFICATION_ID, 78000);
+                alarmIntent.PutExtra(AlarmNotificationBroadcastReceiver.NOTIFICATION_ID, Config.QUIZ_REMINDER);
                 alarmIntent.PutExtra(AlarmNotificationBroadcastReceiver.NOTIFICATION, BuildAlarmNotification(notificationChannel, alarmManager));
                 if ((int)Build.VERSION.SdkInt >= 26)
                 {
@@ -506,7 +507,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
         {
             // A zero IdPromemoria means the daily reminder and falls back to the shared 78000
             // request code that CancelReminder uses.
-            int idPendingIntent = sAlarmManager.IdPromemoria == 0 ? 78000 : IdNotifica(sAlarmManager);
+            int idPendingIntent = sAlarmManager.IdPromemoria == 0 ? Config.QUIZ_REMINDER : IdNotifica(sAlarmManager);
 
             AlarmManager alarmManager = (AlarmManager)Application.Context.GetSystemService(Context.AlarmService);
 
