@@ -397,7 +397,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
             {
                 // Before API 26 sound, lights and priority are set per notification; from 26 the
                 // channel controls them.
-                int iconColor = (int)Color.Argb(255, 255, 255, 255);
+                int lightColor = (int)Color.Argb(255, 255, 255, 255);
                 var sound = RingtoneManager.GetDefaultUri(RingtoneType.Notification);
 
                 var builder = new Notification.Builder(Application.Context)
@@ -408,7 +408,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
                     .SetSmallIcon(GetNotificationIcon())
                     .SetAutoCancel(true)
                     .SetContentIntent(pendingIntent)
-                    .SetLights(iconColor, 1000, 2000)
+                    .SetLights(lightColor, 1000, 2000)
                     .SetShowWhen(false)
                     .SetPriority((int)NotificationPriority.High);
                 
