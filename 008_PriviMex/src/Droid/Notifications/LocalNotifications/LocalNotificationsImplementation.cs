@@ -300,7 +300,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
         /// </summary>
         public override bool OnStartJob(Android.App.Job.JobParameters jobParams)
         {
-            var task = Task.Run(() =>
+            Task.Run(() =>
             {
                 if (LocalNotificationsImplementation.SettingsService.GetBool("AlarmEnabled"))
                 {
