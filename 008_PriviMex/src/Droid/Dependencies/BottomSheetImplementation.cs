@@ -142,12 +142,12 @@ namespace PriviMex.Droid.Dependencies
             TextView description = (TextView)convertView.FindViewById(Resource.Id.bottom_sheet_item_subtitle);
             ImageView icon = (ImageView)convertView.FindViewById(Resource.Id.bottom_sheet_item_image);
 
-            var itemList = GetItem(position);
-            title.Text = itemList.Title;
-            description.Text = itemList.Detail;
+            var item = GetItem(position);
+            title.Text = item.Title;
+            description.Text = item.Detail;
             // The item's Image names a compiled resource, loaded into the icon asynchronously.
             ImageService.Instance
-                        .LoadCompiledResource(itemList.Image)
+                        .LoadCompiledResource(item.Image)
                         .Into(icon);
               
             return convertView;
