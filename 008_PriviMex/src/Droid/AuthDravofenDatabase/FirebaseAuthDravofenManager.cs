@@ -61,9 +61,9 @@ namespace PriviMex.Droid.AuthDravofenDatabase
 
 			// Nothing is written and false is returned for an empty session id, a candidate id of
 			// zero or less, or before Authenticate.
-			bool logok = !String.IsNullOrEmpty(_sessionId) && candidateId > 0 && _database != null;
+			bool canLogIn = !String.IsNullOrEmpty(_sessionId) && candidateId > 0 && _database != null;
 
-			if (logok)
+			if (canLogIn)
 			{
 				var updateRequest = new Dictionary<string, Java.Lang.Object>()
 				{
@@ -75,7 +75,7 @@ namespace PriviMex.Droid.AuthDravofenDatabase
 				await _database.Reference.Child("authentication_request").Child(_sessionId).UpdateChildrenAsync(updateRequest);
 			}
 
-			return logok;
+			return canLogIn;
 		}
 
         public void Disconnect()
