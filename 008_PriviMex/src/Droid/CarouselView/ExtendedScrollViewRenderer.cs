@@ -42,7 +42,6 @@ namespace PriviMex.Droid.CarouselView
         private void KeyboardService_VisibilityChanged(object sender, SoftKeyboardEventArgs e)
         {
            
-            int ChildsCount = ChildCount;
 
             var content = GetChildAt(0);
             // A 0,0 measure spec is unspecified mode, so the content reports its full natural
@@ -52,7 +51,7 @@ namespace PriviMex.Droid.CarouselView
             var heightContent = content.MeasuredHeight;
 
             // Example: content measuring 1200 px with one child gives a minimum height of 1200.
-            SetMinimumHeight(heightContent / ChildsCount); 
+            SetMinimumHeight(heightContent / ChildCount); 
             Invalidate();
         }
     }
