@@ -70,7 +70,7 @@ namespace PriviMex.Droid.AgendaDatabase
                 var token = await FirebaseTokenRegistration.GetAgendaToken();
 
                 _auth = FirebaseAuth.GetInstance(_secondFirebaseApp);
-                var authResult = await _auth.SignInWithCustomTokenAsync(token);
+                await _auth.SignInWithCustomTokenAsync(token);
             }
 
             ++_sessionConnected;
