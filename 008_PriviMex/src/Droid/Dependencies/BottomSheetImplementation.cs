@@ -80,7 +80,7 @@ namespace PriviMex.Droid.Dependencies
             var listView = view.FindViewById<ListView>(Resource.Id.whats_new_list);
             // Nested scrolling lets the list scroll inside the bottom sheet; the property only
             // exists from API 21.
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Lollipop)
             {
                 listView.NestedScrollingEnabled = true;
             }

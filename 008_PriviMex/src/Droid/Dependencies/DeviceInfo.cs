@@ -30,7 +30,7 @@ namespace PriviMex.Droid.Dependencies
         public bool AnimationsEnabled()
         {
             // Below API 20 animations are always reported as enabled.
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 20)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.KitkatWatch)
             {
                 var powerManager = Android.App.Application.Context.GetSystemService("power") as Android.OS.PowerManager;
                 // Power-save mode returns false straight away, without reading the animator scale.

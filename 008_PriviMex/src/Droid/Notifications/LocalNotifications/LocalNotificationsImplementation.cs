@@ -56,7 +56,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
                 // must equal those used in AddNewAlarm, or Cancel matches nothing.
                 intent.PutExtra(AlarmNotificationBroadcastReceiver.NOTIFICATION_ID, Config.QUIZ_REMINDER);
 
-                if ((int)Build.VERSION.SdkInt >= 26)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 {
                     intent.PutExtra(AlarmNotificationBroadcastReceiver.CHANNEL, BuildNotificationChannel(REMINDER_CHANNEL));
                 }
@@ -66,7 +66,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
                 intent = new Intent(Application.Context, typeof(AlarmAgendaGuideNotificationBroadcastReceiver));
                 intent.PutExtra(AlarmAgendaGuideNotificationBroadcastReceiver.NOTIFICATION_ID, idPromemoria);
 
-                if ((int)Build.VERSION.SdkInt >= 26)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 {
                     intent.PutExtra(AlarmAgendaGuideNotificationBroadcastReceiver.CHANNEL, BuildNotificationChannel(AGENDA_GUIDE_CHANNEL));
                 }
@@ -109,7 +109,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
         {
             // Below API 21 the full-colour icon is used; from Lollipop on, the silhouette icon is
             // used because the small icon is drawn as a mask.
-            if ((int)Build.VERSION.SdkInt < 21)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
             {
                 return Resource.Drawable.Icon;
             }
@@ -172,7 +172,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
             // Falls back to the daily reminder ID 78000, so notifications posted without an ID
             // replace one another.
             var notificationId = intent.GetIntExtra(NOTIFICATION_ID, Config.QUIZ_REMINDER);
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 var ChannelNotification = (NotificationChannel)intent.GetParcelableExtra(CHANNEL);
                 // Creating a channel that already exists only updates its name and description, so
@@ -198,7 +198,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
             var notification = (Notification)intent.GetParcelableExtra(NOTIFICATION);
             // Fallback 69000 applies when NOTIFICATION_ID is missing; BuildIntent always adds it.
             var notificationId = intent.GetIntExtra(NOTIFICATION_ID, 69000);
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 var ChannelNotification = (NotificationChannel)intent.GetParcelableExtra(CHANNEL);
                 notificationManager.CreateNotificationChannel(ChannelNotification);
@@ -255,7 +255,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
         {
             // From API 26 background services cannot be started from a boot broadcast, so a job is
             // scheduled instead.
-            if ((int)Build.VERSION.SdkInt < 26)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.O)
             {
                 // The action is checked so other broadcasts sent to this receiver do not start the
                 // service.
@@ -335,7 +335,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
 
         private static int GetNotificationIcon()
         {
-            if ((int)Build.VERSION.SdkInt < 21)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
             {
                 return Resource.Drawable.Icon;
             }
@@ -377,7 +377,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
                 channelNotification == AGENDA_GUIDE_CHANNEL ? PendingIntent.GetActivity(Application.Context, alarmManager.IdPromemoria, mainIntent, PendingIntentFlags.UpdateCurrent) 
                 : PendingIntent.GetActivity(Application.Context, Config.QUIZ_REMINDER, mainIntent, PendingIntentFlags.CancelCurrent);
 
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 AlarmNotification = new Notification.Builder(Application.Context)
                     .SetContentTitle(alarmManager.Title)
@@ -412,7 +412,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
                     .SetShowWhen(false)
                     .SetPriority((int)NotificationPriority.High);
                 
-                if ((int)Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     builder.SetCategory(Notification.CategoryMessage)
                     .SetGroupSummary(false)
@@ -483,7 +483,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
                 alarmIntent.PutExtra(AlarmAgendaGuideNotificationBroadcastReceiver.AGENDAGUIDE, "true");
                 alarmIntent.PutExtra(AlarmAgendaGuideNotificationBroadcastReceiver.NOTIFICATION_ID, IdNotifica(alarmManager));
                 alarmIntent.PutExtra(AlarmAgendaGuideNotificationBroadcastReceiver.NOTIFICATION, BuildAlarmNotification(notificationChannel, alarmManager));
-                if ((int)Build.VERSION.SdkInt >= 26)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 {
                     alarmIntent.PutExtra(AlarmAgendaGuideNotificationBroadcastReceiver.CHANNEL, BuildNotificationChannel(notificationChannel));
                 }
@@ -495,7 +495,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
                 // shown.
                 alarmIntent.PutExtra(AlarmNotificationBroadcastReceiver.NOTIFICATION_ID, Config.QUIZ_REMINDER);
                 alarmIntent.PutExtra(AlarmNotificationBroadcastReceiver.NOTIFICATION, BuildAlarmNotification(notificationChannel, alarmManager));
-                if ((int)Build.VERSION.SdkInt >= 26)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 {
                     alarmIntent.PutExtra(AlarmNotificationBroadcastReceiver.CHANNEL, BuildNotificationChannel(notificationChannel));
                 }
@@ -531,7 +531,7 @@ namespace PriviMex.Droid.Notifications.LocalNotifications
             }
             else
             {
-                if ((int)Build.VERSION.SdkInt < 19)
+                if (Build.VERSION.SdkInt < BuildVersionCodes.Kitkat)
                 {
                     alarmManager.Set(AlarmType.RtcWakeup, calendar.TimeInMillis, pendingIntent);
                 }
