@@ -44,9 +44,9 @@ namespace PriviMex.Pages.Popup
 
             // Any non-zero LinguaAttiva shows the translation line. The toggle icon is visible
             // only for 1 or 3, so for other non-zero values the translation stays shown.
-            bool albania = ViewModel.LinguaAttiva != 0;
+            bool twoLanguages = ViewModel.LinguaAttiva != 0;
 
-            imageAndTextArea = new QuestionArea(albania, ViewModel.LinguaAttiva == 6 , EOrientationValue.Portrait, true)
+            imageAndTextArea = new QuestionArea(twoLanguages, ViewModel.LinguaAttiva == 6 , EOrientationValue.Portrait, true)
             {
                 Margin = new Thickness(8, 0)
              
@@ -55,7 +55,7 @@ namespace PriviMex.Pages.Popup
             imageAndTextArea.Image.SetBinding(CachedImage.SourceProperty, "ImagePath");
             imageAndTextArea.QuestionText.Text = questionParser.GetQuestionText();
             imageAndTextArea.QuestionTextTraduction.Text = questionParser.GetQuestionTextTra(ViewModel.LinguaAttiva);
-            imageAndTextArea.QuestionTextTraduction.IsVisible = albania;
+            imageAndTextArea.QuestionTextTraduction.IsVisible = twoLanguages;
             imageAndTextArea.Image.GestureRecognizers.Add(new TapGestureRecognizer());
 
             trueButton = new SSheetButton { Margin = new Thickness(0, 0, 0, 16) };
@@ -67,9 +67,9 @@ namespace PriviMex.Pages.Popup
             // ButtonQuestionManager whatever the state.
             if (ViewModel.Stato == EStatoAulaInterattiva.Question || ViewModel.Stato == EStatoAulaInterattiva.EndQuestion)
             {
-                var test = new ButtonQuestionManager((EStatoAulaInterattiva)ViewModel.Stato, ViewModel.Sondaggio.GetSentAnswerIndex(), (int)ViewModel.Sondaggio.CorrectAnswerIndex);
-                trueButton.SetFromButtonInfo(test.GetTrueButtonInfo());
-                falseButton.SetFromButtonInfo(test.GetFalseButtonInfo());
+                var buttonQuestionManager = new ButtonQuestionManager((EStatoAulaInterattiva)ViewModel.Stato, ViewModel.Sondaggio.GetSentAnswerIndex(), (int)ViewModel.Sondaggio.CorrectAnswerIndex);
+                trueButton.SetFromButtonInfo(buttonQuestionManager.GetTrueButtonInfo());
+                falseButton.SetFromButtonInfo(buttonQuestionManager.GetFalseButtonInfo());
             }
 
             // True maps to answer index 0 and false to 1. The buttons are restyled locally before
@@ -275,7 +275,7 @@ namespace PriviMex.Pages.Popup
             ViewModel.PropertyChanged -= ViewModel_PropertyChanged;
         }
 
-        private void asr() {
+        private void UpdateOrCloseSondaggioPage() {
             if (ViewModel.Sondaggio != null)
                 UpdateSondaggioPage();
             else {
