@@ -67,7 +67,7 @@ namespace PriviMex.Pages.Popup
             // ButtonQuestionManager whatever the state.
             if (ViewModel.Stato == EStatoAulaInterattiva.Question || ViewModel.Stato == EStatoAulaInterattiva.EndQuestion)
             {
-                var buttonQuestionManager = new ButtonQuestionManager((EStatoAulaInterattiva)ViewModel.Stato, ViewModel.Sondaggio.GetSentAnswerIndex(), (int)ViewModel.Sondaggio.CorrectAnswerIndex);
+                var buttonQuestionManager = new ButtonQuestionManager(ViewModel.Stato, ViewModel.Sondaggio.GetSentAnswerIndex(), (int)ViewModel.Sondaggio.CorrectAnswerIndex);
                 trueButton.SetFromButtonInfo(buttonQuestionManager.GetTrueButtonInfo());
                 falseButton.SetFromButtonInfo(buttonQuestionManager.GetFalseButtonInfo());
             }
@@ -76,7 +76,7 @@ namespace PriviMex.Pages.Popup
             // the answer command executes.
             trueButton.Clicked += (s, e) =>
             {
-                var buttonSet = new ButtonQuestionManager((EStatoAulaInterattiva)ViewModel.Stato, 0, (int)ViewModel.Sondaggio.CorrectAnswerIndex);
+                var buttonSet = new ButtonQuestionManager(ViewModel.Stato, 0, (int)ViewModel.Sondaggio.CorrectAnswerIndex);
                 trueButton.SetFromButtonInfo(buttonSet.GetTrueButtonInfo());
                 falseButton.SetFromButtonInfo(buttonSet.GetFalseButtonInfo());
                 ViewModel.InviaRispostaCommand.Execute(true);
@@ -84,7 +84,7 @@ namespace PriviMex.Pages.Popup
 
             falseButton.Clicked += (s, e) =>
             {
-                var buttonSet = new ButtonQuestionManager((EStatoAulaInterattiva)ViewModel.Stato, 1, (int)ViewModel.Sondaggio.CorrectAnswerIndex);
+                var buttonSet = new ButtonQuestionManager(ViewModel.Stato, 1, (int)ViewModel.Sondaggio.CorrectAnswerIndex);
                 trueButton.SetFromButtonInfo(buttonSet.GetTrueButtonInfo());
                 falseButton.SetFromButtonInfo(buttonSet.GetFalseButtonInfo());
                 ViewModel.InviaRispostaCommand.Execute(false);
@@ -220,7 +220,7 @@ namespace PriviMex.Pages.Popup
             trueButton.SetFromButtonInfo(trueInfo);
             falseButton.SetFromButtonInfo(falseInfo);
         
-            var buttonSub = new ButtonQuestionManager((EStatoAulaInterattiva)ViewModel.Stato, sentIndex, currentCorrectIndex);
+            var buttonSub = new ButtonQuestionManager(ViewModel.Stato, sentIndex, currentCorrectIndex);
             trueButton.SetFromButtonInfo(buttonSub.GetTrueButtonInfo());
             falseButton.SetFromButtonInfo(buttonSub.GetFalseButtonInfo());
         }
@@ -261,7 +261,7 @@ namespace PriviMex.Pages.Popup
             int currentCorrectIndex = (int)ViewModel.Sondaggio.CorrectAnswerIndex;
             trueButton.SetFromButtonInfo(new SButtonInfo { Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, (int)AnswerTextIndex.TrueAnswer), WidthRequest = 150 });
             falseButton.SetFromButtonInfo(new SButtonInfo { Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, (int)AnswerTextIndex.FalseAnswer), WidthRequest = 150 });
-            var buttonSub = new ButtonQuestionManager((EStatoAulaInterattiva)ViewModel.Stato, sentIndex, currentCorrectIndex);
+            var buttonSub = new ButtonQuestionManager(ViewModel.Stato, sentIndex, currentCorrectIndex);
             trueButton.SetFromButtonInfo(buttonSub.GetTrueButtonInfo());
             falseButton.SetFromButtonInfo(buttonSub.GetFalseButtonInfo());
 
