@@ -46,7 +46,7 @@ namespace PriviMex.Pages.Popup
             // only for 1 or 3, so for other non-zero values the translation stays shown.
             bool twoLanguages = ViewModel.LinguaAttiva != 0;
 
-            imageAndTextArea = new QuestionArea(twoLanguages, ViewModel.LinguaAttiva == 6 , EOrientationValue.Portrait, true)
+            imageAndTextArea = new QuestionArea(twoLanguages, ViewModel.LinguaAttiva == (int)ELingua.ARABO , EOrientationValue.Portrait, true)
             {
                 Margin = new Thickness(8, 0)
              
