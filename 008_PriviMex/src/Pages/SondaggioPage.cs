@@ -40,7 +40,7 @@ namespace PriviMex.Pages
 
             imageAndTextArea = new QuestionArea(
                 twoLanguages,
-                ViewModel.LinguaAttiva == 6,
+                ViewModel.LinguaAttiva == (int)ELingua.ARABO,
                 EOrientationValue.Portrait,
                 true);
 
