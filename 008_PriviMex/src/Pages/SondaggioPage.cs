@@ -8,6 +8,7 @@ using PriviMex.Views.SheetComponents.QuizFrameElements;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using static PriviMex.Views.SheetComponents.QuizFrameElements.QuestionArea;
 
 namespace PriviMex.Pages
 {
@@ -170,13 +171,13 @@ namespace PriviMex.Pages
             // applied on top, showing any answer already sent.
             SButtonInfo sQuizButtonInfoTrue = new SButtonInfo
             {
-                Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, 0),
+                Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, (int)AnswerTextIndex.TrueAnswer),
                 WidthRequest = 150
             };
 
             SButtonInfo sQuizButtonInfoFalse = new SButtonInfo
             {
-                Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, 1),
+                Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, (int)AnswerTextIndex.FalseAnswer),
                 WidthRequest = 150
             };
 
@@ -218,8 +219,8 @@ namespace PriviMex.Pages
             var answerIndex = ViewModel.Sondaggio.GetSentAnswerIndex();
             var correctIndex = (int)ViewModel.Sondaggio.CorrectAnswerIndex;
 
-            trueButton.SetFromButtonInfo(new SButtonInfo { Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, 0), WidthRequest = 150 });
-            falseButton.SetFromButtonInfo(new SButtonInfo { Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, 1), WidthRequest = 150 });
+            trueButton.SetFromButtonInfo(new SButtonInfo { Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, (int)AnswerTextIndex.TrueAnswer), WidthRequest = 150 });
+            falseButton.SetFromButtonInfo(new SButtonInfo { Text = questionParser.GetAnswerText(ViewModel.LinguaAttiva, (int)AnswerTextIndex.FalseAnswer), WidthRequest = 150 });
 
             var buttonQuestionManager = new ButtonQuestionManager(ViewModel.Stato, answerIndex, correctIndex);
 

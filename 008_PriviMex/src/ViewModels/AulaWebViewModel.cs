@@ -13,6 +13,7 @@ using Application = Xamarin.Forms.Application;
 using Rg.Plugins.Popup.Services;
 using PriviMex.Util.HomeNotification;
 using Xamarin.Forms;
+using static PriviMex.Views.SheetComponents.QuizFrameElements.QuestionArea;
 
 namespace PriviMex.ViewModels
 {
@@ -97,8 +98,8 @@ namespace PriviMex.ViewModels
                 questionParser = new QuestionParser(Sondaggio.TestoDomanda, Sondaggio.Opzioni.TestoRisposte);
                 SondaggioText = questionParser.GetQuestionText();
                 SondaggioTextTraduction = questionParser.GetQuestionTextTra(LinguaAttiva);
-                TrueButtonInfo = questionParser.GetAnswerText(LinguaAttiva, 0);
-                FalseButtonInfo = questionParser.GetAnswerText(LinguaAttiva, 1);
+                TrueButtonInfo = questionParser.GetAnswerText(LinguaAttiva, (int)AnswerTextIndex.TrueAnswer);
+                FalseButtonInfo = questionParser.GetAnswerText(LinguaAttiva, (int)AnswerTextIndex.FalseAnswer);
             }
             else
             {
