@@ -151,9 +151,7 @@ namespace PriviMex.Pages
                 Children = { table }
             };
 
-            // The names and icons are crossed: this button shows the gallery icon and runs
-            // InvokeLibrary, and the next shows the camera icon and runs InvokeCamera.
-            var openCameraButton = new Button
+            var openGalleryButton = new Button
             {
                 HorizontalOptions = LayoutOptions.StartAndExpand,
                 HeightRequest = 30,
@@ -162,7 +160,7 @@ namespace PriviMex.Pages
                 Command = ViewModel.InvokeLibrary
             };
 
-            var openGalleryButton = new Button
+            var openCameraButton = new Button
             {
                 HeightRequest = 30,
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
@@ -192,8 +190,8 @@ namespace PriviMex.Pages
                 Orientation = StackOrientation.Horizontal,
                 Children =
                 {
-                    openCameraButton,
                     openGalleryButton,
+                    openCameraButton,
                     deleteImageButton
                 }
             };
