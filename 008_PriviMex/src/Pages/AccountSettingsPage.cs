@@ -196,7 +196,7 @@ namespace PriviMex.Pages
                 }
             };
 
-            var layoutImage = new StackLayout
+            _imageLayout = new StackLayout
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Start,
@@ -218,8 +218,6 @@ namespace PriviMex.Pages
                     _userNameLabel
                 }
             };
-
-            _imageLayout = layoutImage;
 
             _contentLayout = new StackLayout
             {
