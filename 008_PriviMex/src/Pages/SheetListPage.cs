@@ -163,9 +163,9 @@ namespace PriviMex.Pages
         {
             // Read once per cell when the grid is built, so changes to the active code show only
             // after the next LoadUI.
-            bool justAnsweredSheet = (App.Candidate.CodiceAttivo).SheetRepetitionEnabled();
+            bool sheetRepetitionEnabled = (App.Candidate.CodiceAttivo).SheetRepetitionEnabled();
             return new SheetItemGrid { CurrentOrientationValue = currentOrientationValue, NumberOfColoums = _numberOfColumns }
-                                            .CreateSheetItemGrid(sheetItem, justAnsweredSheet, itemNumber, ViewModel.AppInDemo());
+                                            .CreateSheetItemGrid(sheetItem, sheetRepetitionEnabled, itemNumber, ViewModel.AppInDemo());
         }
     }
 }
