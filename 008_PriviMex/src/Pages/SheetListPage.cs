@@ -115,7 +115,7 @@ namespace PriviMex.Pages
 
             // Rows are rounded up so a partly filled last row still gets a row. The divisor is a
             // double, so 7 sheets on 5 columns gives 1.4, which becomes 2 rows.
-            for (int i = 0; i < Math.Ceiling((double)(_group.Schede.Length / _numberOfColumns)); i++) //aggiungo righe
+            for (int i = 0; i < Math.Ceiling(_group.Schede.Length / _numberOfColumns); i++) //aggiungo righe
                 grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
             // Each column takes an equal star share, 1/5 on phones and 1/6 otherwise, so the cells
