@@ -123,9 +123,9 @@ namespace PriviMex.Pages
             for (int i = 0; i < _numberOfColumns; i++) //aggiungo colonne
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1.0 / _numberOfColumns, GridUnitType.Star) });
 
-            // x counts rows and y counts columns. elementi is the running index handed to each
+            // row and column place the next cell. elementi is the running index handed to each
             // cell.
-            int x = 0; int y = 0; int elementi = 0; //questo forset riempie la griglia
+            int row = 0; int column = 0; int elementi = 0; //questo forset riempie la griglia
             foreach (SheetItem sheetItem in _group.Schede)
             {
                 var sheetLayout = CreateLayout(sheetItem, elementi++);
@@ -141,16 +141,16 @@ namespace PriviMex.Pages
                     }
                 };
                 sheetLayout.GestureRecognizers.Add(tapGestureRecognizer);
-                // Grid.Children.Add takes the column before the row, hence y before x.
-                grid.Children.Add(sheetLayout, y, x);
+                // Grid.Children.Add takes the column before the row.
+                grid.Children.Add(sheetLayout, column, row);
 
-                y++;
+                column++;
                 // The column index wraps at the column count and moves to the next row. With 5
                 // columns, the sixth sheet lands at column 0, row 1.
-                if (y == _numberOfColumns)
+                if (column == _numberOfColumns)
                 {
-                    y = 0;
-                    x++;
+                    column = 0;
+                    row++;
                 }
             }
             mainLayout.Children.Add(grid);
