@@ -102,7 +102,7 @@ namespace PriviMex.Pages
                 });
 
 
-            var newCodeSection = new StackLayout
+            var activeCodeSection = new StackLayout
             {
                 BackgroundColor = Color.WhiteSmoke,
                 VerticalOptions = LayoutOptions.Start,
@@ -110,8 +110,6 @@ namespace PriviMex.Pages
                 Children = {
                         new Label
                         {
-                            // Despite its variable name, this section shows the code currently in
-                            // use, titled by ActiveCodeSectionTitle.
                             BackgroundColor = Color.Transparent,
                             Text = ActiveCodeSectionTitle,
                             Margin = new Thickness(4, 0, 0, 0),
@@ -190,7 +188,7 @@ namespace PriviMex.Pages
                     {
                         VerticalOptions = LayoutOptions.FillAndExpand,
                         HorizontalOptions = LayoutOptions.FillAndExpand,
-                        Children = { newCodeSection, registerNewCodeSection }
+                        Children = { activeCodeSection, registerNewCodeSection }
                     },
                 }
             };
