@@ -280,16 +280,14 @@ namespace PriviMex.ViewModels
 
         private void SendChatMessage()
         {
-            // The local variable hides the property, so the text is read through
-            // this.MessageToSend.
-            var MessageToSend = new SContactDemoMessage()
+            var message = new SContactDemoMessage()
             {
                 IsMine = true,
                 Text = this.MessageToSend,
                 Timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
             };
 
-            _contactDemoChatService.Send(MessageToSend);
+            _contactDemoChatService.Send(message);
         }
 
         private Command _openDrivingSchoolPageCommand;
