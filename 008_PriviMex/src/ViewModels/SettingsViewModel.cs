@@ -7,6 +7,7 @@ using Plugin.Permissions;
 using PriviMex.Droid.Notifications.DravofenNotification;
 using PriviMex.Dependencies;
 using PriviMex.Util.Alarm;
+using PriviMex.Util;
 
 namespace PriviMex.ViewModels
 {
@@ -253,7 +254,7 @@ namespace PriviMex.ViewModels
             {
                 // Cancels by the fixed id 78000. Disabling the switch goes through here, so the
                 // reminder is dropped no matter what time was stored.
-                DependencyService.Get<ILocalNotification>().CancelReminder(78000);
+                DependencyService.Get<ILocalNotification>().CancelReminder(Config.QUIZ_REMINDER);
             }
         }
         public TimeSpan ReminderTime
