@@ -131,31 +131,31 @@ namespace PriviMex.ViewModels
                 ShowNotification((EBookItem)book.IdBook, false, 0);
                 switch (book.IdBook)
                 {
-                    case 54:
+                    case (int)EBookItem.QUIZ:
                         await Navigation.PushAsync(new BooksListPage(new BooksListViewModel(Navigation)));
                         break;
-                    case 53:
+                    case (int)EBookItem.MEDIA:
                         await Navigation.PushAsync(new MediaListPage());
                         break;
-                    case 55:
+                    case (int)EBookItem.AULA:
                         await PushAulaPage();
                         break;
-                    case 56:
+                    case (int)EBookItem.AGENDA:
                         await OpenAgendaPage();
                         break;
-                    case 60:
+                    case (int)EBookItem.DRAVOFEN_QR:
                         await OpenScanPage();
                         break;
-                    case 52:
+                    case (int)EBookItem.SCHOOL:
                         await PushDrivingSchoolPage();
                         break;
-                    case 51:
+                    case (int)EBookItem.STATISTICS:
                         await OpenStatsPage();
                         break;
-                    case 58:
+                    case (int)EBookItem.UNLOCK:
                         await Navigation.PushAsync(new UpgradeAccountPage(new UpgradeAccountViewModel(Navigation)));
                         break;
-                    case 99:
+                    case (int)EBookItem.EXIT_DEMO:
                         await ExitDemo();
                         break;
                 }
