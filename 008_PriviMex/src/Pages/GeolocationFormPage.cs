@@ -43,7 +43,7 @@ namespace PriviMex.Pages
             {
                 VerticalOptions = LayoutOptions.StartAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-                Margin = (EOrientationValue)orientation == EOrientationValue.Portrait ? new Thickness(0, 20, 0, 0) : new Thickness(0, 5, 0, 0),
+                Margin = orientation == EOrientationValue.Portrait ? new Thickness(0, 20, 0, 0) : new Thickness(0, 5, 0, 0),
                 Padding = new Thickness(10),
                 Spacing = 5,
                 Children =

@@ -209,9 +209,7 @@ namespace PriviMex.Pages
 
             if (layout != null)
             {
-                // Both sides are cast to int, so this gives the same result as a direct enum
-                // comparison.
-                layout.Margin = (int)newOrientation == (int)EOrientationValue.Portrait
+                layout.Margin = newOrientation == EOrientationValue.Portrait
                     ? new Thickness(0, 20, 0, 0)
                     : new Thickness(0, 5, 0, 0);
             }

@@ -177,8 +177,7 @@ namespace PriviMex.Pages
 
             if (layout != null)
             {
-                // The cast to 0 is taken as portrait, matching the visibility rule above.
-                layout.Margin = (int)newOrientation == 0 ? new Thickness(top: 20, left: 0, right: 0, bottom: 0) : new Thickness(top:5, left:0,right:0,bottom:0);
+                layout.Margin = newOrientation == EOrientationValue.Portrait ? new Thickness(top: 20, left: 0, right: 0, bottom: 0) : new Thickness(top:5, left:0,right:0,bottom:0);
             }
         }
         #endregion

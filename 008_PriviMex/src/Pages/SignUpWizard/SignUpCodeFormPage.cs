@@ -62,7 +62,7 @@ namespace PriviMex.Pages.SignUpWizard
             Content = new StackLayout
             {
                 VerticalOptions = LayoutOptions.StartAndExpand,
-                Margin = (EOrientationValue)orientation == EOrientationValue.Portrait ? new Thickness(0, 20, 0, 0): new Thickness(0, 5, 0, 0),
+                Margin = orientation == EOrientationValue.Portrait ? new Thickness(0, 20, 0, 0): new Thickness(0, 5, 0, 0),
                 Padding = new Thickness(10),
                 Children =
                 {
