@@ -100,25 +100,25 @@ namespace PriviMex.Pages
 			{
 				if (s is NavigationPage navigationPage)
 				{
-					if ( (navigationPage.CurrentPage as MediaPage) is MediaPage mediaPage )
+					if ( navigationPage.CurrentPage is MediaPage mediaPage )
 					{
 						if (!mediaPage.IsOpeningMedia)
 						{
 							await homeNavigationPage.PopToRootAsync();
 						}
-					} else if ( (navigationPage.CurrentPage as SheetListPage) is SheetListPage sheetlist )
+					} else if ( navigationPage.CurrentPage is SheetListPage sheetlist )
                     {
 						if(!sheetlist.IsOpeningSheet)
                         {
 							await homeNavigationPage.PopToRootAsync();
 						}
-                    } else if ( (navigationPage.CurrentPage as AgendaPage) is AgendaPage agenda )
+                    } else if ( navigationPage.CurrentPage is AgendaPage agenda )
                     {
 						if(!agenda.AskingPermission && !agenda.CalendarPickerIsVisible)
                         {
 							await homeNavigationPage.PopToRootAsync();
 						}
-                    } else if ( (navigationPage.CurrentPage as BooksListPage) is BooksListPage books )
+                    } else if ( navigationPage.CurrentPage is BooksListPage books )
                     {
 						if(!books.IsOpeningRevision )
                         {
