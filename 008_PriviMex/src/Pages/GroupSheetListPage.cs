@@ -74,7 +74,7 @@ namespace PriviMex.Pages
                     SelectionMode = SelectionMode.Single,
                     BackgroundColor = Color.WhiteSmoke,
                     ItemsSource = ViewModel.Groups,
-                    ItemTemplate = MakeRegistrationCodeDataTemplate()
+                    ItemTemplate = MakeGroupItemDataTemplate()
                 };
 
                 groupsListView.SelectionChanged += (sender, args) =>
@@ -106,7 +106,7 @@ namespace PriviMex.Pages
             }
         }
 
-        DataTemplate MakeRegistrationCodeDataTemplate()
+        DataTemplate MakeGroupItemDataTemplate()
         {
             return new DataTemplate(() =>
             {
