@@ -44,7 +44,7 @@ namespace PriviMex.Pages
 
         SUnevenCollectionView MakeListView()
         {
-            var languageListView = new SUnevenCollectionView()
+            var booksListView = new SUnevenCollectionView()
             {
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 ItemsLayout = new LinearItemsLayout(ItemsLayoutOrientation.Vertical)
@@ -56,9 +56,9 @@ namespace PriviMex.Pages
             };
             // ItemsSource is assigned once from the view model, not bound, so replacing the
             // DravofenBooks collection will not refresh the list.
-            languageListView.ItemsSource = ViewModel.DravofenBooks;
-            languageListView.ItemTemplate = MakeLanguageItemDataTemplate();
-            languageListView.SelectionChanged += (sender, args) =>
+            booksListView.ItemsSource = ViewModel.DravofenBooks;
+            booksListView.ItemTemplate = MakeBookItemDataTemplate();
+            booksListView.SelectionChanged += (sender, args) =>
             {
                 // Clearing the selection below raises SelectionChanged again with an empty
                 // selection, and this check ignores that event.
@@ -71,13 +71,13 @@ namespace PriviMex.Pages
                 ViewModel.BookSelectedCommand.Execute(null);
 
                 // Clearing the selection lets the same book be chosen again.
-                languageListView.SelectedItem = null;
+                booksListView.SelectedItem = null;
             };
             
-            return languageListView;
+            return booksListView;
         }
 
-        private DataTemplate MakeLanguageItemDataTemplate()
+        private DataTemplate MakeBookItemDataTemplate()
         {
             return new DataTemplate(() =>
             {
