@@ -68,8 +68,8 @@ namespace PriviMex.ViewModels
             {
                 IsBusy = true;
                 // false is passed as the second argument to the revision view model.
-                RevisionSelectionPage groupSheetListPage = new RevisionSelectionPage(new RevisionSelectionViewModel(courseItem.Course, false));
-                await Navigation.PushAsync(groupSheetListPage);
+                RevisionSelectionPage revisionSelectionPage = new RevisionSelectionPage(new RevisionSelectionViewModel(courseItem.Course, false));
+                await Navigation.PushAsync(revisionSelectionPage);
             }
             catch (Exception ex)
             {
