@@ -139,7 +139,7 @@ namespace PriviMex.ViewModels
                 {
                     // Segments share one timestamp and an empty MessageId, so UpdateMessage fills
                     // their ids in the order the updates arrive.
-                    var messageToSendDuplicate = new Message
+                    var message = new Message
                     {
                         Text = messageSegment,
                         Time = (long) currentTime,
@@ -148,12 +148,12 @@ namespace PriviMex.ViewModels
                         IsMine = true
                     };
                 
-                    SendMessage(messageToSendDuplicate);
+                    SendMessage(message);
                 }
             }
             else
             {
-                var messageToSendDuplicate = new Message
+                var message = new Message
                 {
                     Text = messageToSend,
                     Time = (long) currentTime,
@@ -162,7 +162,7 @@ namespace PriviMex.ViewModels
                     IsMine = true
                 };
 
-                SendMessage(messageToSendDuplicate);
+                SendMessage(message);
             }
 
             // The input is cleared even when no contact is set or the send fails, so in that case
