@@ -19,8 +19,8 @@ namespace PriviMex.ViewModels.Permissions
             {
                 return new Command<object>(async (param) =>
                 {
-                    PermissionStatus locationAlwaysPermission = await CheckPermission((Permission)param);
-                    if (locationAlwaysPermission == PermissionStatus.Denied && Device.RuntimePlatform == Device.iOS)
+                    PermissionStatus status = await CheckPermission((Permission)param);
+                    if (status == PermissionStatus.Denied && Device.RuntimePlatform == Device.iOS)
                     {
                         await RequestOpenAppSetting();
                     }
