@@ -131,7 +131,7 @@ namespace PriviMex.Pages
 
             // Toolbar button that starts the calendar choice, which in turn shows the picker
             // above.
-            var ChooseCalendarCommand = new ToolbarItem
+            var chooseCalendarToolbarItem = new ToolbarItem
             {
                 Command = ViewModel.ChooseCalendarCommand,
                 Order = ToolbarItemOrder.Primary,
@@ -139,7 +139,7 @@ namespace PriviMex.Pages
             };
           
 
-            ToolbarItems.Add (ChooseCalendarCommand);
+            ToolbarItems.Add (chooseCalendarToolbarItem);
         }
 
         /// <summary>
