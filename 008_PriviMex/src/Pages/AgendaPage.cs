@@ -72,14 +72,14 @@ namespace PriviMex.Pages
             agendaActivityIndicator.SetBinding (IsVisibleProperty, "IsRunning");
             layout.Children.Add (agendaActivityIndicator);
 
-            var AgendaNoPropietyLabel = new Label
+            var agendaEmptyLabel = new Label
             {
                 Text = "Non hai eventi in programma.",
                 HorizontalTextAlignment = TextAlignment.Center,
                 TextColor = Color.FromHex ("#000000")
             };
-            AgendaNoPropietyLabel.SetBinding (IsVisibleProperty, "AgendaIsEmptyIsVisible");
-            layout.Children.Add (AgendaNoPropietyLabel);
+            agendaEmptyLabel.SetBinding (IsVisibleProperty, "AgendaIsEmptyIsVisible");
+            layout.Children.Add (agendaEmptyLabel);
 
             var NoSchoolMessageLabel = new Label
             {
