@@ -54,9 +54,9 @@ namespace PriviMex.Pages
 
         private void OnPaintSurface(object sender, SKPaintSurfaceEventArgs e)
         {
-            // Centre of the surface in pixels: rows is the centre Y, cols the centre X.
-            var rows = e.Info.Height / 2;
-            var cols = e.Info.Width / 2;
+            // Centre of the surface in pixels.
+            var centerY = e.Info.Height / 2;
+            var centerX = e.Info.Width / 2;
             double PlaceholderSize;
 
             if (e.Info.Height > e.Info.Width)
@@ -72,7 +72,7 @@ namespace PriviMex.Pages
             }
 
             // Keep the guide within half the short side, less the bracket thickness.
-            var maxSize = (rows < cols ? rows : cols) - 10;
+            var maxSize = (centerY < centerX ? centerY : centerX) - 10;
             if (PlaceholderSize > maxSize)
                 PlaceholderSize = maxSize;
 
@@ -97,8 +97,8 @@ namespace PriviMex.Pages
 
             // Each corner is a closed L shape 100 px long and 10 px thick, with arms turned
             // towards the centre.
-            var ULX = cols - BoundsX;
-            var ULY = rows - BoundsY;
+            var ULX = centerX - BoundsX;
+            var ULY = centerY - BoundsY;
 
             path.MoveTo(ULX, ULY);
             path.LineTo(ULX + 100, ULY);
@@ -114,8 +114,8 @@ namespace PriviMex.Pages
             path.LineTo(ULX, ULY);
 
             // Upper right corner: same L shape mirrored on the X axis.
-            var URX = cols + BoundsX;
-            var URY = rows - BoundsY;
+            var URX = centerX + BoundsX;
+            var URY = centerY - BoundsY;
 
             path.MoveTo(URX, URY);
             path.LineTo(URX - 100, URY);
@@ -131,8 +131,8 @@ namespace PriviMex.Pages
             path.LineTo(URX, URY);
 
             // Lower right corner: mirrored on both axes.
-            var DRX = cols + BoundsX;
-            var DRY = rows + BoundsY;
+            var DRX = centerX + BoundsX;
+            var DRY = centerY + BoundsY;
 
             path.MoveTo(DRX, DRY);
             path.LineTo(DRX - 100, DRY);
@@ -148,8 +148,8 @@ namespace PriviMex.Pages
             path.LineTo(DRX, DRY);
 
             // Lower left corner: mirrored on the Y axis.
-            var DLX = cols - BoundsX;
-            var DLY = rows + BoundsY;
+            var DLX = centerX - BoundsX;
+            var DLY = centerY + BoundsY;
 
             path.MoveTo(DLX, DLY);
             path.LineTo(DLX + 100, DLY);
