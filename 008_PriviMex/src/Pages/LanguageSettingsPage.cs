@@ -67,8 +67,7 @@ namespace PriviMex.Pages
 
         DataTemplate MakeLanguageItemDataTemplate()
         {
-            var languageItemDataTemplate =
-            new DataTemplate(() =>
+            return new DataTemplate(() =>
             {
                 var card = new SListViewCard();
                 card.SetBinding(SListViewCard.TextProperty, nameof(Lingua.Nome));
@@ -76,8 +75,6 @@ namespace PriviMex.Pages
                 card.SetBinding(SListViewCard.IconPathProperty, nameof(Lingua.Immagine));
                 return card;
             });
-
-            return languageItemDataTemplate;
         }
         protected override void OnAppearing()
         {

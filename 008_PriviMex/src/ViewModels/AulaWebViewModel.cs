@@ -228,8 +228,7 @@ namespace PriviMex.ViewModels
 
         private void ResetHomeNotification()
         {
-            SHomeNotification hm = new SHomeNotification(SettingsService);
-            hm.ResetHomeNotification(EBookItem.AULA);
+            new SHomeNotification(SettingsService).ResetHomeNotification(EBookItem.AULA);
         }
 
         /// <summary>

@@ -105,8 +105,7 @@ namespace PriviMex.ViewModels
             {
                 IsBusy = true;
 
-                var gl = new Geolocator(SettingsService, 50d);
-                var position = await gl.GetPositionAsync(30);
+                var position = await new Geolocator(SettingsService, 50d).GetPositionAsync(30);
 
                 // SearchSchool runs synchronously here, since Task.FromResult only wraps its
                 // result and the await completes at once.
