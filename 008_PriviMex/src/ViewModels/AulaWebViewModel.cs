@@ -28,7 +28,7 @@ namespace PriviMex.ViewModels
         private bool _subscribeDone;
         private EStatoAulaInterattiva _currentStatus;
         private QuestionParser questionParser;
-        public EStatoAulaInterattiva CurrentPage = new EStatoAulaInterattiva();
+        public EStatoAulaInterattiva CurrentPage = EStatoAulaInterattiva.Waiting;
 
         // -  QUESTION - 
         public Sondaggio OldSondaggio { get; private set; }
@@ -67,7 +67,7 @@ namespace PriviMex.ViewModels
         public const string LinguaAttivaPropertyName = "LinguaAttiva";
         private int _linguaAttiva = 0;
         public const string StatoPropertyName = "Stato";
-        EStatoAulaInterattiva _stato = new EStatoAulaInterattiva();
+        EStatoAulaInterattiva _stato = EStatoAulaInterattiva.Waiting;
         private Command _exitSessionCommand;
         private Command _inviaRispostaCommand;
         public const string InviaRispostaPropertyName = "InviaRispostaCommand";
