@@ -165,17 +165,17 @@ namespace PriviMex.Views
         {
             // Remaining time against the device clock; zero or negative means the start time has
             // passed, so the "any moment" text is shown.
-            TimeSpan más = startMeetingDatetime.ToLocalTime().Subtract(DateTime.Now);
+            TimeSpan timeToStart = startMeetingDatetime.ToLocalTime().Subtract(DateTime.Now);
             // ToLocalTime treats an Unspecified kind as UTC, so an input already in local time is
             // shifted by the UTC offset.
             var localTime = startMeetingDatetime.ToLocalTime();
 
-            if (más.Ticks <= 0)           
+            if (timeToStart.Ticks <= 0)           
                 return WaitingText2;            
             
             // Up to 24 hours ahead shows only the hour, e.g. 3 hours ahead gives "…alle 15:30";
             // further ahead adds the full date, formatted with the current culture.
-            if (Math.Abs(más.Ticks) > 0 && Math.Abs(más.TotalHours) <= 24)
+            if (Math.Abs(timeToStart.Ticks) > 0 && Math.Abs(timeToStart.TotalHours) <= 24)
                 return $"{NextLessonStartAtText1}{localTime:HH:mm}" ;            
 
             return $"{NextLessonStartAtText2}{localTime:dddd,d MMMM, yyyy} alle {localTime:HH:mm}";            
