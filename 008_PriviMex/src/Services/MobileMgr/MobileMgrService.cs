@@ -220,14 +220,14 @@ namespace PriviMex.Services.MobileMgr
 
             foreach (var wsCode in login2Ret.CodiciCandidato)
             {
-                var  codeList = await _listatoRepository.GetFromKidAsync((int)wsCode.Kid, _linguaRepository);
+                var  listing = await _listatoRepository.GetFromKidAsync((int)wsCode.Kid, _linguaRepository);
                 if (activeCode != null && activeCode.IdCodice == wsCode.IDCodice)
                 {
                     // These assignments change the listing object returned by the repository, not
                     // a copy made here.
-                    codeList.ListPlugin = (int)login2Ret.DatiListato.ListPlugin;
-                    codeList.ListType = (int)login2Ret.DatiListato.ListType;
-                    codeList.VerData = (int)login2Ret.DatiListato.VerData;
+                    listing.ListPlugin = (int)login2Ret.DatiListato.ListPlugin;
+                    listing.ListType = (int)login2Ret.DatiListato.ListType;
+                    listing.VerData = (int)login2Ret.DatiListato.VerData;
                 }
 
                 var code = new Codice
@@ -240,9 +240,9 @@ namespace PriviMex.Services.MobileMgr
                     Ripete = (int) wsCode.Ripete,
                     MaxLibere = (int) wsCode.MaxLibere,
                     SchedeMask = (wsCode.SchedeMask != null ? Convert.ToBase64String(wsCode.SchedeMask) : string.Empty),
-                    IdListato = activeCode != null && (int) wsCode.IDCodice == activeCode.IdCodice ? (int) login2Ret.DatiListato.ListId : codeList.Id,
-                    Listato = codeList,
-                    Icon = Codice.GetIconByKid(codeList.Kid).File
+                    IdListato = activeCode != null && (int) wsCode.IDCodice == activeCode.IdCodice ? (int) login2Ret.DatiListato.ListId : listing.Id,
+                    Listato = listing,
+                    Icon = Codice.GetIconByKid(listing.Kid).File
                 };
                 codesList.Add(code);
             }
