@@ -110,19 +110,19 @@ namespace PriviMex.Services.MobileMgr
             var products = new int[1];
 
             if (kid == 6 || kid == 11)
-                products[0] = 1;
+                products[0] = (int)EProduct.AB;
             else if (kid == 2)
-                products[0] = 4;
+                products[0] = (int)EProduct.ADR;
             else if (kid == 1 || kid == 10 || kid == 0)
-                products[0] = 2;
+                products[0] = (int)EProduct.AM;
             else if (kid == 3)
-                products[0] = 6;
+                products[0] = (int)EProduct.APC;
             else if (kid == 8 || kid == 13)
-                products[0] = 7;
+                products[0] = (int)EProduct.CQC;
             else if (kid == 5 || kid == 4)
-                products[0] = 10;
+                products[0] = (int)EProduct.NAU;
             else if (kid == 9 || kid == 12)
-                products[0] = 3;
+                products[0] = (int)EProduct.SUP;
 
             return products;
         }
