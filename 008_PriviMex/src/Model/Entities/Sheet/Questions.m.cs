@@ -66,7 +66,7 @@ namespace PriviMex.Model.Entities.Sheet
                 // answer images.
                 var dravofen = new SDravofenVGA(item.GetQuestionImage(answerCountForEachQuestion, isFacSimile, isSegnalata), kid, true);
 
-                var acsi = new CarouselSheetItem
+                var carouselItem = new CarouselSheetItem
                 {
                     QuestionCountNumber = questionCounter.ToString(),
                     QuestionText = questionText,
@@ -85,63 +85,63 @@ namespace PriviMex.Model.Entities.Sheet
                 {
                     string answerText = answer.GetAnswerText();
                     string answerTraduction = answer.GetAnswerTraduction();
-                    var ssida = new SDravofenVGA(answer.GetImageId(), kid, false);
+                    var answerImage = new SDravofenVGA(answer.GetImageId(), kid, false);
                     if (answerCounter == 0)
                     {
-                        acsi.Answer1Text = answerText;
+                        carouselItem.Answer1Text = answerText;
 
-                        acsi.IsAnswer1TraductionVisible = !answerTraduction.Equals(string.Empty);
-                        acsi.Answer1Traduction = answerTraduction;
+                        carouselItem.IsAnswer1TraductionVisible = !answerTraduction.Equals(string.Empty);
+                        carouselItem.Answer1Traduction = answerTraduction;
 
                         // The answer image is shown only when its file exists, while the path is
                         // set in every case.
-                        acsi.IsAnswer1ImageVisible = ssida.Exists();
-                        acsi.Answer1ImageSource = ssida.Path;
-                        acsi.IsAlert1ButtonVisible = answer.HasErrTra();
-                        acsi.Alert1SourceImage = (string)MediaService.ResolveOSImagePath(answer.GetErrTraImageSource());
+                        carouselItem.IsAnswer1ImageVisible = answerImage.Exists();
+                        carouselItem.Answer1ImageSource = answerImage.Path;
+                        carouselItem.IsAlert1ButtonVisible = answer.HasErrTra();
+                        carouselItem.Alert1SourceImage = (string)MediaService.ResolveOSImagePath(answer.GetErrTraImageSource());
                     }
                     else if (answerCounter == 1)
                     {
-                        acsi.Answer2Text = answerText;
+                        carouselItem.Answer2Text = answerText;
 
-                        acsi.IsAnswer2TraductionVisible = !answerTraduction.Equals(string.Empty);
-                        acsi.Answer2Traduction = answerTraduction;
+                        carouselItem.IsAnswer2TraductionVisible = !answerTraduction.Equals(string.Empty);
+                        carouselItem.Answer2Traduction = answerTraduction;
 
-                        acsi.IsAnswer2ImageVisible = ssida.Exists();
-                        acsi.Answer2ImageSource = ssida.Path;
-                        acsi.IsAlert2ButtonVisible = answer.HasErrTra();
-                        acsi.Alert2SourceImage = (string)MediaService.ResolveOSImagePath(answer.GetErrTraImageSource());
+                        carouselItem.IsAnswer2ImageVisible = answerImage.Exists();
+                        carouselItem.Answer2ImageSource = answerImage.Path;
+                        carouselItem.IsAlert2ButtonVisible = answer.HasErrTra();
+                        carouselItem.Alert2SourceImage = (string)MediaService.ResolveOSImagePath(answer.GetErrTraImageSource());
                     }
                     else if (answerCounter == 2)
                     {
-                        acsi.Answer3Text = answerText;
+                        carouselItem.Answer3Text = answerText;
 
-                        acsi.IsAnswer3TraductionVisible = !answerTraduction.Equals(string.Empty);
-                        acsi.Answer3Traduction = answerTraduction;
+                        carouselItem.IsAnswer3TraductionVisible = !answerTraduction.Equals(string.Empty);
+                        carouselItem.Answer3Traduction = answerTraduction;
 
-                        acsi.IsAnswer3ImageVisible = ssida.Exists();
-                        acsi.Answer3ImageSource = ssida.Path;
-                        acsi.IsAlert3ButtonVisible = answer.HasErrTra();
-                        acsi.Alert3SourceImage = (string)MediaService.ResolveOSImagePath(answer.GetErrTraImageSource());
+                        carouselItem.IsAnswer3ImageVisible = answerImage.Exists();
+                        carouselItem.Answer3ImageSource = answerImage.Path;
+                        carouselItem.IsAlert3ButtonVisible = answer.HasErrTra();
+                        carouselItem.Alert3SourceImage = (string)MediaService.ResolveOSImagePath(answer.GetErrTraImageSource());
                     }
                     else if (answerCounter == 3)
                     {
-                        acsi.Answer4Text = answerText;
+                        carouselItem.Answer4Text = answerText;
 
-                        acsi.IsAnswer4TraductionVisible = !answerTraduction.Equals(string.Empty);
-                        acsi.Answer4Traduction = answerTraduction;
+                        carouselItem.IsAnswer4TraductionVisible = !answerTraduction.Equals(string.Empty);
+                        carouselItem.Answer4Traduction = answerTraduction;
 
-                        acsi.IsAnswer4ImageVisible = ssida.Exists();
-                        acsi.Answer4ImageSource = ssida.Path;
-                        acsi.IsAlert4ButtonVisible = answer.HasErrTra();
-                        acsi.Alert4SourceImage = (string)MediaService.ResolveOSImagePath(answer.GetErrTraImageSource());
+                        carouselItem.IsAnswer4ImageVisible = answerImage.Exists();
+                        carouselItem.Answer4ImageSource = answerImage.Path;
+                        carouselItem.IsAlert4ButtonVisible = answer.HasErrTra();
+                        carouselItem.Alert4SourceImage = (string)MediaService.ResolveOSImagePath(answer.GetErrTraImageSource());
                     }
                     answerCounter++;
                 }
                 // Numbering increases for every question, including those with fewer answers, so
                 // displayed numbers always match list positions plus one.
                 questionCounter++;
-                obsCol.Add(acsi);
+                obsCol.Add(carouselItem);
             }
             return obsCol;
         }
