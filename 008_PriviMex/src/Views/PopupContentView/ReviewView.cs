@@ -237,8 +237,8 @@ namespace PriviMex.Views.PopupContentView
         {
             // The sender is always one of the five star images, since the recognizer is attached
             // only to them.
-            var parentStack = sender as CachedImage;
-            StarInputResult = parentStack.ClassId;
+            var tappedStar = sender as CachedImage;
+            StarInputResult = tappedStar.ClassId;
             // Every tap repeats these assignments with the same values, so the layout switch
             // happens once. The header's original message is replaced below and is not restored.
             voteButton.IsEnabled = true;
@@ -249,7 +249,7 @@ namespace PriviMex.Views.PopupContentView
 
             // A ClassId with no case leaves the stars and header text unchanged, although
             // StarInputResult and the layout above are already updated.
-            switch (parentStack.ClassId)
+            switch (tappedStar.ClassId)
             {
                 case "1":
                     OneStarSelected();
