@@ -175,7 +175,7 @@ namespace PriviMex.Views.PopupContentView
                         Orientation = StackOrientation.Horizontal,
                         Children =
                         {
-                            new Label {HorizontalOptions = LayoutOptions.StartAndExpand, Text = FooterReviewPage, FontSize = 14, TextColor = Xamarin.Forms.Color.FromHex("#000000"),},
+                            new Label {HorizontalOptions = LayoutOptions.StartAndExpand, Text = FooterReviewPage, FontSize = SmallSize, TextColor = Xamarin.Forms.Color.FromHex("#000000"),},
                             new CachedImage
                             {
                                 HorizontalOptions = LayoutOptions.End,
