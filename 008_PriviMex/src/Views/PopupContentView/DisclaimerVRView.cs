@@ -40,7 +40,7 @@ namespace PriviMex.Views.PopupContentView
         /// <summary>
         /// When on, this switch means "do not show again". The stored flag is the inverse of it.
         /// </summary>
-        Switch displayOnMoreTime;
+        Switch doNotShowAgainSwitch;
         #endregion
 
         #region "Constructor"
@@ -57,7 +57,7 @@ namespace PriviMex.Views.PopupContentView
             };
             okButton.Clicked += OnCloseButton_Clicked;
 
-            displayOnMoreTime = new Switch
+            doNotShowAgainSwitch = new Switch
             {
                 IsToggled = false
             };
@@ -98,7 +98,7 @@ namespace PriviMex.Views.PopupContentView
                             Margin = new Thickness(0, 8, 0, 0),
                             Orientation = StackOrientation.Horizontal,
                             Children ={
-                                displayOnMoreTime,
+                                doNotShowAgainSwitch,
                                 new Label()
                                 {
                                     Text = DoNotShowAgainText,
@@ -125,7 +125,7 @@ namespace PriviMex.Views.PopupContentView
         {
             // The value is inverted because the switch asks "don't show again". A switch left off
             // means the disclaimer should appear next time.
-            showDisclaimerAgain = !displayOnMoreTime.IsToggled;
+            showDisclaimerAgain = !doNotShowAgainSwitch.IsToggled;
             DisclaimerViewClosingEventHandler?.Invoke(this, e);
         }
 
