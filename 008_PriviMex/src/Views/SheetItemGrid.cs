@@ -33,17 +33,17 @@ namespace PriviMex.Views
             // NumberOfColoums must be nonzero, or the width comes out infinite or NaN.
             cachedImage.WidthRequest = App.DisplayScreenWidth / NumberOfColoums;
 
-            int verticalOffset;
+            int horizontalInset;
             // In landscape the inset scales with tile width, for example a 1200 wide screen with 6
             // columns gives 1200/6/4 = 50.
             if (CurrentOrientationValue == EOrientationValue.Portrait)
-                verticalOffset = 4;
+                horizontalInset = 4;
             else
-                verticalOffset = (int)(App.DisplayScreenWidth / NumberOfColoums / 4);
+                horizontalInset = (int)(App.DisplayScreenWidth / NumberOfColoums / 4);
 
             var labelNumber = new Label
             {
-                Margin = new Thickness(0, 0, verticalOffset, 1),
+                Margin = new Thickness(0, 0, horizontalInset, 1),
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.End,
                 HorizontalTextAlignment = TextAlignment.Center,
@@ -54,7 +54,7 @@ namespace PriviMex.Views
 
             var labelPage = new Label
             {
-                Margin = new Thickness(verticalOffset, 0, 0, 1),
+                Margin = new Thickness(horizontalInset, 0, 0, 1),
                 HorizontalOptions = LayoutOptions.Start,
                 VerticalOptions = LayoutOptions.End,
                 HorizontalTextAlignment = TextAlignment.Center,
