@@ -48,7 +48,7 @@ namespace PriviMex.Views
                 VerticalOptions = LayoutOptions.End,
                 HorizontalTextAlignment = TextAlignment.Center,
                 Text = sheetItem.GetName(itemNumber),
-                TextColor = Color.FromHex("#F2F2F2"),
+                TextColor = Color.FromHex(Colors.SheetItemTextColor),
                 FontSize = Device.Idiom == TargetIdiom.Tablet ? Device.GetNamedSize(NamedSize.Small, typeof(SheetItemGrid)) : Device.GetNamedSize(NamedSize.Micro, typeof(SheetItemGrid))
             };
 
@@ -59,7 +59,7 @@ namespace PriviMex.Views
                 VerticalOptions = LayoutOptions.End,
                 HorizontalTextAlignment = TextAlignment.Center,
                 Text = sheetItem.Count.ToString() + "/" + 4,
-                TextColor = Color.FromHex("#F2F2F2"),
+                TextColor = Color.FromHex(Colors.SheetItemTextColor),
                 FontSize = Device.Idiom == TargetIdiom.Tablet ? Device.GetNamedSize(NamedSize.Small, typeof(SheetItemGrid)) : Device.GetNamedSize(NamedSize.Micro, typeof(SheetItemGrid))
             };
 
@@ -69,7 +69,7 @@ namespace PriviMex.Views
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Start,
                 FontAttributes = FontAttributes.Bold,
-                TextColor = Color.FromHex("#F2F2F2"),
+                TextColor = Color.FromHex(Colors.SheetItemTextColor),
                 FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)),
             };
 
