@@ -28,10 +28,10 @@ namespace PriviMex.RealtimeDatabase
         /// <summary>
         /// The parameter order is minor first, then major.
         /// </summary>
-        public VersioneAulaInterattiva(int min, int max)
+        public VersioneAulaInterattiva(int minor, int major)
         {
-            MinorNumber = min;
-            MajorNumber = max;
+            MinorNumber = minor;
+            MajorNumber = major;
         }
 
         public VersioneAulaInterattiva()
