@@ -47,9 +47,9 @@ namespace PriviMex.Views.PopupContentView
 
             // Items are added in the dictionary's enumeration order, so the picker index follows
             // that order.
-            foreach (var picker in keyValues.Keys)
+            foreach (var key in keyValues.Keys)
             {
-                pickerMobileMgrList.Items.Add(picker);
+                pickerMobileMgrList.Items.Add(key);
             }
 
             // Index 1 is the second key added ("Locale DBMS"), which matches the Check default set
