@@ -31,28 +31,28 @@ namespace PriviMex.Views.SheetComponents.QuizFrameElements
             {
                 ItemTemplate = new DataTemplate(() =>
                 {
-                    var itemGood = new Grid { VerticalOptions = LayoutOptions.FillAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand };
+                    var itemGrid = new Grid { VerticalOptions = LayoutOptions.FillAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand };
 
                     // The orientation is read each time the template builds an item, so items
                     // built before a rotation keep the layout they were built with.
                     if (_currentOrientationValue == EOrientationValue.Portrait)
                     {
-                        itemGood.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
-                        itemGood.RowDefinitions.Add(new RowDefinition { Height = new GridLength(0.5, GridUnitType.Star) });
-                        itemGood.RowDefinitions.Add(new RowDefinition { Height = new GridLength(0.5, GridUnitType.Star) });
-                        itemGood.Children.Add(MakeImageAndTextArea(true), 0, 0);
-                        itemGood.Children.Add(MakeAnswerArea(), 0, 1);
+                        itemGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                        itemGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(0.5, GridUnitType.Star) });
+                        itemGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(0.5, GridUnitType.Star) });
+                        itemGrid.Children.Add(MakeImageAndTextArea(true), 0, 0);
+                        itemGrid.Children.Add(MakeAnswerArea(), 0, 1);
                     }
                     else
                     {
-                        itemGood.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) });
-                        itemGood.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) });
-                        itemGood.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-                        itemGood.Children.Add(MakeImageAndTextArea(true), 0, 0);
-                        itemGood.Children.Add(MakeAnswerArea(), 1, 0);
+                        itemGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) });
+                        itemGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) });
+                        itemGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+                        itemGrid.Children.Add(MakeImageAndTextArea(true), 0, 0);
+                        itemGrid.Children.Add(MakeAnswerArea(), 1, 0);
                     }
 
-                    return itemGood;
+                    return itemGrid;
                 }),
                 Position = 0,
                 ItemsSource = ViewModel.SheetItemsList,
