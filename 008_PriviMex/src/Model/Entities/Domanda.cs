@@ -414,11 +414,11 @@ namespace PriviMex.Model.Entities
         {
             foreach (Risposta r in Risposte)
             {
-                ERisposta better = r.RispostaEsatta == 1 ? ERisposta.Vero : ERisposta.Falso;
+                ERisposta correctAnswer = r.RispostaEsatta == 1 ? ERisposta.Vero : ERisposta.Falso;
 
-                r.RispostaCorretta = better;
+                r.RispostaCorretta = correctAnswer;
 
-                if (r.RispostaData.Equals(better))
+                if (r.RispostaData.Equals(correctAnswer))
                 {
                     r.Esito = ERisposta.Corretta;
                     r.CommentoPerScheda = string.Empty;
@@ -448,7 +448,7 @@ namespace PriviMex.Model.Entities
                         }
                         // Skipped and wrong items both get a correction comment that names the
                         // true value, but only a wrong item adds to WrongAnswersCount.
-                        r.CommentoPerScheda = "No, è " + (better.Equals(ERisposta.Vero) ? "vero" : "falso") + ". " + r.Commento.FirstCharToUpper();
+                        r.CommentoPerScheda = "No, è " + (correctAnswer.Equals(ERisposta.Vero) ? "vero" : "falso") + ". " + r.Commento.FirstCharToUpper();
                     }
                 }
             }
