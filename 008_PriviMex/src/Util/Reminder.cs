@@ -20,16 +20,16 @@ namespace PriviMex.Util
             string[] RemindersString = { notification1, notification2, notification3, notification4, notification5 };
 
             // A new Random per call; calls very close in time may share a seed.
-            Random rgen = new Random();
-            string temp = string.Empty;
+            Random random = new Random();
+            string reminder = string.Empty;
             do
             {
-                int number = rgen.Next(0, RemindersString.Length);
-                temp = RemindersString[number];
+                int number = random.Next(0, RemindersString.Length);
+                reminder = RemindersString[number];
 
-            } while (temp.Equals(currentReminder));
+            } while (reminder.Equals(currentReminder));
 
-            return temp;
+            return reminder;
         }
     }
 }
