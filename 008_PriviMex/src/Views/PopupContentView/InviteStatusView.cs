@@ -137,19 +137,19 @@ namespace PriviMex.Views.PopupContentView
         private void OnlineStatusButton_Clicked(object sender, EventArgs e)
         {
             // Values 1, 2, 3 are what the subscriber receives for online, classroom and declined.
-            NewStatus = 1;
+            NewStatus = (int)EMeetingResponse.Online;
             SelectedInviteStatusEventHandler.Invoke(this, e);
         }
 
         private void DrivingSchoolStatusButton_Clicked(object sender, EventArgs e)
         {
-            NewStatus = 2;
+            NewStatus = (int)EMeetingResponse.Aula;
             SelectedInviteStatusEventHandler.Invoke(this, e);
         }
 
         private void RefusedStatusButton_Clicked(object sender, EventArgs e)
         {
-            NewStatus = 3;
+            NewStatus = (int)EMeetingResponse.Declinato;
             SelectedInviteStatusEventHandler.Invoke(this, e);
         }
     }
