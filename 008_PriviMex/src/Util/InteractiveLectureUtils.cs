@@ -23,18 +23,18 @@ namespace PriviMex.Util
             _rispostaData = rispostaData;
             _rispostaCorretta = rispostaCorretta;
             // Exactly two buttons, so answer indexes must be 0 or 1; anything else throws here.
-            _buttonsInfo = new SButtonInfo[2];
+            _buttonsInfo = new SButtonInfo[NumeroRisposte];
 
-            _buttonsInfo[0] = new SButtonInfo();
-            _buttonsInfo[1] = new SButtonInfo();
+            _buttonsInfo[Vero] = new SButtonInfo();
+            _buttonsInfo[Falso] = new SButtonInfo();
 
             ElaborateButtonInformation();
         }
 
         private void SetEnabledButtons(bool enabled)
         {
-            _buttonsInfo[0].Enabled = enabled;
-            _buttonsInfo[1].Enabled = enabled;
+            _buttonsInfo[Vero].Enabled = enabled;
+            _buttonsInfo[Falso].Enabled = enabled;
         }
 
         private void ElaborateButtonInformation()
@@ -84,9 +84,9 @@ namespace PriviMex.Util
         /// </summary>
         private int InvertAnw(int index) => Math.Abs(index - 1);
 
-        public SButtonInfo GetTrueButtonInfo() => _buttonsInfo[0];
+        public SButtonInfo GetTrueButtonInfo() => _buttonsInfo[Vero];
 
-        public SButtonInfo GetFalseButtonInfo() => _buttonsInfo[1];
+        public SButtonInfo GetFalseButtonInfo() => _buttonsInfo[Falso];
     }
 
     /// <summary>
