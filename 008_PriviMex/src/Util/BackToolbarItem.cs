@@ -10,7 +10,7 @@ namespace PriviMex.Util
         public BackToolbarItem(INavigation navigation)
         {
             Navigation = navigation;
-            IconImageSource = (ImageSource)MediaService.ResolveOSImagePath("ic_cancel_small.png");
+            IconImageSource = MediaService.ResolveOSImagePath("ic_cancel_small.png");
             Order = ToolbarItemOrder.Primary;
         }
 

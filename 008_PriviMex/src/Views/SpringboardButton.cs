@@ -103,7 +103,7 @@ namespace PriviMex.Views
                                         {
                                             // The label sits 12 below the image's measured height,
                                             // not its HeightRequest.
-                                            return ((View)sibling).Height + 12;
+                                            return sibling.Height + 12;
                                         }),
                                         Constraint.RelativeToParent((RelativeLayout parent) =>
                                         {
