@@ -423,14 +423,12 @@ namespace PriviMex.Views
                 }
             };
 
-            var _cardView = new CardView
+            View = new CardView
             {
                 Margin = new Thickness(5, 5),
                 Padding = new Thickness(10, 10),
                 Content = _frameContainer,
             };
-
-            View = _cardView;
 
             // Each part of the layout is refreshed only when its own property changes. A property
             // that is never set, or is set to its current value, leaves its label in the initial
