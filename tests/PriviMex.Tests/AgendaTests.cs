@@ -302,6 +302,7 @@ namespace PriviMex.Tests
             var settings = new LocalSettingsService();
             settings.SetBool(LocalSettingsService.ShowAulaWebDisclaimer, false);
             string refused = null, poll = null, answered = null, leaving = null, agenda = null;
+            bool buttonsInQuestion = false, buttonsInWaiting = true;
             AccountFixture.OnScreen(() => new Views.SNavigationPage(new Pages.AgendaPage()), () =>
             {
                 // The DRAVOFEN Meet terms come first: refused, the room is not joined.
@@ -313,9 +314,12 @@ namespace PriviMex.Tests
                 _f.Send("PATCH", session + ".json", "{\"stato_sessione\":3,\"sondaggio\":{\"testo_domanda\":\"Il segnale indica una curva\",\"idx_risposta_corretta\":0,"
                     + "\"possibili_risposte\":{\"testo_risposte\":\"Vero_Falso\",\"tipo_risposta\":0}}}");
                 poll = AccountFixture.Until(null, "[ Falso ]");
+                var room = (AulaWebViewModel)Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack.Last().BindingContext;
+                buttonsInQuestion = room.AnswerButtonsVisibility;
                 answered = AccountFixture.Until("tap " + AccountFixture.N(poll, "[ Vero ]"), "[ Falso ] (disabled)");
                 _f.Send("PATCH", session + ".json", "{\"stato_sessione\":0}");
                 screen = AccountFixture.Until(null, "Esci");
+                buttonsInWaiting = room.AnswerButtonsVisibility;
                 leaving = AccountFixture.Until("tap " + AccountFixture.N(screen, "Esci"), "ALERT");
                 AccountFixture.Until("no", "Esci");
                 AccountFixture.Until("tap " + AccountFixture.N(screen, "Esci"), "ALERT");
@@ -325,6 +329,9 @@ namespace PriviMex.Tests
             Assert.DoesNotContain("AulaWebPage", refused);
             Assert.True(settings.GetBool(LocalSettingsService.ShowAulaWebDisclaimer));
             Assert.Contains("SondaggioPopupPage", poll);
+            // The answer buttons follow the state just received: shown for the question, hidden once it is over.
+            Assert.True(buttonsInQuestion);
+            Assert.False(buttonsInWaiting);
             // The answer given, neither button takes a second one.
             Assert.Contains("[ Vero ] (disabled)", answered);
             Assert.Contains("[ Falso ] (disabled)", answered);

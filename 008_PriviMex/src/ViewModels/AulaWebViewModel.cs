@@ -493,9 +493,9 @@ namespace PriviMex.ViewModels
                     OldSondaggio = null;
                 }
             }
-            // Answer buttons follow _currentStatus, which is still the status from before this
+            // Answer buttons follow the new state; _currentStatus is still the one from before this
             // update until HandleStateChanged runs.
-            AnswerButtonsVisibility = Questioning();
+            AnswerButtonsVisibility = Stato == EStatoAulaInterattiva.Question || Stato == EStatoAulaInterattiva.EndQuestion;
             Sondaggio = session.Sondaggio;
         }
 
