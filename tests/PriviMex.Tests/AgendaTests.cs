@@ -329,7 +329,7 @@ namespace PriviMex.Tests
             Assert.DoesNotContain("AulaWebPage", refused);
             Assert.True(settings.GetBool(LocalSettingsService.ShowAulaWebDisclaimer));
             Assert.Contains("SondaggioPopupPage", poll);
-            // The answer buttons follow the state just received: shown for the question, hidden once it is over.
+            // The answer buttons follow the state just received: shown for the question, hidden once the room is back to waiting.
             Assert.True(buttonsInQuestion);
             Assert.False(buttonsInWaiting);
             // The answer given, neither button takes a second one.
